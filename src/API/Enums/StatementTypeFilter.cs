@@ -1,0 +1,11 @@
+namespace VALNEVIK.Huxley.UI.API.Enums
+{
+    /// <summary>
+    /// Statement kind.
+    /// </summary>
+    public enum StatementTypeFilter
+    {
+        Invoice,
+        Activity
+    }
+}

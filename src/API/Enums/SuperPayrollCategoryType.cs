@@ -1,0 +1,12 @@
+namespace VALNEVIK.Huxley.UI.API.Enums
+{
+    /// <summary>
+    /// Kinds of superannuation payroll category.
+    /// </summary>
+    public enum SuperPayrollCategoryType
+    {
+        SuperDeductionBeforeTax,
+        SuperDeductionAfterTax,
+        SuperExpense
+    }
+}

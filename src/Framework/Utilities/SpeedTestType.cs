@@ -1,0 +1,9 @@
+namespace VALNEVIK.Huxley.UI.Framework.Utilities
+{
+	public enum SpeedTestType
+	{
+		Unknown,
+		Download,
+		Upload
+	}
+}

@@ -1,0 +1,67 @@
+namespace VALNEVIK.Huxley.UI.Utilities
+{
+    using System;
+    using System.IO;
+    using Framework;
+
+    /// <summary>
+    /// Provides testing functionality for paths.
+    /// </summary>
+    public class PathHelper : IPathHelper
+    {
+        /// <summary>
+        /// Determines if a path is network specific.
+        /// </summary>
+        /// <param name="path">The path.</param>
+        /// <returns>If the path is network specific.</returns>
+        public bool IsNetworkPath(string path)
+        {
+            // GetPathRoot returns null for a null path and an empty string for a relative one;
+            // DriveInfo throws on the empty string.
+            string pathRoot = Path.GetPathRoot(path);
+            
+            if (pathRoot != null)
+            {
+                DriveInfo info = new DriveInfo(pathRoot);
+
+                return info.DriveType == DriveType.Network;
+            }
+
+            return false;
+        }
+
+        /// <summary>
+        /// Determines if a path exists.
+        /// </summary>
+        /// <param name="path">The path.</param>
+        /// <returns>If the path exists.</returns>
+        public bool DirectoryExists(string path)
+        {
+            return Directory.Exists(path);
+        }
+
+        /// <summary>
+        /// Determines if a path is UNC.
+        /// </summary>
+        /// <param name="path">The path.</param>
+        /// <returns>If the path is UNC.</returns>
+        public bool IsPathUnc(string path)
+        {
+            // Throws UriFormatException for relative paths; only absolute paths and URIs are
+            // accepted.
+            Uri uri = new Uri(path);
+            
+            return uri.IsUnc;
+        }
+
+        /// <summary>
+        /// Determines if a path is rooted.
+        /// </summary>
+        /// <param name="path">The path.</param>
+        /// <returns>If the path is rooted.</returns>
+        public bool IsPathRooted(string path)
+        {
+            return Path.IsPathRooted(path);
+        }
+    }
+}

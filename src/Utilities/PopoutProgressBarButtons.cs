@@ -1,0 +1,7 @@
+namespace VALNEVIK.Huxley.UI.Utilities
+{
+	public enum PopoutProgressBarButtons
+	{
+		Cancel
+	}
+}

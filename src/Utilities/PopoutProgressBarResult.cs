@@ -1,0 +1,8 @@
+namespace VALNEVIK.Huxley.UI.Utilities
+{
+	public enum PopoutProgressBarResult
+	{
+		Completed,
+		Cancelled
+	}
+}
