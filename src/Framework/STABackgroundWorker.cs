@@ -5,6 +5,7 @@ using System.Windows.Threading;
 
 namespace VALNEVIK.Huxley.UI.Framework
 {
+    using Exception = System.Exception;
     public class STABackgroundWorker : ISTABackgroundWorker, IDisposable
     {
         public Thread DispatcherThread { get; private set; }

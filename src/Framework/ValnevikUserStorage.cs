@@ -4,6 +4,7 @@ using VALNEVIK.Huxley.Utilities.Encryption;
 
 namespace VALNEVIK.Huxley.UI.Framework
 {
+    using Exception = System.Exception;
     /// <summary>
     /// Stores credentials as three positional items: [0] remember-me flag, [1] user name, [2]
     /// protected password bytes.

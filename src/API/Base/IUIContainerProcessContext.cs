@@ -32,4 +32,9 @@ namespace VALNEVIK.Huxley.UI.API.Base
         event SetContainerContentsDelgate SetContainerContents;
         event ProcessContainerSuccessDelegate ProcessContainerSuccess;
     }
+
+    public interface IUIContainerProcessContext<out TContainerType> : IUIContainerProcessContext, IUIContainerContext<TContainerType>
+        where TContainerType : class, IObjectContainer
+    {
+    }
 }

@@ -11,8 +11,4 @@ namespace VALNEVIK.Huxley.UI.API.Base
 
     public delegate void UIViewChangeNotificationDelegate(INotificationContext notificationContext);
 
-    /// <summary>
-    /// secondaryChange marks a change that follows from another change, as opposed to a direct one.
-    /// </summary>
-    public delegate void ValidationStatusChangedHandler(IUIValidationResult result, bool secondaryChange);
 }

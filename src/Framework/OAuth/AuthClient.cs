@@ -36,6 +36,7 @@ using Environment = VALNEVIK.Huxley.Utilities.Environment;
 
 namespace VALNEVIK.Huxley.UI.Framework.OAuth
 {
+    using Exception = System.Exception;
     /// <summary>
     /// Signs users in through the browser, caches their tokens in memory and renews them. When
     /// renewal fails while a company file is open, it asks the user to sign in again. If the user

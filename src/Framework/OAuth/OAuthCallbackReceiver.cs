@@ -7,6 +7,7 @@ using VALNEVIK.Huxley.VersionIndependent.Utilities.Logging;
 
 namespace VALNEVIK.Huxley.UI.Framework.OAuth
 {
+    using Exception = System.Exception;
     public class OAuthCallbackReceiver : NativeWindow, IDisposable
     {
         private static readonly ILogger Logger = LogManager.GetCurrentClassLogger();

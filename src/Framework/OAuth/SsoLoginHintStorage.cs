@@ -4,6 +4,7 @@ using VALNEVIK.Huxley.Utilities.FileSystem;
 
 namespace VALNEVIK.Huxley.UI.Framework.OAuth
 {
+    using Exception = System.Exception;
     /// <summary>
     /// Persists the last SSO login email (login_hint) to disk.
     /// </summary>

@@ -10,6 +10,7 @@ using System.Web;
 
 namespace VALNEVIK.Huxley.UI.Framework.OAuth
 {
+    using Exception = System.Exception;
     public class SystemBrowser : IBrowser
     {
         private static readonly ILogger Logger = LogManager.GetCurrentClassLogger();

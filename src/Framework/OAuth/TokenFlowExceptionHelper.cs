@@ -5,6 +5,7 @@ using AR.Common.oAuth;
 
 namespace VALNEVIK.Huxley.UI.Framework.OAuth
 {
+    using Exception = System.Exception;
     internal static class TokenFlowExceptionHelper
     {
         private const int GetTokenMemoryTraceEntriesOnException = 30;

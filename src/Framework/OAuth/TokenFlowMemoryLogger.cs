@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 namespace VALNEVIK.Huxley.UI.Framework.OAuth
 {
+    using Exception = System.Exception;
     internal class TokenFlowMemoryLogger
     {
         private const int DefaultBufferSize = 50;

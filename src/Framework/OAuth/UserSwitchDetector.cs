@@ -8,6 +8,7 @@ using VALNEVIK.Huxley.VersionIndependent.Utilities.Logging;
 
 namespace VALNEVIK.Huxley.UI.Framework.OAuth
 {
+    using Exception = System.Exception;
     public class UserSwitchDetector
     {
         private static readonly ILogger _logger = LogManager.GetCurrentClassLogger();

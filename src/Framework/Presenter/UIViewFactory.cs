@@ -11,6 +11,7 @@ using VALNEVIK.Huxley.Utilities;
 
 namespace VALNEVIK.Huxley.UI.Framework.Presenter
 {
+    using Exception = System.Exception;
     public class UIViewFactory
     {
         private readonly IUICompanyFile _companyDb;

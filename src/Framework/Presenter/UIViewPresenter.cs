@@ -16,6 +16,8 @@ using VALNEVIK.Huxley.UI.Utilities;
 
 namespace VALNEVIK.Huxley.UI.Framework.Presenter
 {
+    using EventArgs = System.EventArgs;
+    using Exception = System.Exception;
     public class UIViewPresenter : IUIViewPresenter
     {
         private IUIApplication _application;

@@ -9,6 +9,7 @@ using VALNEVIK.Huxley.VersionIndependent.Utilities.Logging;
 
 namespace VALNEVIK.Huxley.UI.Framework.Skin
 {
+    using Exception = System.Exception;
     public class FontManager : IFontManager
     {
         public static IFontManager Instance { get; } = new FontManager();

@@ -10,6 +10,7 @@ using VALNEVIK.Huxley.UI.Framework.StyleBehavior;
 
 namespace VALNEVIK.Huxley.UI.Framework.Skin
 {
+    using Exception = System.Exception;
     /// <summary>
     ///     Represents a factory for <see cref="IBehavior" />
     /// </summary>

@@ -10,6 +10,7 @@ using ILogger = VALNEVIK.Huxley.VersionIndependent.Utilities.Logging.ILogger;
 
 namespace VALNEVIK.Huxley.UI.Framework.Skin
 {
+    using Exception = System.Exception;
     /// <summary>
     /// Finds skin classes by component type and current skin, and builds each with the skin manager
     /// as its only explicit constructor argument.

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 namespace VALNEVIK.Huxley.UI.Framework.Skin
 {
+    using EventArgs = System.EventArgs;
     public class HuxleySkinManager : ISkinManager, IDisposable
     {
         private readonly List<EventHandler> _allSkinChangedHandlers = new List<EventHandler>();

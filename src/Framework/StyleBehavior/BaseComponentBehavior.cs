@@ -3,6 +3,7 @@ using System.ComponentModel;
 
 namespace VALNEVIK.Huxley.UI.Framework.StyleBehavior
 {
+    using EventArgs = System.EventArgs;
     using Skin;
 
     public class BaseComponentBehavior<TComponent> : IComponentBehavior<TComponent> where TComponent : Component

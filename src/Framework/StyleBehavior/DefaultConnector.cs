@@ -3,6 +3,7 @@ using System.ComponentModel;
 
 namespace VALNEVIK.Huxley.UI.Framework.StyleBehavior
 {
+    using EventArgs = System.EventArgs;
     public class DefaultConnector<TComponent> : IConnector where TComponent : Component
     {
         private TComponent _component;

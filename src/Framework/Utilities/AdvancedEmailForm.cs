@@ -6,6 +6,8 @@ using VALNEVIK.Huxley.UI.Resources;
 
 namespace VALNEVIK.Huxley.UI.Framework.Utilities
 {
+    using EventArgs = System.EventArgs;
+    using Exception = System.Exception;
     public partial class AdvancedEmailForm : XtraForm
     {
         public AdvancedEmailForm()

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 
 namespace VALNEVIK.Huxley.UI.Framework.Utilities
 {
+    using EventArgs = System.EventArgs;
     public partial class GeneralErrorForm : Form, IDisposable
     {
         private IErrorHandlerController _controller;

@@ -18,6 +18,7 @@ using VALNEVIK.Huxley.Utilities.Win32;
 
 namespace VALNEVIK.Huxley.UI.Framework.Utilities
 {
+    using EventArgs = System.EventArgs;
     /// <summary>
     /// Modal prompt shown when a local help file is missing. It offers to switch to online help,
     /// with an option to save that choice, and links to the PDF user guide.

@@ -8,6 +8,7 @@ using VALNEVIK.Huxley.VersionIndependent.Utilities.Helpers;
 
 namespace VALNEVIK.Huxley.UI.Framework.Utilities
 {
+    using Exception = System.Exception;
 	public static class HoverHelpManager
 	{
 		private static bool _showHoverHelp = true;

@@ -11,6 +11,7 @@ using Path = System.IO.Path;
 
 namespace VALNEVIK.Huxley.UI.Framework.Utilities
 {
+    using Exception = System.Exception;
     public class MyLocalLibraryPathHelper : IMyLocalLibraryPathHelper
     {
         private static readonly ILogger Logger = LogManager.GetCurrentClassLogger();

@@ -8,6 +8,7 @@ using VALNEVIK.Huxley.Utilities;
 
 namespace VALNEVIK.Huxley.UI.Framework.Utilities
 {
+    using Exception = System.Exception;
     /// <summary>
     /// Decides where payroll help is offered and builds and opens the help URL. The state is
     /// static, so one RegisterContext affects every instance.

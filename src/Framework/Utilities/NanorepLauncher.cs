@@ -8,6 +8,7 @@ using VALNEVIK.Huxley.VersionIndependent.Utilities.Logging;
 
 namespace VALNEVIK.Huxley.UI.Framework.Utilities
 {
+    using Exception = System.Exception;
     /// <summary>
     /// Opens the in-product help widget in its own application domain, falling back to a plain form
     /// in this domain if the domain cannot be created.

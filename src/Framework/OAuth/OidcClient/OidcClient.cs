@@ -15,6 +15,7 @@ using BrowserOptions = VALNEVIK.Huxley.UI.Framework.OAuth.OidcClient.Browser.Bro
 
 namespace VALNEVIK.Huxley.UI.Framework.OAuth.OidcClient
 {
+    using Exception = System.Exception;
     /// <summary>
     /// Runs the authorization code flow with a proof key against the authority's discovery
     /// document, and also refreshes tokens and ends the provider session.

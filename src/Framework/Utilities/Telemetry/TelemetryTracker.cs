@@ -11,6 +11,7 @@ using VALNEVIK.Huxley.UI.Framework.Utilities.Telemetry.TrackableMetrics;
 
 namespace VALNEVIK.Huxley.UI.Framework.Utilities.Telemetry
 {
+    using Exception = System.Exception;
     /// <summary>
     /// Sends usage events to the analytics service. Every public method returns without doing
     /// anything when telemetry is disabled, so callers need no check of their own.
