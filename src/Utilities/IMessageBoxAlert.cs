@@ -138,6 +138,7 @@ namespace VALNEVIK.Huxley.UI.Utilities
         Information = 0,
         Error = 1,
         Question = 2,
+        Warning = 3,
     }
 
     /// <summary>

@@ -403,8 +403,8 @@ namespace VALNEVIK.Huxley.UI.Utilities
         }
 
         /// <summary>
-        /// The caption rule is the same as GetCaptionText. Only the layouts listed here configure
-        /// buttons, and link tags in the message are not processed on this path.
+        /// The caption rule is the same as GetCaptionText. Link tags in the message are not
+        /// processed on this path.
         /// </summary>
         private static void SetMessageBoxParams(MessageBoxAlertType alertType, string message, string titleCaption, MessageBoxAlertButtons alertButtons, string leftText, string centerText, string rightText, MessageBoxAlert mba)
         {
@@ -446,6 +446,17 @@ namespace VALNEVIK.Huxley.UI.Utilities
                 case MessageBoxAlertButtons.CancelTellMeMore:
                 {
                     mba.SetupCancelTellMeMore(centerText, leftText);
+                    break;
+                }
+                case MessageBoxAlertButtons.EraseCancel:
+                {
+                    mba.SetupTwoButtonsAcceptLeft(leftText, rightText, DialogResult.OK, DialogResult.Cancel);
+                    mba.btnRight.TabIndex = 0;
+                    break;
+                }
+                case MessageBoxAlertButtons.RetryCancel:
+                {
+                    mba.SetupTwoButtonsAcceptLeft(leftText, rightText, DialogResult.Retry, DialogResult.Cancel);
                     break;
                 }
             }

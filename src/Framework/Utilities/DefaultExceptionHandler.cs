@@ -63,7 +63,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities
                 message = Languages.SingleTouchPayrollServiceError_Message;
             }
 
-            _messageBoxAlert.Show(MessageBoxAlertType.Warning, title, MessageBoxAlertButtons.Ok, string.Empty, Languages.ButtonTextGotIt, string.Empty, message, linkTextID, linkTextLength, Constants.SingleTouchPayroll_SendPayEvent_ReportLater_LearnHow_Website);
+            _messageBoxAlert.Show(MessageBoxAlertType.Warning, title, MessageBoxAlertButtons.OK, string.Empty, Languages.ButtonTextGotIt, string.Empty, message, linkTextID, linkTextLength, Constants.SingleTouchPayroll_SendPayEvent_ReportLater_LearnHow_Website);
         }
 
         /// <summary>
@@ -102,7 +102,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities
             _messageBoxAlert.Show(MessageBoxAlertType.Warning,
                 message,
                 title,
-                MessageBoxAlertButtons.Ok);
+                MessageBoxAlertButtons.OK);
         }
 
         /// <summary>
@@ -119,7 +119,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities
                 var title = Languages.No_Internet_Connection;
                 var message = string.Format(Languages.Enum_ExceptionCodes_LiveServicesConnectionError, supportNumber);
 
-                _messageBoxAlert.Show(MessageBoxAlertType.Warning, message, title, MessageBoxAlertButtons.Ok, null, Languages.MessageBoxAlert_Close, null, null, new List<Action>() { () => Process.Start(supportUrl) });
+                _messageBoxAlert.Show(MessageBoxAlertType.Warning, message, title, MessageBoxAlertButtons.OK, null, Languages.MessageBoxAlert_Close, null, null, new List<Action>() { () => Process.Start(supportUrl) });
 
                 return;
             }
@@ -151,7 +151,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities
                     title = Languages.No_Internet_Connection;
                     message = string.Format(Languages.Enum_ExceptionCodes_LiveServicesConnectionError, supportNumber);
 
-                    _messageBoxAlert.Show(MessageBoxAlertType.Warning, message, title, MessageBoxAlertButtons.Ok, null, Languages.MessageBoxAlert_Close, null, null, new List<Action>() {() => Process.Start(supportUrl)});
+                    _messageBoxAlert.Show(MessageBoxAlertType.Warning, message, title, MessageBoxAlertButtons.OK, null, Languages.MessageBoxAlert_Close, null, null, new List<Action>() {() => Process.Start(supportUrl)});
                     return;
                 case ExceptionCodes.MSuperExceededPaymentLimitError:
                     title = Languages.MSuperServiceExceededPaymentLimit_Title;
@@ -159,7 +159,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities
 
                     // The link covers 26 characters onward for 50 characters of the link message
                     // and points at the payment update help page.
-                    _messageBoxAlert.Show(MessageBoxAlertType.Warning, message, title, MessageBoxAlertButtons.Ok, null, Languages.OKButtonText, null,
+                    _messageBoxAlert.Show(MessageBoxAlertType.Warning, message, title, MessageBoxAlertButtons.OK, null, Languages.OKButtonText, null,
                         Languages.MSuperServiceExceededPaymentLimit_LinkMessage, 26, 50, "paysuper_update.htm");
                     return;
                 case ExceptionCodes.MSuperNotAuthoriserError:
@@ -243,7 +243,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities
                     title = Languages.BaseViewContainer_DefaultMPoweredServicesException_Title;
                     break;
             }
-            _messageBoxAlert.Show(MessageBoxAlertType.Warning, message, title, MessageBoxAlertButtons.Ok);
+            _messageBoxAlert.Show(MessageBoxAlertType.Warning, message, title, MessageBoxAlertButtons.OK);
         }
 
         /// <summary>

@@ -1,3 +1,4 @@
+using IdentityModel;
 using IdentityModel.Client;
 using VALNEVIK.Huxley.UI.Framework.OAuth.OidcClient.Browser;
 using VALNEVIK.Huxley.VersionIndependent.Utilities.Logging;

@@ -1,5 +1,3 @@
-using AR.Common.RestApi.Model.Exceptions;
-
 namespace VALNEVIK.Huxley.UI.Framework.Utilities.EventPublisher
 {
     /// <summary>

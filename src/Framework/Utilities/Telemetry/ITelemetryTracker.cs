@@ -76,6 +76,15 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities.Telemetry
         void TrackCloseApplication();
 
         #endregion
+
+        #region Sign-in
+
+        /// <summary>
+        /// Records a stage of the sign-in recovery that follows a failed token refresh.
+        /// </summary>
+        void TrackRefreshTokenRecovery(string recoveryStage, System.Guid? myUserId, System.Guid? companyFileId);
+
+        #endregion
     }
 
     /// <summary>

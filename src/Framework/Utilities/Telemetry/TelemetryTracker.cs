@@ -12,6 +12,7 @@ using VALNEVIK.Huxley.UI.Framework.Utilities.Telemetry.TrackableMetrics;
 namespace VALNEVIK.Huxley.UI.Framework.Utilities.Telemetry
 {
     using Exception = System.Exception;
+    using Attributes = VALNEVIK.Hubble.SDK.Models.Attributes;
     /// <summary>
     /// Sends usage events to the analytics service. Every public method returns without doing
     /// anything when telemetry is disabled, so callers need no check of their own.
@@ -46,8 +47,6 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities.Telemetry
         {
             _hubbleService = hubbleService;
             _isTelemetryEnabled = isTelemetryEnabled;
-            // An empty string is kept later, because the ?? in GetHubbleService only replaces
-            // null.
             _clientId = clientId;
         }
 
@@ -78,9 +77,8 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities.Telemetry
             var hubbleAppId = Settings.Default.HubbleAppId ?? string.Empty;
             var hubbleApiDeveloperKey = Settings.Default.HubbleApiDeveloperKey ?? string.Empty;
             var hubbleEnvironmentId = Settings.Default.HubbleEnvironmentId ?? string.Empty;
-            // A unique id is generated only when no client id was set. This is the case with the
-            // public constructor, which leaves the static field at its default of null.
-            _clientId = _clientId ?? TrackingPropertyFactory.MakeUniqueId();
+            // A unique id is generated only when no client id was set (null or empty).
+            _clientId = string.IsNullOrEmpty(_clientId) ? TrackingPropertyFactory.MakeUniqueId() : _clientId;
             var config = new HubbleConfiguration(hubbleAppId, hubbleApiDeveloperKey, hubbleEnvironmentId, _fileVersion, _huxleyVersion, _clientId);
             // An injected factory takes precedence. Only without one is a factory built from the
             // configuration above.
@@ -373,6 +371,25 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities.Telemetry
             var hubbleService = GetHubbleService();
             var closeAppFtr = new TrackableFeature(TrackableMetricFeature.Startup, TrackableMetricReference.Exit);
             hubbleService.Track(closeAppFtr);
+        }
+
+        /// <summary>
+        /// The stage (e.g. "RefreshRecoveryEntered") is the event name, filed under Startup.
+        /// </summary>
+        public void TrackRefreshTokenRecovery(string recoveryStage, Guid? myUserId, Guid? companyFileId)
+        {
+            if (!_isTelemetryEnabled)
+            {
+                return;
+            }
+
+            var parameters = new TrackableMetricsCollection();
+            parameters.Add(TrackableMetricKey.MyDotUserId, myUserId?.ToString());
+            parameters.Add(TrackableMetricKey.Cfid, companyFileId?.ToString());
+            var featureReference = new Trackable(TrackableMetricFeature.Startup, recoveryStage, parameters.Collection.ToArray());
+
+            var hubbleService = GetHubbleService();
+            hubbleService.Track(featureReference);
         }
     }
 }

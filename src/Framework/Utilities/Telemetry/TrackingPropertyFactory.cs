@@ -36,7 +36,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities.Telemetry
         private static string GetRegistryMachineGUID(RegistryView cpu) {
             var wrapper = new RegistryKeyWrapper(RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, cpu));
             var registryKeyWrapper = wrapper.OpenSubKey(@"SOFTWARE\Microsoft\Cryptography");
-            var machineGuid = registryKeyWrapper.GetValue("MachineGuid", string.Empty);
+            var machineGuid = registryKeyWrapper?.GetValue("MachineGuid", string.Empty);
             return machineGuid;
         }
     }

@@ -1,6 +1,4 @@
 using System.Windows.Media;
-using Microsoft.Extensions.DependencyInjection;
-using VALNEVIK.Huxley.UI.Framework.Services;
 
 namespace VALNEVIK.Huxley.UI.Framework.Utilities.XMessageBox
 {

@@ -1,6 +1,5 @@
 using System;
 using VALNEVIK.Huxley.UI.Resources;
-using VALNEVIK.Huxley.UI.Resources.Properties;
 
 namespace VALNEVIK.Huxley.UI.Framework.Utilities.XMessageBox
 {

@@ -1,0 +1,12 @@
+namespace VALNEVIK.Huxley.API.Entities.Notification
+{
+    public enum EmailResourceType
+    {
+        None
+    }
+
+    public interface IAttachmentContent
+    {
+        string ContentLocation { get; }
+    }
+}

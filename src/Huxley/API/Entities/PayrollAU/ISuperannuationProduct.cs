@@ -1,0 +1,10 @@
+namespace VALNEVIK.Huxley.API.Entities.PayrollAU
+{
+    public interface ISuperannuationProduct
+    {
+    }
+
+    public interface IElectronicServiceAddress
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace VALNEVIK.Huxley.Utilities.FileSystem
+{
+    public interface IFileSystem
+    {
+        bool Exist(string path);
+    }
+}

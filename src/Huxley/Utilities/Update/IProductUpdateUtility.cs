@@ -1,0 +1,7 @@
+namespace VALNEVIK.Huxley.Utilities.Update
+{
+    public interface IProductUpdateUtility
+    {
+        bool CheckForUpdates();
+    }
+}
