@@ -2,6 +2,7 @@ using System;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Web;
+using AR.Common.oAuth;
 using VALNEVIK.Huxley.API.Configuration;
 using VALNEVIK.Huxley.UI.Framework.Utilities;
 using VALNEVIK.Huxley.UI.Framework.Utilities.Telemetry;

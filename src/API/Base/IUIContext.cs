@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
 using VALNEVIK.Huxley.API.Configuration;
+using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.UI.API.Enums;
+using VALNEVIK.Huxley.Utilities.OAuth;
 
 namespace VALNEVIK.Huxley.UI.API.Base
 {
@@ -11,7 +13,7 @@ namespace VALNEVIK.Huxley.UI.API.Base
     /// Per-screen or per-file context handed in by the program: services, rule and lookup caches,
     /// user, licence, configuration and feature flags.
     /// </summary>
-    public interface IUIContext
+    public interface IUIContext : IServiceCreator
     {
         object CreateService(Type serviceType, bool newInstance);
         T CreateService<T>(bool newInstance);
@@ -40,6 +42,7 @@ namespace VALNEVIK.Huxley.UI.API.Base
         void RefreshCache(params SetType[] setTypes);
         void ClearCache(SetType setType);
         void ResetCachedObjects(SetType setType);
+        void SetOAuthResult(OAuthResource resource, ITokenInfo result);
     }
 
     /// <summary>Program settings read by the library.</summary>

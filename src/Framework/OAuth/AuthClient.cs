@@ -11,28 +11,18 @@ using System.Windows.Forms;
 using AR.Common.oAuth;
 using IdentityModel.Client;
 using VALNEVIK.Huxley.API;
-using VALNEVIK.Huxley.API.Helper;
-using VALNEVIK.Huxley.Constants;
-using VALNEVIK.Huxley.Gateway.API;
 using VALNEVIK.Huxley.Gateway.Client;
-using VALNEVIK.Huxley.Gateway.DTO.Head;
 using VALNEVIK.Huxley.Library.API;
 using VALNEVIK.Huxley.UI.API.Base;
 using VALNEVIK.Huxley.UI.Framework.OAuth.OidcClient;
 using VALNEVIK.Huxley.UI.Framework.Utilities;
-using VALNEVIK.Huxley.UI.Framework.Utilities.ControlAndConstants;
-using VALNEVIK.Huxley.UI.Framework.Utilities.ContextHelper;
 using VALNEVIK.Huxley.UI.Framework.Utilities.EventPublisher;
-using VALNEVIK.Huxley.UI.Framework.Utilities.Helpers;
 using VALNEVIK.Huxley.UI.Framework.Utilities.Telemetry;
 using VALNEVIK.Huxley.UI.Framework.Utilities.XMessageBox;
 using VALNEVIK.Huxley.UI.Resources;
 using VALNEVIK.Huxley.Utilities;
 using VALNEVIK.Huxley.Utilities.OAuth;
-using VALNEVIK.Huxley.Utilities.ServiceContext;
-using VALNEVIK.Huxley.VersionIndependent.Utilities.Common;
 using VALNEVIK.Huxley.VersionIndependent.Utilities.Logging;
-using Environment = VALNEVIK.Huxley.Utilities.Environment;
 
 namespace VALNEVIK.Huxley.UI.Framework.OAuth
 {
@@ -53,6 +43,10 @@ namespace VALNEVIK.Huxley.UI.Framework.OAuth
         private const string LastSuccessfulLoginUsernameCacheKey = "LastSuccessfulLoginUsername";
         private const string LastSuccessfulLoginSubjectCacheKey = "LastSuccessfulLoginSubject";
         private static readonly object Lock = new object();
+        // Entries stay until removed: a token evicted under memory pressure would send the user
+        // into recovery.
+        private static readonly System.Runtime.Caching.CacheItemPolicy KeepPolicy =
+            new System.Runtime.Caching.CacheItemPolicy { Priority = System.Runtime.Caching.CacheItemPriority.NotRemovable };
 
         private readonly OidcClient.OidcClient _client;
         private readonly System.Runtime.Caching.MemoryCache _cache;
@@ -223,7 +217,7 @@ namespace VALNEVIK.Huxley.UI.Framework.OAuth
                     cachedToken.AccessTokenExpiration = result.AccessTokenExpiration;
                     // The updated entry is written back so that later calls see the new expiry and
                     // do not refresh again.
-                    _cache.Set(TokenCacheKey, cachedToken);
+                    _cache.Set(TokenCacheKey, cachedToken, KeepPolicy);
                     _logger.Information("Auth: Token refresh succeeded. ExpiresAtUtc={0:O}",
                         cachedToken.AccessTokenExpiration.UtcDateTime);
 
@@ -398,7 +392,7 @@ namespace VALNEVIK.Huxley.UI.Framework.OAuth
                 return null;
             }
 
-            _cache.Set(TokenCacheKey, cachedTokenData);
+            _cache.Set(TokenCacheKey, cachedTokenData, KeepPolicy);
             // A successful login lifts the recovery abort. From then on, queued GetTokenInfo calls
             // are allowed through even while a file is open.
             _recoveryCloseRequested = false;
@@ -587,12 +581,12 @@ namespace VALNEVIK.Huxley.UI.Framework.OAuth
         {
             if (!string.IsNullOrWhiteSpace(username))
             {
-                _cache.Set(LastSuccessfulLoginUsernameCacheKey, username);
+                _cache.Set(LastSuccessfulLoginUsernameCacheKey, username, KeepPolicy);
             }
 
             if (!string.IsNullOrWhiteSpace(subject))
             {
-                _cache.Set(LastSuccessfulLoginSubjectCacheKey, subject);
+                _cache.Set(LastSuccessfulLoginSubjectCacheKey, subject, KeepPolicy);
             }
         }
 
