@@ -84,7 +84,8 @@ namespace VALNEVIK.Huxley.UI.Framework.OAuth
                 Authority = $"https://{configuration.Authority}",
                 ClientId = configuration.ClientId,
                 RedirectUri = configuration.RedirectUri.ToString(),
-                Scope = string.Join(" ", "offline_access", "CompanyFile", "user_impersonation"),
+                Scope = configuration.Scope,
+                ClientSecret = configuration.ClientSecret,
                 Browser = new SystemBrowser(configuration.Resources)
             };
 
@@ -215,6 +216,8 @@ namespace VALNEVIK.Huxley.UI.Framework.OAuth
                         cachedToken.RefreshToken = result.RefreshToken;
                     }
                     cachedToken.AccessTokenExpiration = result.AccessTokenExpiration;
+                    // A renewed id_token replaces the old one, so EndSession sends a current hint.
+                    cachedToken.IdentityToken = result.IdentityToken ?? cachedToken.IdentityToken;
                     // The updated entry is written back so that later calls see the new expiry and
                     // do not refresh again.
                     _cache.Set(TokenCacheKey, cachedToken, KeepPolicy);
@@ -251,11 +254,11 @@ namespace VALNEVIK.Huxley.UI.Framework.OAuth
                 lastResult = AsyncHelpers.RunSync(() => _client.RefreshTokenAsync(refreshToken));
 
                 // A result counts as success only when it is non-null, IsError is false, and Error
-                // is blank. All three are checked because any one of them alone can indicate
-                // failure.
+                // is null, as GetTokenInfo requires. All three are checked because any one of them
+                // alone can indicate failure.
                 if (lastResult != null &&
                     !lastResult.IsError &&
-                    string.IsNullOrWhiteSpace(lastResult.Error))
+                    lastResult.Error == null)
                 {
                     return lastResult;
                 }

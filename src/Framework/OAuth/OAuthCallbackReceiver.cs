@@ -55,7 +55,7 @@ namespace VALNEVIK.Huxley.UI.Framework.OAuth
         private const uint MSGFLT_ALLOW = 1;
 
         [DllImport("user32.dll", CharSet = CharSet.Unicode)]
-        private static extern IntPtr FindWindow(string lpClassName, string lpWindowName);
+        private static extern IntPtr FindWindowEx(IntPtr hwndParent, IntPtr hwndChildAfter, string lpszClass, string lpszWindow);
 
         [DllImport("user32.dll", CharSet = CharSet.Unicode)]
         private static extern IntPtr SendMessage(IntPtr hWnd, int Msg, IntPtr wParam, IntPtr lParam);
@@ -103,7 +103,8 @@ namespace VALNEVIK.Huxley.UI.Framework.OAuth
         public static IntPtr FindCallbackWindow(int processId)
         {
             var windowTitle = $"{OAuthCallbackWindowTitlePrefix}{processId}";
-            return FindWindow(null, windowTitle);
+            // FindWindow sees top-level windows only; a message-only window is found under HWND_MESSAGE.
+            return FindWindowEx((IntPtr)HWND_MESSAGE, IntPtr.Zero, null, windowTitle);
         }
 
         public static bool SendCallbackMessage(IntPtr targetHwnd, string callbackUrl)

@@ -113,7 +113,7 @@ namespace VALNEVIK.Huxley.UI.Framework.OAuth
                 return new BrowserResult
                 {
                     ResultType = BrowserResultType.Success,
-                    Response = callbackUrl
+                    Response = RestoreOriginalState(callbackUrl, options.StartUrl, currentProcessId)
                 };
             }
             catch (OperationCanceledException)
@@ -225,6 +225,25 @@ namespace VALNEVIK.Huxley.UI.Framework.OAuth
         {
             var stateData = $"{{\"original\":\"{originalState ?? ""}\",\"pid\":{processId}}}";
             return Convert.ToBase64String(Encoding.UTF8.GetBytes(stateData));
+        }
+
+        /// <summary>
+        /// The provider hands back the state that carries the process ID; the original state is put
+        /// back in its place so that the client can match it against the state it sent.
+        /// </summary>
+        private string RestoreOriginalState(string callbackUrl, string startUrl, int processId)
+        {
+            var originalState = HttpUtility.ParseQueryString(new UriBuilder(startUrl).Query)["state"];
+            var uriBuilder = new UriBuilder(callbackUrl);
+            var query = HttpUtility.ParseQueryString(uriBuilder.Query);
+            if (query["state"] != EmbedProcessIdInState(originalState, processId))
+            {
+                return callbackUrl;
+            }
+
+            query["state"] = originalState;
+            uriBuilder.Query = query.ToString();
+            return uriBuilder.ToString();
         }
 
         protected virtual string GetLastLoginEmail()

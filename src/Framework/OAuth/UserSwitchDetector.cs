@@ -53,7 +53,7 @@ namespace VALNEVIK.Huxley.UI.Framework.OAuth
 
                         int result = SendCompareUserMessage(targetWindow, newUsername);
                         process.Dispose();
-                        if (result == 1) // different user
+                        if (result == UserSwitchConstants.UserCompareResultDifferentUser)
                         {
                             return true;
                         }
@@ -153,7 +153,7 @@ namespace VALNEVIK.Huxley.UI.Framework.OAuth
 
         private int SendCompareUserMessage(IntPtr targetWindowHandle, string username)
         {
-            var message = "COMPARE_USER:" + username;
+            var message = UserSwitchConstants.CommandCompareUser + username;
             byte[] buffer = Encoding.Default.GetBytes(message + "\0");
             var pBuffer = Marshal.AllocHGlobal(buffer.Length);
             try
