@@ -5,7 +5,6 @@ using System.Windows.Threading;
 
 namespace VALNEVIK.Huxley.UI.Framework
 {
-    using Exception = System.Exception;
     public class STABackgroundWorker : ISTABackgroundWorker, IDisposable
     {
         public Thread DispatcherThread { get; private set; }
@@ -49,7 +48,7 @@ namespace VALNEVIK.Huxley.UI.Framework
                 {
                     tcs.SetResult(workToDo());
                 }
-                catch (Exception ex)
+                catch (System.Exception ex)
                 {
                     // Faulting the task makes Result throw an AggregateException wrapping this
                     // exception.
@@ -71,7 +70,7 @@ namespace VALNEVIK.Huxley.UI.Framework
                 {
                     // Rethrows the original exception so callers see the real type rather than
                     // AggregateException.
-                    throw ex.InnerException;
+                    System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(ex.InnerException).Throw();
                 }
                 throw;
             }

@@ -4,7 +4,6 @@ using VALNEVIK.Huxley.Utilities.Encryption;
 
 namespace VALNEVIK.Huxley.UI.Framework
 {
-    using Exception = System.Exception;
     /// <summary>
     /// Stores credentials as three positional items: [0] remember-me flag, [1] user name, [2]
     /// protected password bytes.
@@ -47,7 +46,7 @@ namespace VALNEVIK.Huxley.UI.Framework
                 // empty rather than an exception.
                 _password = UserBasedEncryption.Unprotect((byte[]) Items[2]);
             }
-            catch (Exception)
+            catch (System.Exception)
             {
                 _password = "";
             }

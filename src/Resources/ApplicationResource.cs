@@ -2,6 +2,7 @@ namespace VALNEVIK.Huxley.UI.Resources
 {
     using System.ComponentModel;
     using System.Drawing;
+    using System.Globalization;
     using System.Reflection;
     using System.Resources;
 
@@ -44,12 +45,21 @@ namespace VALNEVIK.Huxley.UI.Resources
             return new NamedResourceManager(RootNamespace + resourceName, typeof(ApplicationResource).Assembly) { IgnoreCase = ignoreCase };
         }
 
+        /// <summary>
+        /// A designer resource manager over a resource set named by its manifest name.
+        /// </summary>
         private class NamedResourceManager : ComponentResourceManager
         {
+            private readonly ResourceManager _resourceManager;
+
             public NamedResourceManager(string baseName, Assembly assembly)
             {
-                BaseNameField = baseName;
-                MainAssembly = assembly;
+                _resourceManager = new ResourceManager(baseName, assembly);
+            }
+
+            protected override ResourceSet InternalGetResourceSet(CultureInfo culture, bool createIfNotExists, bool tryParents)
+            {
+                return _resourceManager.GetResourceSet(culture, createIfNotExists, tryParents);
             }
         }
     }

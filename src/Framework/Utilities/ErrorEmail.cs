@@ -10,6 +10,10 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities
     {
         private Exception.GeneralException _generalException;
 
+        public ErrorEmail()
+        {
+        }
+
         public ErrorEmail(Exception.GeneralException _generalException)
         {
             this._generalException = _generalException;

@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Security.AccessControl;
 using System.Security.Principal;
-using VALNEVIK.Huxley.UI.Resources.Utilities;
 using VALNEVIK.Huxley.Utilities.WinRegistry;
 using VALNEVIK.Huxley.Utilities.FileSystem;
 using VALNEVIK.Huxley.VersionIndependent.Utilities.Logging;

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using Microsoft.Win32;
 using VALNEVIK.Hubble.SDK.Services;
 using VALNEVIK.Huxley.UI.Framework.Utilities.EventPublisher;
@@ -12,11 +13,16 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Telemetry
 {
     public class TelemetryTrackerTests
     {
+        // The internal constructor that takes the service, called through reflection: Mono aborts when it
+        // checks InternalsVisibleTo, because it cannot load the WPF assembly of AssemblyInfo's ThemeInfo.
+        private static TelemetryTracker Tracker(IHubbleService service, bool isTelemetryEnabled) =>
+            (TelemetryTracker)Activator.CreateInstance(typeof(TelemetryTracker), BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { service, isTelemetryEnabled, "" }, null);
+
         [Fact]
         public void TrackHelpLaunch_SendsTheHelpMetricsUnderStartup()
         {
             var service = new HubbleService(null);
-            new TelemetryTracker(service, true).TrackHelpLaunch("screen1", "Button", "Sales", "Edge", "120");
+            Tracker(service, true).TrackHelpLaunch("screen1", "Button", "Sales", "Edge", "120");
 
             Assert.Equal(new[] { "Track Startup/Help CONTROL_TYPE=Button, PARENT_TEXT=Sales, HELP_SCREEN_ID=screen1, DEFAULT_BROWSER=Edge, DEFAULT_BROWSER_VERSION=120" }, service.Records);
         }
@@ -25,7 +31,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Telemetry
         public void SetCompanyFileAttributes_SendsAttributesWithTheFixedProductFamily()
         {
             var service = new HubbleService(null);
-            new TelemetryTracker(service, true).SetCompanyFileAttributes("cf1", "Online", "AU", "Plus", "hash", "s1");
+            Tracker(service, true).SetCompanyFileAttributes("cf1", "Online", "AU", "Plus", "hash", "s1");
 
             Assert.Equal(new[] { "SetAttributes CFID=cf1, CF_TYPE=Online, REGION=AU, PRODUCT=Plus, PRODUCT_FAMILY=AccountRight, SERIAL_NUMBER=hash, COMPANY_FILE_SESSION_ID=s1" }, service.Records);
         }
@@ -34,7 +40,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Telemetry
         public void DisabledTracker_SendsNothing()
         {
             var service = new HubbleService(null);
-            var tracker = new TelemetryTracker(service, false);
+            var tracker = Tracker(service, false);
             tracker.TrackStartupLaunch();
             tracker.SetIdentityToken("token");
             tracker.TraceReportGeneration("Sales", "Menu", true, 2, "Generate");
@@ -45,7 +51,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Telemetry
         [Fact]
         public void PublicTracker_SendsTheHashedMachineAndUserId_EvenAfterAnInjectedTracker()
         {
-            new TelemetryTracker(new HubbleService(null), true);
+            Tracker(new HubbleService(null), true);
             var machineGuid = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64)
                 .OpenSubKey(@"SOFTWARE\Microsoft\Cryptography")?.GetValue("MachineGuid", "");
             var expected = CryptographyHelper.GenerateSHA256HashedTextAsHexadecimal(machineGuid + "-" + Environment.UserName);

@@ -1,6 +1,4 @@
 using VALNEVIK.Huxley.Utilities;
-using VALNEVIK.Huxley.Utilities.Extensions;
-using VALNEVIK.Huxley.VersionIndependent.Utilities.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data.Common;
 using System.Globalization;
 using System.IO;
-using VALNEVIK.Huxley.VersionIndependent.Utilities.Extensions;
 using VALNEVIK.Huxley.VersionIndependent.Utilities.Logging;
 
 namespace VALNEVIK.Huxley.UI.Framework.Utilities.FileMetadata

@@ -1,0 +1,8 @@
+namespace VALNEVIK.Huxley.UI.Framework.Utilities
+{
+    public enum ErrorEmailSendingResult
+    {
+        Send,
+        Cancel
+    }
+}
