@@ -25,7 +25,7 @@ namespace VALNEVIK.Huxley.UI.API.AutoUpdates
         /// <summary>
         /// Built from a default System.Version, so all four fields are zero.
         /// </summary>
-        public static HuxleyVersion Empty { get; } = new HuxleyVersion(new System.Version());
+        public static HuxleyVersion Empty { get; } = new HuxleyVersion(new System.Version(0, 0, 0, 0));
 
         /// <summary>
         /// Creates a deconstructed version so that it can be compared against others.
@@ -50,24 +50,24 @@ namespace VALNEVIK.Huxley.UI.API.AutoUpdates
         /// <param name="other">The other version being compared against.</param>
         public VersionChangeType CompareVersion(HuxleyVersion other)
         {
-            if (Major > other.Major)
+            if (Major != other.Major)
             {
-                return VersionChangeType.Major;
+                return Major > other.Major ? VersionChangeType.Major : VersionChangeType.None;
             }
 
-            if (Minor > other.Minor)
+            if (Minor != other.Minor)
             {
-                return VersionChangeType.Minor;
+                return Minor > other.Minor ? VersionChangeType.Minor : VersionChangeType.None;
             }
 
-            if (Patch > other.Patch)
+            if (Patch != other.Patch)
             {
-                return VersionChangeType.Patch;
+                return Patch > other.Patch ? VersionChangeType.Patch : VersionChangeType.None;
             }
 
-            if (Build > other.Build)
+            if (Build != other.Build)
             {
-                return VersionChangeType.Build;
+                return Build > other.Build ? VersionChangeType.Build : VersionChangeType.None;
             }
 
             return VersionChangeType.None;

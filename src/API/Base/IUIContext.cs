@@ -84,6 +84,7 @@ namespace VALNEVIK.Huxley.UI.API.Base
     {
         int Id { get; }
         string UserName { get; }
+        IEnumerable<IUIUserRole> Roles { get; }
     }
 
     public interface IUIProductProfile

@@ -9,7 +9,7 @@ namespace VALNEVIK.Huxley.UI.API.Base
     public class UIPropertyMappingSummary
     {
         /// <summary>
-        /// Each of these values takes part in equality and in the hash code.
+        /// Each of these values but InternalMapping takes part in equality; MappedType not in the hash code.
         /// </summary>
         public UIPropertyMappingSummary(string propertyName, Type mappedType, int? mappedKey, bool internallyMapping)
         {
@@ -101,7 +101,7 @@ namespace VALNEVIK.Huxley.UI.API.Base
                     //e.g. UI.ActualObject is not subclassed by UI.Bidule
                     //However in the IUI.Object((UI.ActualObject)), MappedType = UI.Bidule, other.MappedType = UI.ActualObject
                     //This would pass only by checking based off other.MappedType.IsAssignableFrom, which is clearly not what we want.
-                    if (other.MappedType == this.MappedType || this.MappedType.IsAssignableFrom(other.MappedType))
+                    if (other.MappedType == this.MappedType || (this.MappedType != null && this.MappedType.IsAssignableFrom(other.MappedType)))
                     {
                         return true;
                     }
@@ -116,8 +116,8 @@ namespace VALNEVIK.Huxley.UI.API.Base
         public override int GetHashCode()
         {
             // A missing key is replaced with int.MinValue and padded to a fixed width before
-            // hashing.
-            return ((this.PropertyName ?? string.Empty) + (this.MappedType != null ? this.MappedType.ToString() : string.Empty) + this.MappedKey.GetValueOrDefault(int.MinValue).ToString().PadLeft(20)).GetHashCode();
+            // hashing. MappedType is left out: a subtype's summary equals its base type's.
+            return ((this.PropertyName ?? string.Empty) + this.MappedKey.GetValueOrDefault(int.MinValue).ToString().PadLeft(20)).GetHashCode();
         }
 
     }

@@ -49,9 +49,9 @@ namespace VALNEVIK.Huxley.UI.Framework.BusinessRules
             ObjectType = type;
             PropertyName = propertyName;
             RuleName = descriptor.RuleName;
-            // Copies tag as is and leaves IsNewValidationRule false even if the source descriptor
-            // had it true.
+            // The tag was already mapped when the source descriptor was built, so it is copied as is.
             RuleTag = descriptor.RuleTag;             
+            IsNewValidationRule = descriptor.IsNewValidationRule;
             Parameters = new List<RuleParameter>(descriptor.Parameters);
         }
     }

@@ -30,6 +30,7 @@ namespace VALNEVIK.Huxley.UI.Framework.BusinessRules
             UIObject = uiObject;
             PrimaryCode = 0;
             SecondaryCode = 0;
+            Parameters = new object[0];
             ScreenInError = MT.UIViewType.Default;
         }
 

@@ -247,7 +247,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Mapping
                 // mapped ICustomer when asked for ICard. Dictionary enumeration order decides
                 // between several candidates.
                 Type lookupType = kvp.Value;
-                Type[] interfaces = lookupType.GetInterfaces();
+                Type[] interfaces = lookupType != null ? lookupType.GetInterfaces() : Type.EmptyTypes;
 
                 if (interfaces.Contains(type)) // Found? 
                 {

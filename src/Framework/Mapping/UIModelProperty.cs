@@ -375,7 +375,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Mapping
                     // This ensures that we don't add a UI property that we haven't mapped. Previously the mapping type would default to
                     // the UI model type when it wasn't assigned. Simple mapping meant that a generated UI Property name  would match the property on a BO AND
                     // Other mapped "inherited"  types from the UI Model
-                    if (summaryList.Count() > 0)
+                    if (summaryList.Count() > 0 && !mapping.ContainsKey(item.Name))
                         mapping.Add(item.Name, summaryList.ToArray());
                 }
 

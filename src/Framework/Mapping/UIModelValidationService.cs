@@ -59,7 +59,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Mapping
 
                     // Try to create an instance of the UIModel type with the supplied context and validator
                     // IF we create an instance then we can use the abstract method GetObjectRules for uimodel lists rather than for validation
-                    if (FormatterServices.GetUninitializedObject(uiType) is IUIObject result)
+                    if (!uiType.IsAbstract && FormatterServices.GetUninitializedObject(uiType) is IUIObject result)
                     {
                         result.SetContext(context);
                         result.SetValidator(validator);

@@ -18,7 +18,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Mapping
 
         public bool IsUserInAnyRole(IUIUser user)
         {
-            return true;
+            return user.Roles.Any(role => ACLPermissionRequired.Contains(role.Role));
         }
 
         /// <summary>
@@ -68,7 +68,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Mapping
             {
                 // Reached only when the same controller type is mapped twice for one container, so
                 // a duplicate mapping fails loudly instead of replacing the first parameter.
-                throw new HuxleyUIException(UIExceptionCode.NoControllersDefinedForContainer);
+                throw new HuxleyUIException(UIExceptionCode.DuplicateControllerForContainerMapping);
             }
         }
 

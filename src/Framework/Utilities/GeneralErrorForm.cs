@@ -101,6 +101,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities
         public void SetController(IErrorHandlerController controller)
         {
             _controller = controller;
+            _controller.SendEmailOnClose = cbSendDetails.Checked;
         }
 
         private void lnkHelp_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)

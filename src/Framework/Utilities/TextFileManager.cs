@@ -1,5 +1,4 @@
 using System.IO;
-using VALNEVIK.Huxley.Presentation.Utility;
 using VALNEVIK.Huxley.UI.Framework.Exception;
 using VALNEVIK.Huxley.UI.Resources;
 using VALNEVIK.Huxley.Utilities.FileSystem;

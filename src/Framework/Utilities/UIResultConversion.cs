@@ -38,7 +38,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities
 				var wrappedType = UIModel.GetBusinessObjectTypeForUIModelType(type);
 
 				// Determine if this is a UIModelList<,>; if so - then use the first generic parameter rather that IUIModelList
-				if (wrappedType.IsClass)
+				if (wrappedType != null && wrappedType.IsClass)
 				{
 					// Finds the last implemented generic interface named IUIModelList`2, so the
 					// list's first generic argument becomes the type results are compared against.
@@ -75,7 +75,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities
 							    // To continue allowing validation to work, a third check is required for validation to work
 							    if (result.UIObject.GetType() != wrappedType 
                                     && result.UIObject.GetType() != mapping.MappedType
-                                    && !mapping.MappedType.IsAssignableFrom(result.UIObject.GetType()))
+                                    && mapping.MappedType?.IsAssignableFrom(result.UIObject.GetType()) != true)
                                     {
                                         continue;
                                     }

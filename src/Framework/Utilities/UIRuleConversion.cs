@@ -113,7 +113,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities
 	        var wrappedType = UIModel.GetBusinessObjectTypeForUIModelType(uiObjectType);
 
             // Determine if this is a UIModelList<,>; if so - then use the first generic parameter rather that IUIModelList
-            if (wrappedType.IsClass)
+            if (wrappedType != null && wrappedType.IsClass)
             {
                 var uiModelListInterface = wrappedType.GetInterfaces().Where(x => x.IsGenericType && x.IsInterface).LastOrDefault(x => x.GetGenericTypeDefinition().Name == "IUIModelList`2");
 
