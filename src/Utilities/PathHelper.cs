@@ -47,11 +47,10 @@ namespace VALNEVIK.Huxley.UI.Utilities
         /// <returns>If the path is UNC.</returns>
         public bool IsPathUnc(string path)
         {
-            // Throws UriFormatException for relative paths; only absolute paths and URIs are
-            // accepted.
-            Uri uri = new Uri(path);
+            // A path that is no absolute URI, such as "\data", is not UNC.
+            Uri uri;
             
-            return uri.IsUnc;
+            return Uri.TryCreate(path, UriKind.Absolute, out uri) && uri.IsUnc;
         }
 
         /// <summary>

@@ -74,7 +74,7 @@ namespace VALNEVIK.Huxley.UI.Utilities
                 popOut.StartPosition = (parentForm != null) ? FormStartPosition.CenterParent : FormStartPosition.CenterScreen;
                 
                 var response = (parentForm != null) ? popOut.ShowDialog(parentForm) : popOut.ShowDialog();
-//HMB
+                controller.PercentComplete -= popOut.HandlePercentCompleteChanged;
 
                 if (popOut._taskException != null)
                 {
@@ -121,7 +121,7 @@ namespace VALNEVIK.Huxley.UI.Utilities
                     // One hundredth of the presumed duration per step, so 99 ticks roughly cover
                     // it. For example, 30 seconds gives 300 ms per tick. The rounded interval is
                     // kept at least 1, because Timer rejects 0.
-                    _timer = new Timer() { Interval = Convert.ToInt32(_presumedDuration.Value.TotalMilliseconds/100.0)};
+                    _timer = new Timer() { Interval = Math.Max(1, Convert.ToInt32(_presumedDuration.Value.TotalMilliseconds/100.0))};
                     _timer.Tick += timer_Tick;
                 }
                 _timer.Start();

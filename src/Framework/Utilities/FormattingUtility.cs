@@ -169,7 +169,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities
 			}
 
 		    return string.Format("{0}{1}",
-		                         string.IsNullOrEmpty(serverName) || Constants.HuxleyServer_Name_Local.Equals(serverName)
+		                         string.IsNullOrEmpty(serverName) || Constants.HuxleyServer_Name_Local.Equals(serverName, StringComparison.OrdinalIgnoreCase)
 		                         	? Languages.Local_Server_Name
 		                         	: string.Format("[{0}]", serverName),
 		                         directory);

@@ -101,7 +101,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities
 
         public bool IsFileInLibrary(string filePath)
         {
-            return filePath.StartsWith(GetLocalLibraryRoot());
+            return filePath.StartsWith(GetLocalLibraryRoot() + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase);
         }
 
         public string GetRelativePath(string filePath)
