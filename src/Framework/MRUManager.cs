@@ -70,7 +70,7 @@ namespace VALNEVIK.Huxley.UI.Framework
                 && _myLocalLibraryPathHelper.IsFileInLibrary(newFilename))
             {
                 var relativeFilePath = _myLocalLibraryPathHelper.GetRelativePath(newFilename).TrimStart('\\');
-                // Builds a pattern such as "*\FOLDER\FILE" or "*\FILE". A leading backslash is
+                // Builds a pattern such as "*FOLDER\FILE" or "*\FILE". A leading backslash is
                 // added only when the relative path has no folder part. The pattern is used with
                 // EndsWith, so the "*" stays literal.
                 var mruPartialName = $"*{(relativeFilePath.IndexOf('\\') > 0 ? "" : "\\")}{relativeFilePath}".ToUpper();

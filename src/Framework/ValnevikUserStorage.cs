@@ -82,9 +82,11 @@ namespace VALNEVIK.Huxley.UI.Framework
         public bool RememberMe
         {
             get { return _rememberMe; }
-            // A change to RememberMe alone does not set _hasChanged, so Save skips it unless the
-            // name or password also changed.
-            set { _rememberMe = value; }
+            set
+            {
+                _hasChanged |= _rememberMe != value;
+                _rememberMe = value;
+            }
         }
 
         public string OriginalUserName

@@ -1,6 +1,7 @@
 namespace VALNEVIK.Huxley.UI.Utilities
 {
     using System;
+    using System.Globalization;
 
     /// <summary>
     /// Representation of conversion of amount number to words for report purposes.
@@ -22,7 +23,7 @@ namespace VALNEVIK.Huxley.UI.Utilities
             string words = string.Empty;
             // The format gives no thousands separators and always two decimals, rounding any extra
             // places, e.g. 1234.567 gives "1234.57".
-            string total = amount.ToString("###############################0.00");
+            string total = amount.ToString("###############################0.00", CultureInfo.InvariantCulture);
 
             try
             {

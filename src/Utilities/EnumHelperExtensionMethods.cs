@@ -55,7 +55,7 @@ namespace VALNEVIK.Huxley.UI.Utilities
         /// Always ensure that when retrieving an enum value, a default is returned. When IL code is obfuscated, this can yield results that you may not have tested for.
         /// e.g a null value being returned and causing a run-time error.
         /// </remarks>
-        public static string GetLocalisedText(this Enum val, IUIProductProfile profile)
+        public static string GetLocalisedText(this Enum val, IUIProductProfile profile = null)
         {
             // A null UI profile becomes a null business profile, so the lookup falls back to keys
             // with no product or region part.

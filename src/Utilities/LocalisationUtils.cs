@@ -27,7 +27,7 @@ namespace VALNEVIK.Huxley.UI.Utilities
         /// <param name="lookupText">The lookup text.</param>
         /// <param name="productProfile">The product profile.</param>
         /// <returns>A localised result string value for the lookupText key provided.</returns>
-        public static string GetLocalisedText(string lookupText, IUIProductProfile productProfile)
+        public static string GetLocalisedText(this string lookupText, IUIProductProfile productProfile)
         {
             return GetLocalisedText(lookupText, productProfile == null ? null : productProfile.BusinessObject, string.Empty);
         }
@@ -200,7 +200,7 @@ namespace VALNEVIK.Huxley.UI.Utilities
         /// <param name="original">The original list.</param>
         /// <param name="profile">The profile to localise from..</param>
         /// <returns>A list of localised objects.</returns>
-        public static object[] GetLocalisedParameterList(object[] original, IUIProductProfile profile)
+        public static object[] GetLocalisedParameterList(this object[] original, IUIProductProfile profile)
         {
             if (original == null) { return new object[] { }; }
 
@@ -234,7 +234,7 @@ namespace VALNEVIK.Huxley.UI.Utilities
         /// <param name="profile">The profile to localise from..</param>
         /// <param name="suffix">The suffix to use with the localised string.</param>
         /// <returns>A list of localised objects.</returns>
-        public static object[] GetLocalisedParameterList(object[] original, IUIProductProfile profile, string suffix)
+        public static object[] GetLocalisedParameterList(this object[] original, IUIProductProfile profile, string suffix)
         {
             if (original == null) { return new object[] { }; }
 

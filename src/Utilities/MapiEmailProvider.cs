@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using VALNEVIK.Huxley.API.Entities.Notification;
-using VALNEVIK.Huxley.Context.API.ContextCodes;
 using VALNEVIK.Huxley.UI.API;
 using VALNEVIK.Huxley.UI.API.Base;
 using Microsoft.Win32;

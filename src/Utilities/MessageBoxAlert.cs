@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using VALNEVIK.Huxley.UI.API.Utilities;
 using VALNEVIK.Huxley.Utilities;
 using VALNEVIK.Huxley.Utilities.Win32;
 

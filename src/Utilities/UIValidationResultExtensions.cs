@@ -145,7 +145,7 @@ namespace VALNEVIK.Huxley.UI.Utilities
                 var uiObject = (IUIObject)Activator.CreateInstance(modelType, new object[] { r.BusinessObject });
                 ((IUIContextInjector)uiObject).SetContext(context);
 
-                var props = UIModelProperty.GetUIModelPropertyNames(modelType, r.BusinessObject.GetType(), r.PropertyName);
+                var props = UIModelProperty.GetUIModelPropertyNames(modelType, r.BusinessObject.GetType(), r.PropertyName, null);
 
                 // When no UI property maps to the business property, the business property name is
                 // used as is.

@@ -41,10 +41,11 @@ namespace VALNEVIK.Huxley.UI.API.Base
     public interface IUIViewPresenter
     {
         IParentForm ParentForm { get; set; }
-        IUICompanyFile ActiveCompanyFile { get; set; }
+        IUICompanyFile ActiveCompanyFile { get; }
         IUIProductProfile ProductProfile { get; }
         void SetForcedCompanyLogout();
         void InvokeForceCompanyLogout();
+        void RemoveFromOpenedUIViews(UIViewType uiViewType, EntityInfo eInfo, IUICompanyFile companyDB);
     }
 
     public interface IWaitAnimation : IDisposable

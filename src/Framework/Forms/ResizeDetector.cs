@@ -64,20 +64,19 @@ namespace VALNEVIK.Huxley.UI.Framework.Forms
         }
 
         /// <summary>
-        /// All regions start at 0,0, so the cursor must be relative to the rectangle, and for the
-        /// right and bottom strips Rectangle X and Y should be 0. Example: width 100 with border 4
+        /// All regions start at 0,0, so the cursor must be relative to the rectangle. Example: width 100 with border 4
         /// gives a right strip covering x 96 to 99.
         /// </summary>
         private Rectangle Left => new Rectangle(0, 0, BorderSize, Rectangle.Height);
-        private Rectangle Right => new Rectangle(Rectangle.Right - BorderSize, 0, BorderSize, Rectangle.Height);
+        private Rectangle Right => new Rectangle(Rectangle.Width - BorderSize, 0, BorderSize, Rectangle.Height);
 
         private Rectangle Top => new Rectangle(0, 0, Rectangle.Width, BorderSize);
         private Rectangle TopLeft => new Rectangle(0, 0, BorderSize, BorderSize);
-        private Rectangle TopRight => new Rectangle(Rectangle.Right - BorderSize, 0, BorderSize, BorderSize);
+        private Rectangle TopRight => new Rectangle(Rectangle.Width - BorderSize, 0, BorderSize, BorderSize);
 
-        private Rectangle Bottom => new Rectangle(0, Rectangle.Bottom - BorderSize, Rectangle.Width, BorderSize);
-        private Rectangle BottomLeft => new Rectangle(0, Rectangle.Bottom - BorderSize, BorderSize, BorderSize);
-        private Rectangle BottomRight => new Rectangle(Rectangle.Right - BorderSize, Rectangle.Bottom - BorderSize, BorderSize, BorderSize);
+        private Rectangle Bottom => new Rectangle(0, Rectangle.Height - BorderSize, Rectangle.Width, BorderSize);
+        private Rectangle BottomLeft => new Rectangle(0, Rectangle.Height - BorderSize, BorderSize, BorderSize);
+        private Rectangle BottomRight => new Rectangle(Rectangle.Width - BorderSize, Rectangle.Height - BorderSize, BorderSize, BorderSize);
 
         /// <summary>
         /// HotSpot values representation as (IntPtr) constants in a native windows descriptive way.

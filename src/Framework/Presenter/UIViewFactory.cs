@@ -32,7 +32,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Presenter
         public object ShowUIView(IUIViewPresenter presenter, UIViewType viewType, EntityInfo eInfo,
                                  bool showDialog, IUIContext context, bool visible)
         {
-            return ShowUIView(presenter, viewType, eInfo, showDialog, context, false, null);
+            return ShowUIView(presenter, viewType, eInfo, showDialog, context, visible, null);
         }
 
         public object ShowUIView(IUIViewPresenter presenter, UIViewType viewType, EntityInfo eInfo,
@@ -277,7 +277,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Presenter
         public IViewForm CheckUIViewOpened(UIViewType viewType, EntityInfo entityInfo)
         {
             IViewForm returnValue = null;
-            UIViewMapping viewMapping = GetMapping(viewType, false);
+            UIViewMapping viewMapping = GetMapping(viewType, true);
             // A new record in Add mode never reuses an open screen unless its mapping sets
             // CheckInstanceForNew, so each Add opens a fresh window.
             if (entityInfo.Mode == EditMode.Add && viewMapping != null && viewMapping.CheckInstanceForNew == false)

@@ -148,15 +148,15 @@ namespace VALNEVIK.Huxley.UI.Framework.Presenter
 
         public void AddCompanyFile(IUICompanyFile companyFile)
         {
-            // The mapping is added before the file is made active. The setter finds the file by
-            // Id, so the order must stay this way.
-            _companyFileUIViewList.Add(new CompanyFileUIViewFactoryMapping(companyFile, new UIViewFactory(companyFile)));
-            ActiveCompanyFile = companyFile;
-
             if (companyFile == null)
             {
                 return;
             }
+
+            // The mapping is added before the file is made active. The setter finds the file by
+            // Id, so the order must stay this way.
+            _companyFileUIViewList.Add(new CompanyFileUIViewFactoryMapping(companyFile, new UIViewFactory(companyFile)));
+            ActiveCompanyFile = companyFile;
             DiagnosticLogger.WriteToDiagnosticsLog("Open CompanyFile", companyFile.Id);
         }
 
@@ -190,9 +190,9 @@ namespace VALNEVIK.Huxley.UI.Framework.Presenter
             {
                 companyFile.Cleanup();
             }
-            // The event fires again here even if the setter above already raised it when promoting
-            // a new file. With no files left, this is the only notification.
-            if (changed)
+            // The setter above already raised the event when it promoted a new file. With no files
+            // left, this is the only notification.
+            if (changed && ActiveCompanyFile == null)
             {
                 OnActiveCompanyFileChanged();
             }
@@ -226,7 +226,6 @@ namespace VALNEVIK.Huxley.UI.Framework.Presenter
 
         public void ShowUIView(UIViewType uiViewType, EntityInfo entityInfo)
         {
-            AddListeningFormsRefreshReference(uiViewType, ref entityInfo, null);
             ShowUIView(uiViewType, entityInfo, null);
         }
 
@@ -274,18 +273,18 @@ namespace VALNEVIK.Huxley.UI.Framework.Presenter
                     DiagnosticLogger.WriteLoadingForm(uiViewType);
 
                     IViewForm activeForm = GetActiveForm();
+                    UIViewType? excludeuitype = null;
                     if (activeForm != null)
                     {
                         activeForm.SetActiveControl();
-                        UIViewType? excludeuitype = null;
                         // When refresh methods are already supplied, the active form is left out
                         // of the listeners so it is not registered a second time.
-                        if (refreshMethod != null || entityInfo.RefreshMethods != null)
+                        if (refreshMethod != null || entityInfo.RefreshMethods.Count > 0)
                         {
                             excludeuitype = activeForm.UIViewType;
                         }
-                        AddListeningFormsRefreshReference(uiViewType, ref entityInfo, excludeuitype);
                     }
+                    AddListeningFormsRefreshReference(uiViewType, ref entityInfo, excludeuitype);
                     UIViewFactory factory = GetUIViewFactory(ActiveCompanyFile);
                     // If any visible modal form is open, the new view must also be shown modally,
                     // or it could not be used behind the modal.
@@ -754,7 +753,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Presenter
         {
             var factory = GetUIViewFactory(ActiveCompanyFile);
             var forms = new List<IViewForm>();
-            var openedUIViewInfos = factory.GetViewInfosOfType(uiViewType);
+            var openedUIViewInfos = factory.GetViewInfosOfType(uiViewType).ToList();
             openedUIViewInfos.ForEach(a => forms.Add(a.Form));
             return forms;
         }

@@ -30,7 +30,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities
 					// Each row is flushed on its own and its failures are swallowed, so one
 					// process that exits or denies access mid-scan loses only its row, not the
 					// whole log.
-					WriteLogLine(processInfoListener, string.Format("{0}, {1}, {2}, {3}, {4}, {5}, {6}, {7}, {8}, {9}, {10}, {11}, {12}, {13}",
+					WriteLogLine(processInfoListener, () => string.Format("{0}, {1}, {2}, {3}, {4}, {5}, {6}, {7}, {8}, {9}, {10}, {11}, {12}, {13}",
 						"ProcessInfo", DateTime.UtcNow, Thread.CurrentThread.ManagedThreadId,
 						processInfo.MachineName, processInfo.Id, processInfo.ProcessName, processInfo.MainWindowTitle,
 						processInfo.NonpagedSystemMemorySize64, processInfo.PagedMemorySize64,
@@ -43,11 +43,11 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities
 			}
 		}
 
-		private static void WriteLogLine(TextWriterTraceListener listener, String text)
+		private static void WriteLogLine(TextWriterTraceListener listener, Func<String> text)
 		{
 			try
 			{
-				listener.WriteLine(text);
+				listener.WriteLine(text());
 				listener.Flush();
 			}
 			catch

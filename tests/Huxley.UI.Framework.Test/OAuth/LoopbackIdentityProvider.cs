@@ -1,0 +1,102 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
+using System.Web;
+
+namespace VALNEVIK.Huxley.UI.Framework.Test.OAuth
+{
+    /// <summary>
+    /// An identity provider on 127.0.0.1 (free port): discovery, key set, and a token endpoint whose
+    /// answer the test decides.
+    /// </summary>
+    internal sealed class LoopbackIdentityProvider : IDisposable
+    {
+        private readonly HttpListener _listener = new HttpListener();
+
+        public LoopbackIdentityProvider()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            Port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            _listener.Prefixes.Add(Authority + "/");
+            _listener.Start();
+            Task.Run(Serve);
+        }
+
+        public int Port { get; }
+
+        public string Authority => "http://127.0.0.1:" + Port;
+
+        public List<NameValueCollection> TokenRequests { get; } = new List<NameValueCollection>();
+
+        /// <summary>Status code and JSON body for a token request.</summary>
+        public Func<NameValueCollection, Tuple<int, string>> TokenEndpoint { get; set; }
+
+        public static string Jwt(string claimsJson)
+        {
+            return Base64Url("{\"alg\":\"none\",\"typ\":\"JWT\"}") + "." + Base64Url(claimsJson) + ".";
+        }
+
+        private static string Base64Url(string text)
+        {
+            return Convert.ToBase64String(Encoding.UTF8.GetBytes(text)).TrimEnd('=').Replace('+', '-').Replace('/', '_');
+        }
+
+        private async Task Serve()
+        {
+            while (_listener.IsListening)
+            {
+                HttpListenerContext context;
+                try
+                {
+                    context = await _listener.GetContextAsync();
+                }
+                catch (System.Exception)
+                {
+                    return;
+                }
+
+                var answer = Tuple.Create(200, "{\"keys\":[]}");
+                var path = context.Request.Url.AbsolutePath;
+                if (path == "/.well-known/openid-configuration")
+                {
+                    answer = Tuple.Create(200, string.Format(
+                        "{{\"issuer\":\"{0}\",\"authorization_endpoint\":\"{0}/authorize\",\"token_endpoint\":\"{0}/token\"," +
+                        "\"end_session_endpoint\":\"{0}/logout\",\"jwks_uri\":\"{0}/jwks\"}}", Authority));
+                }
+                else if (path == "/token")
+                {
+                    var form = HttpUtility.ParseQueryString(new StreamReader(context.Request.InputStream).ReadToEnd());
+                    lock (TokenRequests)
+                    {
+                        TokenRequests.Add(form);
+                    }
+                    answer = TokenEndpoint(form);
+                }
+
+                var body = Encoding.UTF8.GetBytes(answer.Item2);
+                context.Response.StatusCode = answer.Item1;
+                if (answer.Item1 != 200)
+                {
+                    // An error status with an empty reason phrase, as some gateways send.
+                    context.Response.StatusDescription = string.Empty;
+                }
+                context.Response.ContentType = "application/json";
+                context.Response.ContentLength64 = body.Length;
+                context.Response.OutputStream.Write(body, 0, body.Length);
+                context.Response.Close();
+            }
+        }
+
+        public void Dispose()
+        {
+            _listener.Close();
+        }
+    }
+}
