@@ -82,7 +82,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Contracts
             Assert.True(UIViewTypeNotification.ViewListensForChange(typeof(Container), new UINotificationArgs { ViewType = UIViewType.SellingCreditNoteLine }));
             Assert.True(UIViewTypeNotification.ViewListensForChange(typeof(DerivedContainer), new UINotificationArgs { NotifiedType = typeof(Customer) }));
             Assert.False(UIViewTypeNotification.ViewListensForChange(typeof(Container), new UINotificationArgs { NotifiedType = typeof(Customer) }));
-            Assert.Equal(new[] { UIViewType.Employees }, UIViewTypeNotification.GetListeningFormsOnIndirectOpen(UIViewType.BuyingCreditNoteLine));
+            Assert.Equal(UIViewType.Employees, UIViewTypeNotification.GetListeningFormsOnIndirectOpen(UIViewType.BuyingCreditNoteLine).Single());
         }
 
         [Fact]

@@ -20,7 +20,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Network
         [Fact]
         public void LocatorPort_ComesFromTheRegistryElseTheDefault()
         {
-            var keyExisted = Registry.CurrentUser.OpenSubKey(ProductKey) != null;
+            var created = new[] { @"SOFTWARE\VALNEVIK", ProductKey }.FirstOrDefault(name => Registry.CurrentUser.OpenSubKey(name) == null);
             using (var key = Registry.CurrentUser.CreateSubKey(ProductKey))
             {
                 var saved = key.GetValue("ServerLocatorPort");
@@ -41,8 +41,8 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Network
                     ClientNetworkHelper.InjectWinRegistryHelper(null);
                 }
             }
-            if (!keyExisted)
-                Registry.CurrentUser.DeleteSubKeyTree(ProductKey);
+            if (created != null)
+                Registry.CurrentUser.DeleteSubKeyTree(created);
         }
 
         [Fact]

@@ -35,7 +35,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.OAuth
         }
 
         [Fact]
-        public void LoginAsync_ExchangesTheCodeWithItsProofKey_AndReadsTheIdToken()
+        public async Task LoginAsync_ExchangesTheCodeWithItsProofKey_AndReadsTheIdToken()
         {
             using (new TempAppData())
             using (var idp = new LoopbackIdentityProvider())
@@ -59,7 +59,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.OAuth
                         : Tuple.Create(400, "{\"error\":\"invalid_grant\"}");
                 };
 
-                var result = NewClient(idp, browser).LoginAsync(callback).Result;
+                var result = await NewClient(idp, browser).LoginAsync(callback);
 
                 Assert.False(result.IsError, result.Error);
                 Assert.Equal("at-1", result.AccessToken);
@@ -70,7 +70,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.OAuth
         }
 
         [Fact]
-        public void LoginAsync_CallbackWithAnotherState_IsRefusedWithoutExchangingTheCode()
+        public async Task LoginAsync_CallbackWithAnotherState_IsRefusedWithoutExchangingTheCode()
         {
             using (new TempAppData())
             using (var idp = new LoopbackIdentityProvider())
@@ -78,7 +78,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.OAuth
                 var callback = new TaskCompletionSource<string>();
                 var browser = new RecordingBrowser(null) { OnLaunch = url => RedirectWithCode(url, "other", callback) };
 
-                var result = NewClient(idp, browser).LoginAsync(callback).Result;
+                var result = await NewClient(idp, browser).LoginAsync(callback);
 
                 Assert.Equal("Invalid state parameter", result.Error);
                 Assert.Empty(idp.TokenRequests);
@@ -86,7 +86,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.OAuth
         }
 
         [Fact]
-        public void RefreshTokenAsync_KeepsTheRefreshTokenWhenNoNewOneIsSent()
+        public async Task RefreshTokenAsync_KeepsTheRefreshTokenWhenNoNewOneIsSent()
         {
             using (var idp = new LoopbackIdentityProvider())
             {
@@ -94,7 +94,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.OAuth
                     ? Tuple.Create(200, "{\"access_token\":\"at-2\",\"expires_in\":600}")
                     : Tuple.Create(400, "{\"error\":\"invalid_grant\"}");
 
-                var result = NewClient(idp, null).RefreshTokenAsync("rt-1").Result;
+                var result = await NewClient(idp, null).RefreshTokenAsync("rt-1");
 
                 Assert.False(result.IsError, result.Error);
                 Assert.Equal("at-2", result.AccessToken);
@@ -104,14 +104,14 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.OAuth
         }
 
         [Fact]
-        public void LogoutAsync_OpensTheEndSessionEndpointWithTheIdTokenHint()
+        public async Task LogoutAsync_OpensTheEndSessionEndpointWithTheIdTokenHint()
         {
             using (new TempAppData())
             using (var idp = new LoopbackIdentityProvider())
             {
                 var browser = new RecordingBrowser(null);
 
-                var result = NewClient(idp, browser).LogoutAsync(IdToken).Result;
+                var result = await NewClient(idp, browser).LogoutAsync(IdToken);
 
                 Assert.False(result.IsError, result.Error);
                 Assert.Equal(idp.Authority + "/logout?id_token_hint=" + Uri.EscapeDataString(IdToken), browser.LaunchedUrl);

@@ -13,7 +13,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.OAuth
     public class SystemBrowserTests
     {
         [Fact]
-        public void InvokeAsync_SendsResourcesHintAndProcessIdInState_AndHandsBackTheOriginalState()
+        public async Task InvokeAsync_SendsResourcesHintAndProcessIdInState_AndHandsBackTheOriginalState()
         {
             using (new TempAppData())
             {
@@ -24,7 +24,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.OAuth
                 var task = browser.InvokeAsync(new BrowserOptions("http://127.0.0.1/authorize?client_id=c1&state=abc", "http://127.0.0.1/cb"), callback);
                 var sent = HttpUtility.ParseQueryString(new Uri(browser.LaunchedUrl).Query);
                 callback.SetResult("http://127.0.0.1/cb?code=k1&state=" + Uri.EscapeDataString(sent["state"]));
-                var result = task.Result;
+                var result = await task;
 
                 Assert.Equal("api://ledger api://payroll", sent["resource"]);
                 Assert.Equal("alice@example.com", sent["login_hint"]);
@@ -37,7 +37,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.OAuth
         }
 
         [Fact]
-        public void InvokeAsync_CancelledWhileWaiting_IsUserCancel()
+        public async Task InvokeAsync_CancelledWhileWaiting_IsUserCancel()
         {
             var browser = new RecordingBrowser(null);
             var cancel = new CancellationTokenSource();
@@ -46,8 +46,10 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.OAuth
                 new TaskCompletionSource<string>(), cancel.Token);
             cancel.Cancel();
 
-            Assert.Equal(BrowserResultType.UserCancel, task.Result.ResultType);
-            Assert.Equal("Login was cancelled", task.Result.Error);
+            var result = await task;
+
+            Assert.Equal(BrowserResultType.UserCancel, result.ResultType);
+            Assert.Equal("Login was cancelled", result.Error);
         }
     }
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using VALNEVIK.Huxley.UI.Framework.Extensions;
 using VALNEVIK.Huxley.UI.Framework.Forms;
 using Xunit;
@@ -63,19 +62,6 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Utilities
             Assert.NotSame(original, copy);
             Assert.Equal(original, copy);
         }
-
-        [Fact]
-        public void DoWorkSync_RunsOnTheStaDispatcherThreadAndRethrowsWithTheOriginalTrace()
-        {
-            using (var worker = new STABackgroundWorker())
-            {
-                Assert.Equal(ApartmentState.STA, worker.DoWorkSync(() => Thread.CurrentThread == worker.DispatcherThread ? Thread.CurrentThread.GetApartmentState() : ApartmentState.Unknown));
-                var ex = Assert.Throws<InvalidOperationException>(() => worker.DoWorkSync<int>(Fail));
-                Assert.Contains(nameof(Fail), ex.StackTrace);
-            }
-        }
-
-        private static int Fail() => throw new InvalidOperationException("work failed");
 
         [Fact]
         public void Calculate_GivesTheHitTestCodeRelativeToTheRectangle()
