@@ -128,7 +128,7 @@ namespace VALNEVIK.Huxley.UI.Utilities
                 {
                     // After a failed launch, Nanorep is disabled for the session, and the fallback
                     // help gets no campaign tags.
-                    _context.DisableFeature(Features.Nanorep);
+                    _context.DisableFeature(Features.NanoRepIntegration);
                     DisplayHelp(id, control, null);
                 }
             }

@@ -5,7 +5,6 @@ namespace VALNEVIK.Huxley.UI.API.Enums
     /// </summary>
     public enum Features
     {
-        Nanorep,
         NanoRepIntegration
     }
 }

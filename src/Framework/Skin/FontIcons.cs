@@ -36,8 +36,8 @@ namespace VALNEVIK.Huxley.UI.Framework.Skin
         public const string Search = "\uEA7C";
 
         /// <summary>
-        /// Returns an empty string for icon types missing from IconMap, e.g. ChevronDown,
-        /// Checkmark, Close or the arrows, and drawing that yields a zero-width image.
+        /// Returns an empty string for icon types missing from IconMap, e.g. NotSet, and drawing
+        /// that yields a zero-width image.
         /// </summary>
         public static string GetIcon(IconType iconType)
         {
@@ -129,6 +129,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Skin
         {
             { IconType.DrillDown, DrillDown },
             { IconType.ChevronUp, ChevronUp },
+            { IconType.ChevronDown, ChevronDown },
             { IconType.Print, Print },
             { IconType.SendTo, SendTo },
             { IconType.Jornal, Jornal },

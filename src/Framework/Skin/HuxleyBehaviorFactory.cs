@@ -217,24 +217,42 @@ namespace VALNEVIK.Huxley.UI.Framework.Skin
 
         /// <summary>
         /// For a Button, this looks for registered types assignable to
-        /// IComponentBehavior&lt;Button&gt;. A direct implementation sorts first because false
-        /// orders before true. It returns null when nothing matches.
+        /// IComponentBehavior&lt;Button&gt;, open generic behaviours closed over Button. A behaviour
+        /// written for the component type sorts before a generic one, then a direct implementation
+        /// sorts first because false orders before true. It returns null when nothing matches.
         /// </summary>
         private Type FindBehaviour(Type componentType)
         {
             var registeredType = typeof(IComponentBehavior<>).MakeGenericType(componentType);
 
             var behaviorType = _registeredTypes
-                .Where(x => registeredType.IsAssignableFrom(x))
-                .OrderBy(x => !x.IsDirectImplementation(registeredType)) // Prefer direct implementation of registered type
+                .Select(x => x.IsGenericTypeDefinition ? CloseBehaviour(x, componentType) : x)
+                .Where(x => x != null && registeredType.IsAssignableFrom(x))
+                .OrderBy(x => x.IsGenericType)
+                .ThenBy(x => !x.IsDirectImplementation(registeredType)) // Prefer direct implementation of registered type
                 .FirstOrDefault();
 
-            if (behaviorType != null && behaviorType.IsGenericType)
+            return behaviorType;
+        }
+
+        /// <summary>
+        /// Null for an abstract definition or one whose constraints the component type does not meet.
+        /// </summary>
+        private static Type CloseBehaviour(Type behaviourType, Type componentType)
+        {
+            if (behaviourType.IsAbstract || behaviourType.GetGenericArguments().Length != 1)
             {
-                behaviorType = behaviorType.MakeGenericType(componentType);
+                return null;
             }
 
-            return behaviorType;
+            try
+            {
+                return behaviourType.MakeGenericType(componentType);
+            }
+            catch (ArgumentException)
+            {
+                return null;
+            }
         }
 
         #endregion

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Resources;
 using System.Xml.Linq;
 using VALNEVIK.Huxley.UI.Resources;
-using VALNEVIK.Huxley.VersionIndependent.Utilities.Helpers;
 
 namespace VALNEVIK.Huxley.UI.Framework.Utilities
 {

@@ -109,6 +109,44 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Errors
             emailComponent.Verify(e => e.SendEmail(It.IsAny<ErrorEmail>()), Times.Once);
         }
 
+        [Fact]
+        public void AdvancedEmailForm_NeedsARecipientAndReportsAMailClientFailure()
+        {
+            using (var form = new AdvancedEmailForm())
+            {
+                var closedByMessageBox = false;
+                form.Shown += (s, e) =>
+                {
+                    var send = (Button)form.Controls["btnSend"];
+                    send.PerformClick();
+                    Assert.True(form.Visible);
+
+                    form.Controls["recipientTo"].Text = "support@example.com";
+                    // No mail client here: the failure is shown in a message box, which the test closes.
+                    var timer = new Timer { Interval = 200 };
+                    timer.Tick += (t, a) =>
+                    {
+                        foreach (Form open in Application.OpenForms)
+                        {
+                            if (open != form)
+                            {
+                                timer.Stop();
+                                closedByMessageBox = true;
+                                open.Close();
+                                return;
+                            }
+                        }
+                    };
+                    timer.Start();
+                    send.PerformClick();
+                };
+                form.ShowDialog();
+
+                Assert.True(closedByMessageBox);
+                Assert.Equal(ErrorEmailSendingResult.Cancel, form.ErrorEmailSendingResult);
+            }
+        }
+
         private static void Click(Form form, string linkName)
         {
             var link = (LinkLabel)form.Controls[linkName];
