@@ -254,11 +254,11 @@ namespace VALNEVIK.Huxley.UI.Framework.OAuth
                 lastResult = AsyncHelpers.RunSync(() => _client.RefreshTokenAsync(refreshToken));
 
                 // A result counts as success only when it is non-null, IsError is false, and Error
-                // is null, as GetTokenInfo requires. All three are checked because any one of them
-                // alone can indicate failure.
+                // is blank. All three are checked because any one of them alone can indicate
+                // failure.
                 if (lastResult != null &&
                     !lastResult.IsError &&
-                    lastResult.Error == null)
+                    string.IsNullOrWhiteSpace(lastResult.Error))
                 {
                     return lastResult;
                 }

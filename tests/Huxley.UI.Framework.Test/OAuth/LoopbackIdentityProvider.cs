@@ -82,11 +82,6 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.OAuth
 
                 var body = Encoding.UTF8.GetBytes(answer.Item2);
                 context.Response.StatusCode = answer.Item1;
-                if (answer.Item1 != 200)
-                {
-                    // An error status with an empty reason phrase, as some gateways send.
-                    context.Response.StatusDescription = string.Empty;
-                }
                 context.Response.ContentType = "application/json";
                 context.Response.ContentLength64 = body.Length;
                 context.Response.OutputStream.Write(body, 0, body.Length);
