@@ -70,6 +70,25 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.OAuth
         }
 
         [Fact]
+        public void Logout_WithTheWebSession_EndsItWithTheRenewedIdToken_AndDropsTheTokens()
+        {
+            using (new TempAppData())
+            using (var idp = new LoopbackIdentityProvider())
+            {
+                idp.TokenEndpoint = form => Tuple.Create(200, "{\"access_token\":\"at-2\",\"id_token\":\"id-2\",\"expires_in\":3600}");
+                var client = SignedInClient(idp, TimeSpan.FromMinutes(4));
+                var browser = new RecordingBrowser(null);
+                ((OidcClient)Field(client, "_client")).Options.Browser = browser;
+                client.GetTokenInfo();
+
+                client.Logout(true, "Menu");
+
+                Assert.Equal(idp.Authority + "/logout?id_token_hint=id-2", browser.LaunchedUrl);
+                Assert.Throws<HuxleySessionTimeoutException>(() => client.GetTokenInfo());
+            }
+        }
+
+        [Fact]
         public void GetTokenInfo_RefreshFailing_TriesThreeTimes_ThenUsesTheTokenWhileItHasMoreThan30Seconds()
         {
             using (var idp = new LoopbackIdentityProvider())

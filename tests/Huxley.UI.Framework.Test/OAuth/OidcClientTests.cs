@@ -102,20 +102,5 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.OAuth
                 Assert.InRange(result.AccessTokenExpiration, DateTimeOffset.Now.AddMinutes(9), DateTimeOffset.Now.AddMinutes(11));
             }
         }
-
-        [Fact]
-        public async Task LogoutAsync_OpensTheEndSessionEndpointWithTheIdTokenHint()
-        {
-            using (new TempAppData())
-            using (var idp = new LoopbackIdentityProvider())
-            {
-                var browser = new RecordingBrowser(null);
-
-                var result = await NewClient(idp, browser).LogoutAsync(IdToken);
-
-                Assert.False(result.IsError, result.Error);
-                Assert.Equal(idp.Authority + "/logout?id_token_hint=" + Uri.EscapeDataString(IdToken), browser.LaunchedUrl);
-            }
-        }
     }
 }
