@@ -128,7 +128,8 @@ namespace VALNEVIK.Huxley.UI.Utilities
                 {
                     // After a failed launch, Nanorep is disabled for the session, and the fallback
                     // help gets no campaign tags.
-                    _context.DisableFeature(Features.NanoRepIntegration);
+                    _context?.DisableFeature(Features.NanoRepIntegration);
+                    nanorepHelper.NanorepFeatureOn = false;
                     DisplayHelp(id, control, null);
                 }
             }

@@ -25,7 +25,7 @@ namespace VALNEVIK.Huxley.UI.Utilities
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
-            // Navigation happens on load, replacing the URL set by InitializeComponent.
+            // Navigation happens on load.
             defaultWebBrowser.Url = _uri;
         }
 
@@ -54,7 +54,6 @@ namespace VALNEVIK.Huxley.UI.Utilities
             this.defaultWebBrowser.ScriptErrorsSuppressed = true;
             this.defaultWebBrowser.Size = new Size(662, 655);
             this.defaultWebBrowser.TabIndex = 0;
-            this.defaultWebBrowser.Url = new Uri("http://google.com", UriKind.Absolute);
             // 
             // Nanorep
             // 

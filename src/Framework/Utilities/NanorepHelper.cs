@@ -69,7 +69,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities
             {
                 return _nanoRepIntegrationEnabled;
             }
-            private set
+            internal set
             {
                 _nanoRepIntegrationEnabled = value;
             }

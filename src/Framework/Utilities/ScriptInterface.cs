@@ -6,6 +6,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities
     /// COM-visible bridge the page calls through window.external; each method forwards to the
     /// form's callback.
     /// </summary>
+    [System.Runtime.InteropServices.ComVisible(true)]
     public class ScriptInterface
     {
         private readonly Action<string> _onOkCallback;
