@@ -100,9 +100,9 @@ namespace VALNEVIK.Huxley.UI.Framework.Skin
             // name matches any namespace containing that text.
             var skinTypes = _skinAssembly.GetTypes()
                 .Where(x => !x.IsGenericType)
-                .Where(constructedSkinType.IsAssignableFrom) // Filter on component Skin type
                 .Where(x => x.Namespace != null)
                 .Where(x => x.Namespace.Contains(key.skin.ToString())) // Need to filter out the namespace for the specific skin
+                .Where(constructedSkinType.IsAssignableFrom) // Filter on component Skin type
                 .ToList();
             
             // Throws inside GetOrAdd, so nothing is cached and every later call for this key

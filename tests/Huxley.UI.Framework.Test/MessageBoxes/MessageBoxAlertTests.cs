@@ -1,0 +1,121 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using VALNEVIK.Huxley.UI.Utilities;
+using Xunit;
+
+namespace VALNEVIK.Huxley.UI.Framework.Test.MessageBoxes
+{
+    using Exception = System.Exception;
+
+    public class MessageBoxAlertTests
+    {
+        private static string TextOf(Form form, string name) => form.Controls.Find(name, true).Single().Text;
+
+        private static void ClickLink(Form form)
+        {
+            var link = (LinkLabel)form.Controls.Find("linkLabel", true).Single();
+            typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
+        }
+
+        [Fact]
+        public void Show_ReturnsTheResultOfTheClickedButton()
+        {
+            string message = null;
+            DialogDriver.WhenShown<MessageBoxAlert>(form =>
+            {
+                message = TextOf(form, "lblMessage");
+                DialogDriver.Click(form, "No");
+            });
+
+            var result = MessageBoxAlert.Show(MessageBoxAlertType.Question, "Delete the card?", MessageBoxAlertButtons.YesNo);
+
+            Assert.Equal(DialogResult.No, result);
+            Assert.Equal("Delete the card?", message);
+        }
+
+        [Fact]
+        public void Show_TurnsLinkTagsIntoALinkThatRunsItsAction()
+        {
+            var ran = false;
+            string shown = null;
+            DialogDriver.WhenShown<MessageBoxAlert>(form =>
+            {
+                shown = TextOf(form, "linkLabel");
+                ClickLink(form);
+                DialogDriver.Click(form, "Close");
+            });
+
+            var result = MessageBoxAlert.Show(MessageBoxAlertType.Warning, "Check your <LINK>proxy settings</LINK> and retry.", "No connection",
+                MessageBoxAlertButtons.OK, null, "&Close", null, null, new List<Action> { () => ran = true });
+
+            Assert.True(ran);
+            Assert.Equal("Check your proxy settings and retry.", shown);
+            Assert.Equal(DialogResult.OK, result);
+        }
+
+        [Fact]
+        public void ShowLog_OffersTheLogBesideOk()
+        {
+            var buttons = new List<string>();
+            DialogDriver.WhenShown<MessageBoxAlert>(form =>
+            {
+                buttons.AddRange(DialogDriver.All<Button>(form).Where(b => b.Visible).OrderBy(b => b.Left).Select(b => b.Text));
+                DialogDriver.Click(form, "OK");
+            });
+
+            var result = MessageBoxAlert.ShowLog(MessageBoxAlertType.Information, "Import finished with warnings.", "import.log");
+
+            Assert.Equal(DialogResult.OK, result);
+            Assert.Equal(new[] { "&View Log", "&OK" }, buttons);
+        }
+
+        [Fact]
+        public void ShowErrorMessage_ShowsTheInnermostMessageUnderAnErrorCaption()
+        {
+            string caption = null, message = null;
+            DialogDriver.WhenShown<MessageBoxAlert>(form =>
+            {
+                caption = TextOf(form, "lblTitleCaption");
+                message = TextOf(form, "lblMessage");
+                DialogDriver.Click(form, "OK");
+            });
+
+            MessageBoxAlert.ShowErrorMessage(new Exception("Save failed", new InvalidOperationException("Disk full")), true);
+
+            Assert.Equal("Error", caption);
+            Assert.Equal("Disk full", message);
+        }
+
+        [Fact]
+        public void AsService_ShowReturnsTheResultOfTheClickedButton()
+        {
+            IMessageBoxAlert alert = new MessageBoxAlert();
+            DialogDriver.WhenShown<MessageBoxAlert>(form => DialogDriver.Click(form, "Cancel"));
+
+            var result = alert.Show(MessageBoxAlertType.Warning, "Close without saving?", "Unsaved changes", MessageBoxAlertButtons.OKCancel);
+
+            Assert.Equal(DialogResult.Cancel, result);
+        }
+
+        [Fact]
+        public void ShowWithLinkLabel_RunsTheLinkActionAndKeepsRetryCancelButtons()
+        {
+            var ran = false;
+            DialogDriver.WhenShown<MessageBoxAlert>(form =>
+            {
+                ClickLink(form);
+                DialogDriver.Click(form, "Retry");
+            });
+
+            var result = MessageBoxAlert.Show(MessageBoxAlertType.Error, "The upload failed.", "Upload", MessageBoxAlertButtons.RetryCancel,
+                "&Retry", null, "&Cancel", "Learn more", 12, 60, () => ran = true);
+
+            Assert.True(ran);
+            Assert.Equal(DialogResult.Retry, result);
+        }
+    }
+}
