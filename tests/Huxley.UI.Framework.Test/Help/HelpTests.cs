@@ -59,6 +59,16 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Help
         }
 
         [Fact]
+        public void TellMeAbout_ReadsTheWindowTopicsShippedBesideTheAssembly()
+        {
+            var entry = Assert.Single(TellMeAboutManager.GetTellMeAboutEntries(WindowID.Begin, (int)InfoProperties.SyncCompanyFile, 0));
+
+            Assert.Equal("Syncing a company file", entry.Title);
+            Assert.Equal("10100c.htm", entry.URL);
+            Assert.Null(TellMeAboutManager.GetTellMeAboutEntries(WindowID.CardLookup, 9, 0));
+        }
+
+        [Fact]
         public void HoverHelp_FallsBackToTheGeneralWindow()
         {
             var entry = HoverHelpManager.GetHoverHelp("Invoice", "Cancel", "AU", "AR");

@@ -64,13 +64,14 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.MessageBoxes
             DialogDriver.WhenShown<MessageBoxAlert>(form =>
             {
                 buttons.AddRange(DialogDriver.All<Button>(form).Where(b => b.Visible).OrderBy(b => b.Left).Select(b => b.Text));
-                DialogDriver.Click(form, "OK");
+                DialogDriver.Click(form, "View Log");
             });
 
-            var result = MessageBoxAlert.ShowLog(MessageBoxAlertType.Information, "Import finished with warnings.", "import.log");
+            var result = MessageBoxAlert.ShowLog(MessageBoxAlertType.Information, "Import finished with warnings.",
+                System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid() + ".log"));
 
-            Assert.Equal(DialogResult.OK, result);
             Assert.Equal(new[] { "&View Log", "&OK" }, buttons);
+            Assert.Equal(DialogResult.Cancel, result);
         }
 
         [Fact]
@@ -105,17 +106,20 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.MessageBoxes
         public void ShowWithLinkLabel_RunsTheLinkActionAndKeepsRetryCancelButtons()
         {
             var ran = false;
+            Button retry = null;
             DialogDriver.WhenShown<MessageBoxAlert>(form =>
             {
                 ClickLink(form);
-                DialogDriver.Click(form, "Retry");
+                retry = DialogDriver.All<Button>(form).Single(b => b.Visible && b.Text == "&Retry");
+                DialogDriver.Click(form, "Cancel");
             });
 
             var result = MessageBoxAlert.Show(MessageBoxAlertType.Error, "The upload failed.", "Upload", MessageBoxAlertButtons.RetryCancel,
                 "&Retry", null, "&Cancel", "Learn more", 12, 60, () => ran = true);
 
             Assert.True(ran);
-            Assert.Equal(DialogResult.Retry, result);
+            Assert.Equal(DialogResult.Retry, retry.DialogResult);
+            Assert.Equal(DialogResult.Cancel, result);
         }
     }
 }
