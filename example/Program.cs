@@ -112,7 +112,6 @@ namespace VALNEVIK.Huxley.UI.Example
                     timer.Start();
                 }
                 MessageBoxAlert.Show(MessageBoxAlertType.Information, "The Hello screen was opened through UIViewPresenter.");
-                Console.WriteLine("Open screens of type Generic: " + presenter.GetOpenedViewFormsOfType(UIViewType.Generic).Count);
                 if (args.Contains("--exit-after"))
                 {
                     main.Close();
