@@ -63,7 +63,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities
                 message = Languages.SingleTouchPayrollServiceError_Message;
             }
 
-            _messageBoxAlert.Show(MessageBoxAlertType.Warning, title, MessageBoxAlertButtons.OK, string.Empty, Languages.ButtonTextGotIt, string.Empty, message, linkTextID, linkTextLength, Constants.SingleTouchPayroll_SendPayEvent_ReportLater_LearnHow_Website);
+            _messageBoxAlert.Show(MessageBoxAlertType.Warning, linkTextLength > 0 ? message.Insert(linkTextID + linkTextLength, "</LINK>").Insert(linkTextID, "<LINK>") : message, title, MessageBoxAlertButtons.OK, string.Empty, Languages.ButtonTextGotIt, string.Empty, null, new List<Action> { () => Process.Start(Constants.SingleTouchPayroll_SendPayEvent_ReportLater_LearnHow_Website) });
         }
 
         /// <summary>

@@ -32,7 +32,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Help
         private readonly Lazy<IIdamClient> _idamFactory = AuthClient.Factory;
         private readonly Mock<IIdamClient> _idam = new Mock<IIdamClient>();
         private readonly Mock<ITelemetryTracker> _tracker = new Mock<ITelemetryTracker>();
-        private readonly Mock<IUIContext> _context = new Mock<IUIContext>();
+        private readonly Mock<IUIContext> _context = new Mock<IUIContext> { DefaultValue = DefaultValue.Mock };
         private readonly Mock<IUserPreferences> _preferences = new Mock<IUserPreferences>();
 
         public HelpUtilityTests()
