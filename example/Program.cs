@@ -106,7 +106,7 @@ namespace VALNEVIK.Huxley.UI.Example
                     var timer = new Timer { Interval = 2000 };
                     timer.Tick += (t, a) =>
                     {
-                        timer.Stop(); foreach (Form f in Application.OpenForms) Console.WriteLine(f.GetType().Name + " visible=" + f.Visible + " mdiParent=" + (f.MdiParent != null) + " text=" + f.Text);
+                        timer.Stop();
                         Application.OpenForms.OfType<MessageBoxAlert>().ToList().ForEach(f => f.Close());
                     };
                     timer.Start();
