@@ -94,9 +94,9 @@ namespace VALNEVIK.Huxley.UI.Utilities
             StartTimer();
             // StartProcess catches its own exceptions, so the continuation below always runs and
             // pushes progress to 100. That closes the dialog with OK even after a failure, and
-            // Show then rethrows the exception.
+            // Show then rethrows the exception. After a cancel the dialog is already closed.
             _task = Task.Factory.StartNew(StartProcess);
-            _task.ContinueWith(x => { InvokePercentComplete("Finished", 100); });
+            _task.ContinueWith(x => { if (DialogResult == DialogResult.None) InvokePercentComplete("Finished", 100); });
         }
 
         private void StartProcess()

@@ -14,6 +14,9 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.MessageBoxes
         {
             public readonly ManualResetEventSlim Release = new ManualResetEventSlim();
 
+            /// <summary>Set by the test once the dialog is on screen; Mono's InvokeRequired is unreliable before.</summary>
+            public readonly ManualResetEventSlim Shown = new ManualResetEventSlim();
+
             public Action<Controller> Work { get; set; } = c => { };
 
             public bool IsCancelSupported { get; set; }
@@ -29,7 +32,21 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.MessageBoxes
                 PercentComplete?.Invoke(this, new PercentCompletedEventHandlerArgs { Completed = completed, TaskName = taskName });
             }
 
-            public void StartProcess() => Work(this);
+            public void StartProcess()
+            {
+                Shown.Wait(5000);
+                Work(this);
+            }
+
+            public Controller WhenShown(Action<PopoutProgressBar> act = null)
+            {
+                DialogDriver.WhenShown<PopoutProgressBar>(form =>
+                {
+                    Shown.Set();
+                    act?.Invoke(form);
+                });
+                return this;
+            }
 
             public void CancelProcess()
             {
@@ -45,7 +62,12 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.MessageBoxes
             DialogDriver.Poll(() =>
             {
                 var form = DialogDriver.Shown<PopoutProgressBar>();
-                if (form == null || DialogDriver.All<ProgressBar>(form).Single().Value != 50)
+                if (form == null)
+                {
+                    return false;
+                }
+                controller.Shown.Set();
+                if (DialogDriver.All<ProgressBar>(form).Single().Value != 50)
                 {
                     return false;
                 }
@@ -66,8 +88,8 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.MessageBoxes
         [Fact]
         public void Show_CancelButtonCancelsTheProcess()
         {
-            var controller = new Controller { IsCancelSupported = true, Work = c => c.Release.Wait(5000) };
-            DialogDriver.WhenShown<PopoutProgressBar>(form => ((Button)form.Controls.Find("btnCentre", true).Single()).PerformClick());
+            var controller = new Controller { IsCancelSupported = true, Work = c => c.Release.Wait(5000) }
+                .WhenShown(form => ((Button)form.Controls.Find("btnCentre", true).Single()).PerformClick());
 
             var result = PopoutProgressBar.Show(controller, "Posting", null);
 
@@ -79,7 +101,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.MessageBoxes
         public void Show_RethrowsTheProcessError()
         {
             var error = new InvalidOperationException("posting failed");
-            var controller = new Controller { Work = c => throw error };
+            var controller = new Controller { Work = c => throw error }.WhenShown();
 
             var thrown = Assert.Throws<InvalidOperationException>(() => PopoutProgressBar.Show(controller, "Posting", null));
 
@@ -89,7 +111,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.MessageBoxes
         [Fact]
         public void Show_WithAShortPresumedDurationStillCompletes()
         {
-            var controller = new Controller();
+            var controller = new Controller().WhenShown();
 
             var result = PopoutProgressBar.Show(controller, "Posting", null, TimeSpan.FromMilliseconds(20));
 

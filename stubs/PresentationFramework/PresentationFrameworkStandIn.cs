@@ -1,6 +1,7 @@
 // Stand-in for WPF's PresentationFramework under Mono, which has no WPF: the library's assembly-level
 // ThemeInfo attribute must resolve whenever its attributes are read (every ResourceManager over the
 // library reads them). On .NET Framework the real assembly loads and this handler is never asked.
+// Compiled into the program that loads the library (the tests and the example), not into Huxley.Stubs.
 using System;
 using System.Reflection;
 
@@ -30,7 +31,7 @@ namespace System.Windows
     }
 }
 
-namespace VALNEVIK.Huxley.UI.Framework.Test.Resources
+namespace VALNEVIK.Huxley.Stubs
 {
     internal static class PresentationFrameworkStandIn
     {
