@@ -35,6 +35,10 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Help
         private readonly Mock<IUIContext> _context = new Mock<IUIContext> { DefaultValue = DefaultValue.Mock };
         private readonly Mock<IUserPreferences> _preferences = new Mock<IUserPreferences>();
 
+        // Mono runs the module initializer (the PresentationFramework stand-in) lazily: run it
+        // before Moq reads the library's assembly attributes, or the failed load is cached.
+        static HelpUtilityTests() => System.Runtime.CompilerServices.RuntimeHelpers.RunModuleConstructor(typeof(HelpUtilityTests).Module.ModuleHandle);
+
         public HelpUtilityTests()
         {
             var script = Path.Combine(_folder, "viewer.sh");
