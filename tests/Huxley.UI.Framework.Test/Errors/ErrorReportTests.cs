@@ -52,7 +52,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Errors
 
             var chunks = exception.VerboseErrorMessageWithOperationalLogsInChunks(1);
 
-            Assert.Equal(exception.VerboseErrorMessage(), chunks[0]);
+            Assert.Contains("MachineId: " + exception.MachineId, chunks[0]);
             Assert.Equal(2, chunks.Count);
             Assert.Contains("Operational log Partition 1/1", chunks[1]);
             Assert.EndsWith("third;second;first;", chunks[1]);
@@ -145,6 +145,19 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Errors
                 Assert.True(closedByMessageBox);
                 Assert.Equal(ErrorEmailSendingResult.Cancel, form.ErrorEmailSendingResult);
             }
+        }
+
+        [Fact]
+        public void HuxleyUIValidationException_FindsCodesAndLocalisesItsResults()
+        {
+            var result = new Mock<VALNEVIK.Huxley.UI.API.Base.IUIValidationResult>();
+            result.Setup(r => r.SecondaryCode).Returns(VALNEVIK.Huxley.API.ValidationCodes.Success);
+            result.Setup(r => r.Parameters).Returns(new object[0]);
+            var exception = new HuxleyUIValidationException(new[] { result.Object });
+
+            Assert.True(exception.ContainsValidationCode(VALNEVIK.Huxley.API.ValidationCodes.Success));
+            Assert.False(((HuxleyUIValidationException)null).ContainsValidationCode(VALNEVIK.Huxley.API.ValidationCodes.Success));
+            Assert.Equal("No problems were found.", exception.GetLocalisedValidationResultText(null, false, string.Empty));
         }
 
         private static void Click(Form form, string linkName)

@@ -41,8 +41,6 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Help
 
         public HelpUtilityTests()
         {
-            System.Console.Error.WriteLine("PROBE ctor start");
-            try { new MessageBoxAlert().Dispose(); System.Console.Error.WriteLine("PROBE alert ok"); } catch (System.Exception e) { System.Console.Error.WriteLine("PROBE alert fail " + e.GetType()); }
             var script = Path.Combine(_folder, "viewer.sh");
             File.WriteAllText(script, "#!/bin/sh\nprintf '%s' \"$1\" > \"" + Path.Combine(_folder, "url.tmp") + "\"\nmv \"" + Path.Combine(_folder, "url.tmp") + "\" \"" + Path.Combine(_folder, "url") + "\"\n");
             Process.Start("chmod", "+x " + script).WaitForExit();
@@ -50,7 +48,6 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Help
             AuthClient.Factory = new Lazy<IIdamClient>(() => _idam.Object);
 
             _preferences.SetupProperty(p => p.UseInternetHelp, true);
-            try { new MessageBoxAlert().Dispose(); System.Console.Error.WriteLine("PROBE alert2 ok"); } catch (System.Exception e) { System.Console.Error.WriteLine("PROBE alert2 fail " + e.GetType()); }
             _context.Setup(c => c.Version).Returns(new Version(2019, 2));
             _context.Setup(c => c.ProductProfile.ComplianceRegion).Returns(ComplianceRegion.NZ);
             _context.Setup(c => c.CurrentUser.Id).Returns(7);
