@@ -29,15 +29,11 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Help
     {
         private readonly string _folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
         private readonly string _viewer = Environment.GetEnvironmentVariable("MONO_HELP_VIEWER");
-        private readonly Lazy<IIdamClient> _idamFactory = AuthClient.Factory;
+        private readonly Lazy<IIdamClient> _idamFactory;
         private readonly Mock<IIdamClient> _idam = new Mock<IIdamClient>();
         private readonly Mock<ITelemetryTracker> _tracker = new Mock<ITelemetryTracker>();
         private readonly Mock<IUIContext> _context = new Mock<IUIContext> { DefaultValue = DefaultValue.Mock };
         private readonly Mock<IUserPreferences> _preferences = new Mock<IUserPreferences>();
-
-        // Mono runs the module initializer (the PresentationFramework stand-in) lazily: run it
-        // before Moq reads the library's assembly attributes, or the failed load is cached.
-        static HelpUtilityTests() => System.Runtime.CompilerServices.RuntimeHelpers.RunModuleConstructor(typeof(HelpUtilityTests).Module.ModuleHandle);
 
         public HelpUtilityTests()
         {
@@ -45,7 +41,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Help
             File.WriteAllText(script, "#!/bin/sh\nprintf '%s' \"$1\" > \"" + Path.Combine(_folder, "url.tmp") + "\"\nmv \"" + Path.Combine(_folder, "url.tmp") + "\" \"" + Path.Combine(_folder, "url") + "\"\n");
             Process.Start("chmod", "+x " + script).WaitForExit();
             Environment.SetEnvironmentVariable("MONO_HELP_VIEWER", script);
-            AuthClient.Factory = new Lazy<IIdamClient>(() => _idam.Object);
+            _idamFactory = SwapIdamClient(new Lazy<IIdamClient>(() => _idam.Object));
 
             _preferences.SetupProperty(p => p.UseInternetHelp, true);
             _context.Setup(c => c.Version).Returns(new Version(2019, 2));
@@ -58,9 +54,19 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Help
         public void Dispose()
         {
             HelpUtility.ResetHelpUtility();
-            AuthClient.Factory = _idamFactory;
+            SwapIdamClient(_idamFactory);
             Environment.SetEnvironmentVariable("MONO_HELP_VIEWER", _viewer);
             Directory.Delete(_folder, true);
+        }
+
+        // Mono runs the test module's initializer (the PresentationFramework stand-in) lazily, and
+        // compiling a method that touches AuthClient reads the library's attributes: kept apart.
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static Lazy<IIdamClient> SwapIdamClient(Lazy<IIdamClient> factory)
+        {
+            var previous = AuthClient.Factory;
+            AuthClient.Factory = factory;
+            return previous;
         }
 
         private void Initialize()
