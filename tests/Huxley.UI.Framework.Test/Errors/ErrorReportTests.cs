@@ -123,18 +123,16 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Errors
 
                     form.Controls["recipientTo"].Text = "support@example.com";
                     // No mail client here: the failure is shown in a message box, which the test closes.
+                    var openBefore = Application.OpenForms.Cast<Form>().ToList();
                     var timer = new Timer { Interval = 200 };
                     timer.Tick += (t, a) =>
                     {
-                        foreach (Form open in Application.OpenForms)
+                        var messageBox = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !openBefore.Contains(f));
+                        if (messageBox != null)
                         {
-                            if (open != form)
-                            {
-                                timer.Stop();
-                                closedByMessageBox = true;
-                                open.Close();
-                                return;
-                            }
+                            timer.Stop();
+                            closedByMessageBox = true;
+                            messageBox.Close();
                         }
                     };
                     timer.Start();
