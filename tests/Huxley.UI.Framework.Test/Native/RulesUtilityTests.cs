@@ -1,16 +1,13 @@
 using System.Collections.Generic;
-using Moq;
 using VALNEVIK.Huxley.API.Core.Validation;
 using VALNEVIK.Huxley.UI.API.Base;
-using VALNEVIK.Huxley.UI.API.Enums;
 using VALNEVIK.Huxley.UI.Framework.BusinessRules;
-using VALNEVIK.Huxley.UI.Framework.Exception;
 using VALNEVIK.Huxley.UI.Utilities;
 using Xunit;
 
 namespace VALNEVIK.Huxley.UI.Framework.Test.Native
 {
-    public class RulesAndExceptionTextTests
+    public class RulesUtilityTests
     {
         private static IUIBusinessRuleDescriptor Rule(string tag, params (string Name, string Value)[] parameters)
         {
@@ -49,14 +46,6 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Native
             var rules = new[] { Rule("CommonBusinessRules.StringMaxLength", ("Field", "Name"), ("Length", "30")) };
 
             Assert.Equal(30, UIRulesUtility.GetRuleParameter<int>(rules, "CommonBusinessRules.StringMaxLength", 0));
-        }
-
-        [Fact]
-        public void GetExceptionAsText_GivesTheLocalisedTextOfTheCode()
-        {
-            var exception = new HuxleyUIException(UIExceptionCode.DataNoLongerValid);
-
-            Assert.Equal("The data is no longer valid. Close the window and open it again.", exception.GetExceptionAsText(new Mock<IUIProductProfile>().Object));
         }
     }
 }
