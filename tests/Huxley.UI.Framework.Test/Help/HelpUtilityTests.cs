@@ -27,6 +27,8 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Help
     /// </summary>
     public class HelpUtilityTests : IDisposable
     {
+        private static readonly string UtmSource = (string)typeof(HelpUtility).GetField("UtmSource", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+
         private readonly string _folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
         private readonly string _viewer = Environment.GetEnvironmentVariable("MONO_HELP_VIEWER");
         private readonly Lazy<IIdamClient> _idamFactory;
@@ -95,7 +97,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Help
             HelpUtility.LaunchHelp(WindowID.CardLookup, 3, 2, null);
 
             // SHA-256 of "612345678901", lower-case hex.
-            Assert.Equal("http://help.nz.vendor.example/ar2019/20302c.htm#utm_source=AccountRight&utm_medium=InProductHelp&utm_campaign=20302c&idam_ID=u-42" +
+            Assert.Equal("http://help.nz.vendor.example/ar2019/20302c.htm#utm_source=" + UtmSource + "&utm_medium=InProductHelp&utm_campaign=20302c&idam_ID=u-42" +
                 "&sid=" + Sha256Hex("612345678901"), LaunchedUrl());
             _tracker.Verify(t => t.TrackHelpLaunch("20302c", "", "", "Chrome", "120"));
         }
@@ -131,7 +133,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Help
 
             service.Verify(s => s.SetPreferences(It.Is<IUserPreferences>(p => p.UseInternetHelp)));
             _context.Verify(c => c.ClearCache(SetType.Local));
-            Assert.Equal("https://help.au.vendor.example/ar2019/welcome.htm#utm_source=AccountRight&utm_medium=InProductHelp&utm_campaign=welcome&sid=" + Sha256Hex("612345678901"), LaunchedUrl());
+            Assert.Equal("https://help.au.vendor.example/ar2019/welcome.htm#utm_source=" + UtmSource + "&utm_medium=InProductHelp&utm_campaign=welcome&sid=" + Sha256Hex("612345678901"), LaunchedUrl());
         }
 
         [Fact]

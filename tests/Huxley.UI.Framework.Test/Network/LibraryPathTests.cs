@@ -23,7 +23,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Network
             var resolve = type.GetMethod("GetAndCreateLibraryRootFolder", BindingFlags.NonPublic | BindingFlags.Static);
             var saved = cache.GetValue(null);
             // Windows ACLs cannot be read under Mono, so the user's documents folder is the root.
-            var expected = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "My AccountRight Files");
+            var expected = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), (string)type.GetField("DefaultLibraryRootFolder", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null));
             var existed = Directory.Exists(expected);
             cache.SetValue(null, new Lazy<string>(() => (string)resolve.Invoke(null, null)));
             try

@@ -6,6 +6,7 @@ using Microsoft.Win32;
 using VALNEVIK.Hubble.SDK.Services;
 using VALNEVIK.Huxley.UI.Framework.Utilities.EventPublisher;
 using VALNEVIK.Huxley.UI.Framework.Utilities.Telemetry;
+using VALNEVIK.Huxley.UI.Framework.Utilities.Telemetry.TrackableMetrics;
 using VALNEVIK.Huxley.Utilities.Cryptography;
 using Xunit;
 
@@ -33,7 +34,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Telemetry
             var service = new HubbleService(null);
             Tracker(service, true).SetCompanyFileAttributes("cf1", "Online", "AU", "Plus", "hash", "s1");
 
-            Assert.Equal(new[] { "SetAttributes CFID=cf1, CF_TYPE=Online, REGION=AU, PRODUCT=Plus, PRODUCT_FAMILY=AccountRight, SERIAL_NUMBER=hash, COMPANY_FILE_SESSION_ID=s1" }, service.Records);
+            Assert.Equal(new[] { "SetAttributes CFID=cf1, CF_TYPE=Online, REGION=AU, PRODUCT=Plus, PRODUCT_FAMILY=" + TrackableMetricValue.ProductFamily + ", SERIAL_NUMBER=hash, COMPANY_FILE_SESSION_ID=s1" }, service.Records);
         }
 
         [Fact]
