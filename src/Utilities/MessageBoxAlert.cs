@@ -39,7 +39,7 @@ namespace VALNEVIK.Huxley.UI.Utilities
 
         /// <summary>
         /// Sets the shared log path before the dialog opens. The path is read by the View Log
-        /// button and cleared when the dialog closes.
+        /// button and cleared once the dialog has returned.
         /// </summary>
         public static DialogResult ShowLog(MessageBoxAlertType alertType, string message, string logPath)
         {
@@ -216,8 +216,16 @@ namespace VALNEVIK.Huxley.UI.Utilities
                 }
 
                 // Without a parent form the dialog's owner is whatever ShowDialog() picks by
-                // default.
-                return parentForm == null ? mba.ShowDialog() : mba.ShowDialog(parentForm);
+                // default. The log path is cleared once the dialog is gone, so a later non-log
+                // dialog does not reuse it.
+                try
+                {
+                    return parentForm == null ? mba.ShowDialog() : mba.ShowDialog(parentForm);
+                }
+                finally
+                {
+                    _logPath = string.Empty;
+                }
             }
         }
 
@@ -564,17 +572,16 @@ namespace VALNEVIK.Huxley.UI.Utilities
 
         /// <summary>
         /// Only a user close (title bar button, Alt+F4) is remapped, and it is remapped to whatever
-        /// the cancel button returns. For example, a YesNo dialog closed this way returns No.
+        /// the cancel button returns. For example, a YesNo dialog closed this way returns No. A
+        /// clicked button's result is kept: under Mono it too closes with UserClosing.
         /// </summary>
         private void MessageBoxAlert_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (CancelButton != null && e.CloseReason == CloseReason.UserClosing)
+            if (CancelButton != null && e.CloseReason == CloseReason.UserClosing
+                && (DialogResult == DialogResult.None || DialogResult == DialogResult.Cancel))
             {
                 DialogResult = CancelButton.DialogResult;
             }
-
-            // Cleared on every close so a later non-log dialog does not reuse the path.
-            _logPath = string.Empty;
         }
 
         /// <summary>
@@ -599,8 +606,9 @@ namespace VALNEVIK.Huxley.UI.Utilities
         }
 
         /// <summary>
-        /// Shared by every instance. ShowLog sets it before showing the dialog and FormClosing
-        /// resets it, so the View Log button only opens a file for the dialog that ShowLog opened.
+        /// Shared by every instance. ShowLog sets it before showing the dialog and it is reset once
+        /// the dialog returns, so the View Log button only opens a file for the dialog that ShowLog
+        /// opened.
         /// </summary>
         private static string _logPath = string.Empty;
 

@@ -22,19 +22,22 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.MessageBoxes
         }
 
         [Fact]
-        public void Show_ReturnsTheResultOfTheClickedButton()
+        public void Show_ReturnsTheResultOfTheClickedButtonAndACloseGivesTheCancelButtons()
         {
             string message = null;
             DialogDriver.WhenShown<MessageBoxAlert>(form =>
             {
                 message = TextOf(form, "lblMessage");
-                DialogDriver.Click(form, "No");
+                DialogDriver.Click(form, "Yes");
             });
 
             var result = MessageBoxAlert.Show(MessageBoxAlertType.Question, "Delete the card?", MessageBoxAlertButtons.YesNo);
 
-            Assert.Equal(DialogResult.No, result);
+            Assert.Equal(DialogResult.Yes, result);
             Assert.Equal("Delete the card?", message);
+
+            DialogDriver.WhenShown<MessageBoxAlert>(form => form.Close());
+            Assert.Equal(DialogResult.No, MessageBoxAlert.Show(MessageBoxAlertType.Question, "Delete the card?", MessageBoxAlertButtons.YesNo));
         }
 
         [Fact]
@@ -58,8 +61,14 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.MessageBoxes
         }
 
         [Fact]
-        public void ShowLog_OffersTheLogBesideOk()
+        public void ShowLog_ViewLogOpensTheLog()
         {
+            // Mono's shell execute runs an executable file itself: this log records being opened.
+            var folder = System.IO.Directory.CreateDirectory(System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+            var log = System.IO.Path.Combine(folder, "import.log");
+            var opened = System.IO.Path.Combine(folder, "opened");
+            System.IO.File.WriteAllText(log, "#!/bin/sh\n: > \"" + opened + "\"\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + log).WaitForExit();
             var buttons = new List<string>();
             DialogDriver.WhenShown<MessageBoxAlert>(form =>
             {
@@ -67,11 +76,16 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.MessageBoxes
                 DialogDriver.Click(form, "View Log");
             });
 
-            var result = MessageBoxAlert.ShowLog(MessageBoxAlertType.Information, "Import finished with warnings.",
-                System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid() + ".log"));
+            var result = MessageBoxAlert.ShowLog(MessageBoxAlertType.Information, "Import finished with warnings.", log);
 
+            for (var i = 0; i < 250 && !System.IO.File.Exists(opened); i++)
+            {
+                System.Threading.Thread.Sleep(20);
+            }
+            Assert.True(System.IO.File.Exists(opened));
             Assert.Equal(new[] { "&View Log", "&OK" }, buttons);
             Assert.Equal(DialogResult.Cancel, result);
+            System.IO.Directory.Delete(folder, true);
         }
 
         [Fact]
@@ -95,31 +109,28 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.MessageBoxes
         public void AsService_ShowReturnsTheResultOfTheClickedButton()
         {
             IMessageBoxAlert alert = new MessageBoxAlert();
-            DialogDriver.WhenShown<MessageBoxAlert>(form => DialogDriver.Click(form, "Cancel"));
+            DialogDriver.WhenShown<MessageBoxAlert>(form => DialogDriver.Click(form, "OK"));
 
             var result = alert.Show(MessageBoxAlertType.Warning, "Close without saving?", "Unsaved changes", MessageBoxAlertButtons.OKCancel);
 
-            Assert.Equal(DialogResult.Cancel, result);
+            Assert.Equal(DialogResult.OK, result);
         }
 
         [Fact]
         public void ShowWithLinkLabel_RunsTheLinkActionAndKeepsRetryCancelButtons()
         {
             var ran = false;
-            Button retry = null;
             DialogDriver.WhenShown<MessageBoxAlert>(form =>
             {
                 ClickLink(form);
-                retry = DialogDriver.All<Button>(form).Single(b => b.Visible && b.Text == "&Retry");
-                DialogDriver.Click(form, "Cancel");
+                DialogDriver.Click(form, "Retry");
             });
 
             var result = MessageBoxAlert.Show(MessageBoxAlertType.Error, "The upload failed.", "Upload", MessageBoxAlertButtons.RetryCancel,
                 "&Retry", null, "&Cancel", "Learn more", 12, 60, () => ran = true);
 
             Assert.True(ran);
-            Assert.Equal(DialogResult.Retry, retry.DialogResult);
-            Assert.Equal(DialogResult.Cancel, result);
+            Assert.Equal(DialogResult.Retry, result);
         }
     }
 }

@@ -151,6 +151,10 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Presenter
             DialogDriver.WhenShown<MessageBoxAlert>(box => Click(box, DialogResult.Cancel));
             Assert.False(_presenter.CheckFormCanLoad(UIViewType.SellingInvoice, "Invoice", null));
             Assert.True(_presenter.HasFormsOpen(UIViewType.Generic));
+
+            DialogDriver.WhenShown<MessageBoxAlert>(box => Click(box, DialogResult.OK));
+            Assert.True(_presenter.CheckFormCanLoad(UIViewType.SellingInvoice, "Invoice", null));
+            Assert.False(_presenter.HasFormsOpen(UIViewType.Generic));
         }
 
         private static void Click(Form box, DialogResult result)
