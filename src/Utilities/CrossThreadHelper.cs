@@ -29,7 +29,7 @@ namespace VALNEVIK.Huxley.UI.Utilities
             // However the application may use an MDI control as the Parent before the controls have Created their handles 
             //  so we step back to see if its a MDI issue.
 
-            var form = control.TopLevelControl as Form;
+            var form = control.FindForm();
             if (form != null)
             {
                 // is this form the child of a MDIcontainer?

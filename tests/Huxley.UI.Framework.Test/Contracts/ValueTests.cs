@@ -37,7 +37,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Contracts
             var lookup = Dependants.GetDependantsLookup(typeof(DependantsModelBase), new List<Assembly> { typeof(ValueTests).Assembly });
 
             Assert.Equal(new[] { "Total" }, lookup[typeof(DependantsModelBase)].Value.GetDependants("Quantity"));
-            Assert.Equal(new[] { "Summary", "Total" }, lookup[typeof(DependantsModel)].Value.GetDependants("Quantity").Distinct().OrderBy(name => name));
+            Assert.Equal(new[] { "Summary", "Total" }, lookup[typeof(DependantsModel)].Value.GetDependants("Quantity").OrderBy(name => name));
         }
 
         [Fact]

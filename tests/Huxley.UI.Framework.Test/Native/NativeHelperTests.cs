@@ -74,5 +74,26 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Native
                 Assert.Equal(uiThread, ranOn);
             }
         }
+
+        [Fact]
+        public void InvokeSafe_BeforeItsHandleAControlOnAnMdiChildRunsOnTheMdiParentsThread()
+        {
+            using (var parent = new Form { IsMdiContainer = true })
+            {
+                var handle = parent.Handle;
+                var button = new Button();
+                new Form { MdiParent = parent }.Controls.Add(button);
+                int uiThread = Thread.CurrentThread.ManagedThreadId, ranOn = 0;
+                var worker = new Thread(() => button.InvokeSafe(() => ranOn = Thread.CurrentThread.ManagedThreadId));
+                worker.Start();
+                while (worker.IsAlive)
+                {
+                    Application.DoEvents();
+                }
+
+                Assert.False(button.IsHandleCreated);
+                Assert.Equal(uiThread, ranOn);
+            }
+        }
     }
 }

@@ -1,5 +1,8 @@
 using System.Linq;
+using System.Net;
+using System.Reflection;
 using VALNEVIK.Huxley.UI.API.Base;
+using VALNEVIK.Huxley.UI.Framework.Utilities;
 using Xunit;
 
 namespace VALNEVIK.Huxley.UI.Framework.Test.Utilities
@@ -31,14 +34,25 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Utilities
         public void Add_SkipsLocalLibraryFilesAndMovesARepeatToTheTop()
         {
             var mru = new MRUManager(false);
-            using (new SettingsFileGuard(mru.SettingsFileAbsolutePath))
+            // This computer's own LAN address, as the name lookup of the host gives it.
+            var addresses = typeof(ClientNetworkHelper).GetField("_myAddresses", BindingFlags.NonPublic | BindingFlags.Static);
+            addresses.SetValue(null, new[] { IPAddress.Parse("192.0.2.10") });
+            try
             {
-                mru.Add(File(1));
-                mru.Add(File(2));
-                mru.Add(new CompanyFileInformation { CompanyFileName = "localhost:6962*Data\\Mine.myox" });
-                mru.Add(new CompanyFileInformation { CompanyFileName = File(1).CompanyFileName.ToUpper() });
+                using (new SettingsFileGuard(mru.SettingsFileAbsolutePath))
+                {
+                    mru.Add(File(1));
+                    mru.Add(File(2));
+                    mru.Add(new CompanyFileInformation { CompanyFileName = "localhost:6962*Data\\Mine.myox" });
+                    mru.Add(new CompanyFileInformation { CompanyFileName = "192.0.2.10:6962*Data\\Mine.myox" });
+                    mru.Add(new CompanyFileInformation { CompanyFileName = File(1).CompanyFileName.ToUpper() });
 
-                Assert.Equal(new[] { File(1).CompanyFileName.ToUpper(), File(2).CompanyFileName }, mru.GetList().Select(f => f.CompanyFileName));
+                    Assert.Equal(new[] { File(1).CompanyFileName.ToUpper(), File(2).CompanyFileName }, mru.GetList().Select(f => f.CompanyFileName));
+                }
+            }
+            finally
+            {
+                addresses.SetValue(null, null);
             }
         }
     }

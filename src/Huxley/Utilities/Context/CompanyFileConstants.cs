@@ -1,5 +1,4 @@
 using System;
-using System.Net;
 
 namespace VALNEVIK.Huxley.Utilities.Context
 {
@@ -39,9 +38,7 @@ namespace VALNEVIK.Huxley.Utilities.Context
             var serverAndPort = companyFileName.Substring(0, companyFileName.IndexOf('*'));
             var colon = serverAndPort.LastIndexOf(':');
             var server = colon > 0 ? serverAndPort.Substring(0, colon) : serverAndPort;
-            return server == "." || server.Equals("localhost", StringComparison.OrdinalIgnoreCase)
-                || server.Equals(System.Environment.MachineName, StringComparison.OrdinalIgnoreCase)
-                || (IPAddress.TryParse(server.Trim('[', ']'), out var address) && IPAddress.IsLoopback(address));
+            return UI.Framework.Utilities.ClientNetworkHelper.IsLocalLibrary(server);
         }
     }
 }
