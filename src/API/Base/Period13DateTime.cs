@@ -441,7 +441,7 @@ namespace VALNEVIK.Huxley.UI.API.Base
         public static bool TryParse(string s, IFormatProvider provider, DateTimeStyles styles, out Period13DateTime result)
         {
             bool isPeriod13 = false;
-            if (s.StartsWith("*"))
+            if (s != null && s.StartsWith("*"))
             {
                 isPeriod13 = true;
                 s = s.Substring(1);
