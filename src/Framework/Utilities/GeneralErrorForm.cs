@@ -90,12 +90,13 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities
         }
 
         /// <summary>
-        /// Explicit IDisposable implementation only detaches events; it does not run Form's
-        /// disposal of controls.
+        /// Explicit IDisposable implementation detaches events, then runs Form's disposal of
+        /// controls.
         /// </summary>
         void IDisposable.Dispose()
         {
             UnsubscribeEvents();
+            Dispose();
         }
 
         public void SetController(IErrorHandlerController controller)

@@ -44,9 +44,8 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities
 					// list's first generic argument becomes the type results are compared against.
 					var uiModelListInterface = wrappedType.GetInterfaces().Where(x => x.IsGenericType && x.IsInterface).LastOrDefault(x => x.GetGenericTypeDefinition().Name == "IUIModelList`2");
 
-					// A class that does not implement that interface leaves wrappedType null, so
-					// only the mapped-type checks below can match.
-					wrappedType = uiModelListInterface == null ? null : uiModelListInterface.GetGenericArguments().FirstOrDefault();
+					// A class that does not implement that interface is kept as the wrapped type.
+					wrappedType = uiModelListInterface == null ? wrappedType : uiModelListInterface.GetGenericArguments().FirstOrDefault();
 				}
 
 				// The method is a lazy iterator, so nothing is looked up until the caller

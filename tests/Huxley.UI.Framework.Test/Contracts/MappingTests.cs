@@ -61,6 +61,18 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Contracts
     {
     }
 
+    /// <summary>A plain business class, not an IBusThing.</summary>
+    public class BusRecord : IUIValidatable
+    {
+    }
+
+    /// <summary>A model over a BusRecord whose title is mapped to the name of an IBusThing.</summary>
+    public class RecordModel : IUIValidatable
+    {
+        [BusinessEntityPropertyMapping(typeof(IBusThing), "Name")]
+        public string Title { get; set; }
+    }
+
     public class BusRule : IBusinessRuleDescriptor
     {
         public string RuleName { get; set; }
@@ -82,6 +94,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Contracts
             UIModel.AddMapping(typeof(ThingModel), typeof(IBusThing));
             UIModel.AddMapping(typeof(HidingThingModel), typeof(IBusThing));
             UIModel.AddMapping(typeof(DashboardThingModel), null);
+            UIModel.AddMapping(typeof(RecordModel), typeof(BusRecord));
             UIModel.AddMapping(typeof(IAbstractThingModel), typeof(IBusThing));
             UIModelValidationService.AddMapping(typeof(ThingModel), typeof(ThingValidator));
             UIModelValidationService.AddMapping(typeof(IAbstractThingModel), typeof(ThingValidator));
@@ -162,6 +175,14 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Contracts
             var busResult = new UIValidationResult(new BusThing(), "Name", Severity.Error, ValidationCodes.Success, null, UIViewType.Default);
 
             Assert.Empty(UIResultConversion.ConvertUIResultsByType(new DashboardThingModel(), new[] { busResult }));
+        }
+
+        [Fact]
+        public void UIResultConversion_RetargetsResultsOnTheWrappedBusinessClass()
+        {
+            var busResult = new UIValidationResult(new BusRecord(), "Name", Severity.Error, ValidationCodes.Success, null, UIViewType.Default);
+
+            Assert.Equal("Title", UIResultConversion.ConvertUIResultsByType(new RecordModel(), new[] { busResult }).Single().PropertyName);
         }
 
         [Fact]

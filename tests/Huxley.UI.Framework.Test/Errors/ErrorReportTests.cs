@@ -110,6 +110,19 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Errors
         }
 
         [Fact]
+        public void GeneralErrorForm_ShownInAUsingBlock_IsDisposedAfterIt()
+        {
+            var form = new GeneralErrorForm();
+            using (form)
+            {
+                form.Shown += (s, e) => form.Close();
+                form.ShowDialog();
+            }
+
+            Assert.True(form.IsDisposed);
+        }
+
+        [Fact]
         public void AdvancedEmailForm_NeedsARecipientAndReportsAMailClientFailure()
         {
             using (var form = new AdvancedEmailForm())
