@@ -189,12 +189,15 @@ namespace VALNEVIK.Huxley.UI.Framework.Exception
             var result = defaultValue;
             try
             {
-                var value = new System.Management.ManagementClass(path)
-                    .GetInstances()
-                    .OfType<System.Management.ManagementBaseObject>()
-                    .First(x => x != null)?.Properties[propKey]?.Value;
+                using (var managementClass = new System.Management.ManagementClass(path))
+                using (var instances = managementClass.GetInstances())
+                {
+                    var value = instances
+                        .OfType<System.Management.ManagementBaseObject>()
+                        .First(x => x != null)?.Properties[propKey]?.Value;
 
-                result = (T)Convert.ChangeType(value, typeof(T));
+                    result = (T)Convert.ChangeType(value, typeof(T));
+                }
             }
             catch (System.Exception ex)
             {
@@ -305,17 +308,15 @@ namespace VALNEVIK.Huxley.UI.Framework.Exception
             var operationalLogHeader = GetOperationalLogHeader();
             if (OperationalLogs?.Count > 0)
             {
-                // Reverses the caller's list in place, so calling this twice flips the order back.
-                OperationalLogs.Reverse();
-                foreach (var log in OperationalLogs)
+                // Newest log first; the stored list itself keeps its order.
+                foreach (var log in Enumerable.Reverse(OperationalLogs))
                 {
-                    // The budget is maxSizeOfChunck plus the header length, while the raw header
+                    // The budget is maxSizeOfChunck minus the header length, while the raw header
                     // template is longer than the header after formatting. Example: with a
                     // 100-character budget and a 40-character header, logs are packed while the
-                    // running length stays below 140. A single log longer than the budget still
-                    // gets a chunk of its own, and if the first log is too long, an empty chunk is
-                    // emitted before it.
-                    if (sb.Length + log.Length < (maxSizeOfChunck + operationalLogHeader.Length))
+                    // running length stays below 60. A single log longer than the budget still
+                    // gets a chunk of its own.
+                    if (sb.Length == 0 || sb.Length + log.Length < (maxSizeOfChunck - operationalLogHeader.Length))
                     {
                         sb.Append(log);
                     }

@@ -51,9 +51,10 @@ namespace VALNEVIK.Huxley.UI.Framework.Exception
                 try
                 {
                     // The localised text is used as a format string. A placeholder with no
-                    // matching parameter throws, which drops to the plain-text fallback below.
-                    res.AppendFormat(valRes.SecondaryCode.GetLocalisedText(profile, suffix),
-                        valRes.Parameters.GetLocalisedParameterList(profile));
+                    // matching parameter throws before anything is written, which drops to the
+                    // plain-text fallback below.
+                    res.Append(string.Format(valRes.SecondaryCode.GetLocalisedText(profile, suffix),
+                        valRes.Parameters.GetLocalisedParameterList(profile)));
                 }
                 catch (System.Exception)
                 {

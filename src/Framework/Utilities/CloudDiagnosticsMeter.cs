@@ -188,6 +188,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities
             var sw = Stopwatch.StartNew();
             var reply = pingSender.Send(hostNameOrAddress, PingTimeout, PingBuffer, options);
             sw.Stop();
+            pingSender.Dispose();
 
             if (reply == null)
             {

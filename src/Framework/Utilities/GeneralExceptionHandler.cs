@@ -38,6 +38,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities
 
             // Blocks until the dialog closes.
             generalExceptionForm.ShowDialog();
+            generalExceptionForm.Dispose();
         }
     }
 }

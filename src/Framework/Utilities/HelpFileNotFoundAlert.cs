@@ -139,7 +139,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities
 
             try
             {
-                _pdfLauncher(onLinePath);
+                _pdfLauncher(onLinePath)?.Dispose();
 
             }
             catch(Win32Exception)
@@ -165,7 +165,9 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities
                 dialog.Icon = form.Icon;
             }
 
-            return dialog.ShowDialog();
+            var result = dialog.ShowDialog();
+            dialog.Dispose();
+            return result;
         }
 
         protected override void Dispose(bool disposing)

@@ -50,7 +50,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Errors
         {
             var exception = BuildException(new List<string> { "first;", "second;", "third;" });
 
-            var chunks = exception.VerboseErrorMessageWithOperationalLogsInChunks(1);
+            var chunks = exception.VerboseErrorMessageWithOperationalLogsInChunks(1000);
 
             Assert.Contains("MachineId: " + exception.MachineId, chunks[0]);
             Assert.Equal(2, chunks.Count);

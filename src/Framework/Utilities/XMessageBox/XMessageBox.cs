@@ -62,12 +62,14 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities.XMessageBox
 
 		/// <summary>
 		/// Modal: blocks until a button with a DialogResult, Escape or the close box ends the
-		/// dialog, and returns that result.
+		/// dialog, then disposes the form and returns that result.
 		/// </summary>
 		public DialogResult ShowDialogCore(string title, List<BodyItem> message, List<ModalDialogButton> buttons, MessageBoxImage icon = MessageBoxImage.Logo)
 		{
 			this.SetMessageBox(title, message, buttons.Cast<MessageBoxButtonItemBase>().ToList(), icon);
-			return base.ShowDialog();
+			var result = base.ShowDialog();
+			this.Dispose();
+			return result;
 		}
 
 		/// <summary>
