@@ -50,7 +50,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Errors
         {
             var exception = BuildException(new List<string> { "first;", "second;", "third;" });
 
-            var chunks = exception.VerboseErrorMessageWithOperationalLogsInChunks(1);
+            var chunks = exception.VerboseErrorMessageWithOperationalLogsInChunks(1000);
 
             Assert.Contains("MachineId: " + exception.MachineId, chunks[0]);
             Assert.Equal(2, chunks.Count);
@@ -107,6 +107,19 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Errors
             }
 
             emailComponent.Verify(e => e.SendEmail(It.IsAny<ErrorEmail>()), Times.Once);
+        }
+
+        [Fact]
+        public void GeneralErrorForm_ShownInAUsingBlock_IsDisposedAfterIt()
+        {
+            var form = new GeneralErrorForm();
+            using (form)
+            {
+                form.Shown += (s, e) => form.Close();
+                form.ShowDialog();
+            }
+
+            Assert.True(form.IsDisposed);
         }
 
         [Fact]
