@@ -229,9 +229,9 @@ namespace VALNEVIK.Huxley.UI.Utilities
                 // change inside the loop.
                 var combinedEnumValue = GetUnderlyingEnumValue((Enum)Enum.Parse(typeof(TEnum), combinedEnum.ToString()));
                 var enumUnderlyingValue = GetUnderlyingEnumValue(enumValue);
-                // A defined value of 0 always passes this test, so a None-style member is yielded
-                // for every input, even a non-zero one.
-                if ((combinedEnumValue & enumUnderlyingValue) == enumUnderlyingValue)
+                // A defined value of 0 always passes the mask test, so a None-style member is
+                // yielded only for a zero input.
+                if ((combinedEnumValue & enumUnderlyingValue) == enumUnderlyingValue && (enumUnderlyingValue != 0 || combinedEnumValue == 0))
                     yield return (TEnum)Enum.Parse(typeof(TEnum), enumValue.ToString());
             }
         }

@@ -31,6 +31,15 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Resources
             MissingContext
         }
 
+        [Flags]
+        private enum Access
+        {
+            None = 0,
+            Read = 1,
+            Write = 2,
+            Delete = 4
+        }
+
         [Fact]
         public void GetLocalisedText_TakesTheRegionKeyBeforeTheBaseKeyAndFillsThePlaceholders()
         {
@@ -78,6 +87,13 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Resources
             Assert.Equal(new[] { 0, 1, 2 }, basicsNZ.Select(t => t.NumericKey));
             Assert.Equal(new[] { "Ok", "The data is no longer valid. Close the window and open it again.", null }, basicsNZ.Select(t => t.Value));
             Assert.Equal("The context is missing.", plusNZ[2].Value);
+        }
+
+        [Fact]
+        public void SplitEnumBitFlagValues_GivesTheSetFlagsAndNoneOnlyForNone()
+        {
+            Assert.Equal(new[] { Access.Read, Access.Delete }, EnumHelperExtensionMethods.SplitEnumBitFlagValues(Access.Read | Access.Delete).ToArray());
+            Assert.Equal(new[] { Access.None }, EnumHelperExtensionMethods.SplitEnumBitFlagValues(Access.None).ToArray());
         }
     }
 }
