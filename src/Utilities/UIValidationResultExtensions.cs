@@ -69,7 +69,7 @@ namespace VALNEVIK.Huxley.UI.Utilities
                 }
                 else
                 {
-                    propertyValue = valueObject.ToString();
+                    propertyValue = Convert.ToString(valueObject);
                 }
 
                 message = message.Replace("<<PROPERTYVALUE>>", propertyValue);

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Configuration;
 using VALNEVIK.Huxley.API.Core.Validation;
@@ -32,6 +33,8 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Resources
             [BusinessEntityPropertyMapping("Total")]
             public decimal Amount { get; set; }
 
+            public string Reference { get; set; }
+
             public void SetContext(IUIContext context)
             {
             }
@@ -60,6 +63,17 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Resources
             var result = new UIValidationResult(new OrderModel(null), "Amount", Severity.Error, UIValidationCode.PropertyValueError, null, UIViewType.Generic);
 
             Assert.Equal("The value entered for ObjectProperty_OrderModel_Amount is not valid.", result.GetLocalisedText(PlusAU));
+        }
+
+        [Fact]
+        public void UIValidationResultText_ShowsANullPropertyValueAsEmpty()
+        {
+            var resources = typeof(LocalisationUtils).GetField("LanguageResources", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            var lexicon = (Dictionary<string, string>)resources.GetType().GetField("_lexicon", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(resources);
+            lexicon["Enum_UIValidationCode_PropertyValueError_NullValue"] = "The reference '<<PROPERTYVALUE>>' is not valid.";
+            var result = new UIValidationResult(new OrderModel(null), "Reference", Severity.Error, UIValidationCode.PropertyValueError, null, UIViewType.Generic);
+
+            Assert.Equal("The reference '' is not valid.", result.GetLocalisedText(PlusAU, "NullValue"));
         }
 
         [Fact]
