@@ -17,10 +17,10 @@ namespace VALNEVIK.Huxley.UI.Utilities
         public bool IsNetworkPath(string path)
         {
             // GetPathRoot returns null for a null path and an empty string for a relative one;
-            // DriveInfo throws on the empty string.
+            // neither is a network path.
             string pathRoot = Path.GetPathRoot(path);
             
-            if (pathRoot != null)
+            if (!string.IsNullOrEmpty(pathRoot))
             {
                 DriveInfo info = new DriveInfo(pathRoot);
 

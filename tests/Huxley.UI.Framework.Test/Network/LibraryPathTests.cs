@@ -79,6 +79,12 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Network
         }
 
         [Fact]
+        public void RelativePath_IsNoNetworkPath()
+        {
+            Assert.False(new PathHelper().IsNetworkPath("Data"));
+        }
+
+        [Fact]
         public void TransactionScope_CommitsAfterTheActionAndRollsBackWhenItThrows()
         {
             var committed = new Resource();
