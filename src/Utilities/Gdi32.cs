@@ -12,6 +12,6 @@ namespace VALNEVIK.Huxley.UI.Utilities
 		/// int.
 		/// </summary>
 		[DllImport("gdi32.dll")]
-		public static extern int GetPixel(IntPtr hDc, Point location);
+		public static extern int GetPixel(IntPtr hDc, int x, int y);
 	}
 }

@@ -23,7 +23,7 @@ namespace VALNEVIK.Huxley.UI.Utilities
 			public ShowWindowEnum ShowCmd;
 			public Point MinPosition;
 			public Point MaxPosition;
-			public Rectangle NormalPosition;
+			public NativeMethods.RECT NormalPosition;
 		}
 
 		/// <summary>
@@ -181,7 +181,7 @@ namespace VALNEVIK.Huxley.UI.Utilities
 		public static extern bool MoveWindow(IntPtr handle, int x, int y, int width, int height, bool redraw);
 
 		[DllImport("user32")]
-		public static extern int SetLayeredWindowAttributes(IntPtr hWnd, byte crey, byte alpha, LayeredWindowFlags flags);
+		public static extern int SetLayeredWindowAttributes(IntPtr hWnd, uint crKey, byte alpha, LayeredWindowFlags flags);
 		[DllImport("user32")]
 		public static extern bool ShowWindow(IntPtr hWnd, ShowWindowEnum flags);
 
