@@ -257,6 +257,10 @@ namespace VALNEVIK.Huxley.UI.Utilities
 
                     #endregion
                 }
+                else if (childDepObj is T)
+                {
+                    tempParent.Add((childDepObj as T));
+                }
             }
 
             return tempParent;
@@ -301,6 +305,10 @@ namespace VALNEVIK.Huxley.UI.Utilities
                         return child;
 
                     #endregion
+                }
+                else if (childDepObj is T && (childDepObj as T).Name == name)
+                {
+                    return (childDepObj as T);
                 }
             }
 
@@ -531,6 +539,9 @@ namespace VALNEVIK.Huxley.UI.Utilities
         public static FrameworkElement GetParentByName(DependencyObject startFrom, string name)
         {
             if (startFrom == null)
+                return null;
+
+            if (!(startFrom is Visual) && !(startFrom is System.Windows.Media.Media3D.Visual3D))
                 return null;
 
             DependencyObject parent = VisualTreeHelper.GetParent(startFrom);
