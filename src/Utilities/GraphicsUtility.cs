@@ -182,7 +182,7 @@ namespace VALNEVIK.Huxley.UI.Utilities
             // The caller's pen keeps the round caps after this call.
             drawPen.EndCap = drawPen.StartCap = System.Drawing.Drawing2D.LineCap.Round;
 
-            var gfxPath = new GraphicsPath();
+            using var gfxPath = new GraphicsPath();
 
             // Here cornerRadius is the arc's bounding size, so the visible radius is half of it.
             // RoundedRect treats its value as the radius itself.
@@ -193,7 +193,8 @@ namespace VALNEVIK.Huxley.UI.Utilities
             gfxPath.CloseAllFigures();
 
             // Filling first keeps the outline drawn on top of the fill.
-            gfx.FillPath(new SolidBrush(fillColor), gfxPath);
+            using var fillBrush = new SolidBrush(fillColor);
+            gfx.FillPath(fillBrush, gfxPath);
             gfx.DrawPath(drawPen, gfxPath);
         }
     }

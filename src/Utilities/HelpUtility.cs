@@ -67,9 +67,8 @@ namespace VALNEVIK.Huxley.UI.Utilities
             _complianceRegion = complianceRegion;
             _context = context;
             _browserUtility = browserUtility ?? new BrowserUtility();
-            // Any non-boolean value in the IsTelemetryEnabled setting makes Boolean.Parse throw
-            // here.
-            _telemetryTracker = telemetryTracker ?? new TelemetryTracker(huxleyVersion, Boolean.Parse(ConfigurationHelper.Instance.GetAppSetting<string>("IsTelemetryEnabled", "false")));
+            // Any non-boolean value in the IsTelemetryEnabled setting leaves telemetry off.
+            _telemetryTracker = telemetryTracker ?? new TelemetryTracker(huxleyVersion, Boolean.TryParse(ConfigurationHelper.Instance.GetAppSetting<string>("IsTelemetryEnabled", "false"), out var isTelemetryEnabled) && isTelemetryEnabled);
         }
 
         /// <summary>

@@ -31,9 +31,10 @@ namespace VALNEVIK.Huxley.UI.Utilities
                 try
                 {
                     // The localised text is a composite format string filled with the localised
-                    // parameters. If formatting fails, for example on a placeholder beyond the
-                    // parameter count, a raw fallback line is written instead.
-                    sbValidationtext.AppendFormat(vr.Code.GetLocalisedText(profile, suffix), LocalisationUtils.GetLocalisedParameterList(vr.Parameters, profile));
+                    // parameters. It is formatted whole before it is appended, so if formatting
+                    // fails, for example on a placeholder beyond the parameter count, only the raw
+                    // fallback line is written.
+                    sbValidationtext.Append(string.Format(vr.Code.GetLocalisedText(profile, suffix), LocalisationUtils.GetLocalisedParameterList(vr.Parameters, profile)));
                 }
                 catch (Exception)
                 {

@@ -46,11 +46,11 @@ namespace VALNEVIK.Huxley.UI.Utilities
         }
         /// <summary>
         /// True when the machine-wide default mail client key has a non-empty default value; a
-        /// missing key yields "none", which also counts as present.
+        /// missing key or a key without a default value counts as no mail client.
         /// </summary>
         public bool CheckEmailClient()
         {
-            return !string.IsNullOrEmpty(Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Clients\Mail", "", "none") as string);
+            return !string.IsNullOrEmpty(Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Clients\Mail", "", null) as string);
         }
     }
 }

@@ -31,7 +31,9 @@ namespace VALNEVIK.Huxley.UI.Utilities
             {
                 // Any failure (missing class, no instances, null property, failed conversion) is
                 // swallowed, so the default is returned.
-                value = (T)Convert.ChangeType(new ManagementClass(path).GetInstances().OfType<ManagementBaseObject>().First(x => x != null)?.Properties[propKey]?.Value, typeof(T));
+                using (var managementClass = new ManagementClass(path))
+                using (var instances = managementClass.GetInstances())
+                    value = (T)Convert.ChangeType(instances.OfType<ManagementBaseObject>().First(x => x != null)?.Properties[propKey]?.Value, typeof(T));
             }
             catch (Exception)
             {
