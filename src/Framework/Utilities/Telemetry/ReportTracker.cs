@@ -21,8 +21,8 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities.Telemetry
             if (string.IsNullOrEmpty(reportName)) return; // No report was generated
 
             // A new tracker is built on every call with an empty version string. An app setting
-            // that is present but not "true" or "false" makes Boolean.Parse throw.
-            ITelemetryTracker telemetryTracker = new TelemetryTracker(string.Empty, Boolean.Parse(ConfigurationHelper.Instance.GetAppSetting<string>("IsTelemetryEnabled", "false")));
+            // that is present but not "true" or "false" leaves telemetry off.
+            ITelemetryTracker telemetryTracker = new TelemetryTracker(string.Empty, Boolean.TryParse(ConfigurationHelper.Instance.GetAppSetting<string>("IsTelemetryEnabled", "false"), out var isTelemetryEnabled) && isTelemetryEnabled);
             telemetryTracker.TraceReportGeneration(reportName, entryPoint, isCustom, noOfPage, eventName);
         }
     }
