@@ -131,9 +131,8 @@ namespace VALNEVIK.Huxley.UI.Framework.Mapping
                 }
 
                 // TryAdd then assign publishes the finished map even if another thread added an
-                // entry first; the null placeholder is only briefly visible, and readers check for
-                // null.
-                _secondaryValidationProperties.TryAdd(uiObjectType, null);
+                // entry first; no entry is ever published without its map.
+                _secondaryValidationProperties.TryAdd(uiObjectType, mapping);
                 _secondaryValidationProperties[uiObjectType] = mapping;
             }
         }
@@ -382,7 +381,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Mapping
                 // Same publish step as the secondary map: a concurrent build for the same type is
                 // replaced by this one.
                 if (!_propertyNameMap.ContainsKey(uiObjectType))
-                    _propertyNameMap.TryAdd(uiObjectType, null);
+                    _propertyNameMap.TryAdd(uiObjectType, mapping);
                 _propertyNameMap[uiObjectType] = mapping;
             }
         }

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Runtime.Serialization;
+using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using VALNEVIK.Huxley.API.Core.Validation;
@@ -59,7 +59,8 @@ namespace VALNEVIK.Huxley.UI.Framework.Mapping
 
                     // Try to create an instance of the UIModel type with the supplied context and validator
                     // IF we create an instance then we can use the abstract method GetObjectRules for uimodel lists rather than for validation
-                    if (!uiType.IsAbstract && FormatterServices.GetUninitializedObject(uiType) is IUIObject result)
+                    if (!uiType.IsAbstract && uiType.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                        && Activator.CreateInstance(uiType, true) is IUIObject result)
                     {
                         result.SetContext(context);
                         result.SetValidator(validator);

@@ -36,6 +36,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Contracts
     public class ThingModel : IUIObject
     {
         private IValidator _validator;
+        private readonly Type _businessType = typeof(IBusThing);
 
         [BusinessEntityPropertyMapping("Name")]
         public string DisplayName { get; set; }
@@ -47,7 +48,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Contracts
 
         public void SetContext(IUIContext context) { }
         public void SetValidator(IValidator validator) => _validator = validator;
-        public IEnumerable<IUIBusinessRuleDescriptor> GetObjectRules() => UIRuleConversion.ConvertBusRulesToUIRules(GetType(), _validator.GetValidationRules(typeof(IBusThing)));
+        public IEnumerable<IUIBusinessRuleDescriptor> GetObjectRules() => UIRuleConversion.ConvertBusRulesToUIRules(GetType(), _validator.GetValidationRules(_businessType));
         public int? GetIdentity() => null;
     }
 
@@ -72,7 +73,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Contracts
 
     public class ThingValidator : IValidator
     {
-        public IEnumerable<IBusinessRuleDescriptor> GetValidationRules(Type type) => new[] { new BusRule { RuleName = "ARLive.StringMaxLengthRule", RuleTag = "Max", PropertyName = "Name" } };
+        public IEnumerable<IBusinessRuleDescriptor> GetValidationRules(Type type) => new[] { new BusRule { RuleName = "ARLive.StringMaxLengthRule", RuleTag = "Max", PropertyName = "Name", ObjectType = type } };
     }
 
     public class MappingTests
@@ -179,6 +180,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Contracts
             var context = new Context();
             UIModelValidationService.PreCacheBusinessRules((IUIContext)context.GetTransparentProxy(), CancellationToken.None);
 
+            // ThingModel's rules read a field its constructor sets.
             Assert.Equal("DisplayName", context.Rules[typeof(ThingModel)].Single().PropertyName);
             // An interface model cannot be instantiated, so its rules come from the business rules.
             Assert.Empty(context.Rules[typeof(IAbstractThingModel)]);
