@@ -1,7 +1,9 @@
+using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace VALNEVIK.Huxley.UI.Framework.Skin
@@ -37,7 +39,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Skin
 
         /// <summary>
         /// Returns an empty string for icon types missing from IconMap, e.g. NotSet, and drawing
-        /// that yields a zero-width image.
+        /// that yields an empty one-pixel image.
         /// </summary>
         public static string GetIcon(IconType iconType)
         {
@@ -62,21 +64,22 @@ namespace VALNEVIK.Huxley.UI.Framework.Skin
             using (var image = new Bitmap(1, 1))
             {
                 using (var drawing = Graphics.FromImage(image))
+                using (var format = new StringFormat())
                 {
-                    var format = new StringFormat();
                     // Measurement is clipped to a 100x100 layout box, so glyphs larger than that
                     // come out cropped.
                     var rect = new RectangleF(0f, 0f, 100f, 100f);
                     format.SetMeasurableCharacterRanges(new[] { new CharacterRange(0, iconText.Length)});
-                    var region = drawing.MeasureCharacterRanges(iconText, font, rect, format)[0].GetBounds(drawing);
+                    var region = drawing.MeasureCharacterRanges(iconText, font, rect, format).Select(r => r.GetBounds(drawing)).FirstOrDefault();
 
                     textSize = new SizeF(region.Width, region.Height);
                 }
             }
 
             // Width is the measured width truncated plus both paddings, e.g. 15.7 wide with
-            // paddings 2 and 3 gives 20 pixels; the height has no padding.
-            var result = new Bitmap((int)textSize.Width + paddingLeft + paddingRight, (int)textSize.Height, PixelFormat.Format32bppArgb);
+            // paddings 2 and 3 gives 20 pixels; the height has no padding. Empty text gives at
+            // least one pixel each way.
+            var result = new Bitmap(Math.Max(1, (int)textSize.Width + paddingLeft + paddingRight), Math.Max(1, (int)textSize.Height), PixelFormat.Format32bppArgb);
             
             using (var drawing = Graphics.FromImage(result))
             {

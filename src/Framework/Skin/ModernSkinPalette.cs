@@ -42,7 +42,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Skin
         public Color DangerStrongest => ColorTranslator.FromHtml("#570200");
         public Color DangerStronger => ColorTranslator.FromHtml("#8F0300");
         public Color DangerStrong => ColorTranslator.FromHtml("#CC0000");
-        public Color DangerBase => ColorTranslator.FromHtml("#000000");
+        public Color DangerBase => ColorTranslator.FromHtml("#FF4040");
         public Color DangerWeaker => ColorTranslator.FromHtml("#FFC9C2");
         public Color DangerWeakest => ColorTranslator.FromHtml("#FFE6E0");
 

@@ -33,14 +33,13 @@ namespace VALNEVIK.Huxley.UI.Framework.StyleBehavior
         }
 
         /// <summary>
-        /// Finds the record whose saved value equals the component's current value and replaces it;
-        /// SingleOrDefault throws if two records hold an equal value, and a null current value
-        /// throws on Equals.
+        /// Finds the record whose getter reads the same current value as backup and replaces its
+        /// saved value; with several such records the first is taken.
         /// </summary>
         public ComponentState<TComponent> Update<TResult>(Func<TComponent, TResult> backup, TResult value)
         {
             var currentValue = backup(_component);
-            var record = _records.SingleOrDefault(x => currentValue.Equals(x.Value));
+            var record = _records.FirstOrDefault(x => Equals(currentValue, x.Get(_component)));
             if (record != null)
             {
                 record.Value = value;

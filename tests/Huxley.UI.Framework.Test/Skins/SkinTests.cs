@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using VALNEVIK.Huxley.UI.Framework.Skin;
 using VALNEVIK.Huxley.UI.Framework.StyleBehavior;
@@ -105,6 +106,28 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Skins
         }
 
         [Fact]
+        public void ComponentState_UpdatesTheSavedValueOfTheGivenProperty()
+        {
+            using (var label = new Label { ForeColor = Color.Black, BackColor = Color.Black })
+            {
+                var state = new ComponentState<Label>(label).Store(l => l.ForeColor, (l, v) => l.ForeColor = v).Store(l => l.BackColor, (l, v) => l.BackColor = v);
+                label.BackColor = Color.White;
+
+                state.Update(l => l.BackColor, Color.Red);
+                Assert.Equal(new object[] { Color.Black, Color.Red }, state.Select(r => r.Value));
+            }
+        }
+
+        [Fact]
+        public void ModernSkinPalette_DangerBaseIsARedBetweenItsNeighbours()
+        {
+            var palette = new ModernSkinPalette();
+
+            Assert.InRange(palette.DangerBase.GetBrightness(), palette.DangerStrong.GetBrightness(), palette.DangerWeaker.GetBrightness());
+            Assert.InRange(palette.DangerBase.GetHue(), 0f, palette.DangerWeaker.GetHue());
+        }
+
+        [Fact]
         public void SkinConfiguration_TurnsSkinningOnPerScreenAndComponent()
         {
             var configuration = new SkinConfiguration().ScreenOn<Form>().ComponentOn(typeof(Button));
@@ -129,6 +152,8 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Skins
                 {
                     // Sized to the measured glyph plus both paddings (libgdiplus under Mono does not paint private fonts).
                     Assert.True(image.Width > 2 + 3 && image.Height > 0);
+                    using (var empty = FontIcons.CreateImageFromText(IconType.NotSet, font, Color.Black))
+                        Assert.Equal(new Size(1, 1), empty.Size);
                 }
             }
             finally
