@@ -9,9 +9,9 @@ namespace VALNEVIK.Huxley.UI.Framework.Extensions
     {
         public static IEnumerable<Assembly> InThisApplication(this Assembly assembly)
         {
-            // The application prefix is the text before the first dot of the full name. For
-            // example, "Abc.Core, Version=..." gives "Abc".
-            var primaryKey = assembly.FullName.Split('.').FirstOrDefault();
+            // The application prefix is the text before the first dot of the simple name. For
+            // example, "Abc.Core" gives "Abc", and "Abc" gives "Abc".
+            var primaryKey = assembly.GetName().Name.Split('.').FirstOrDefault();
             
             return InApplication(assembly, primaryKey);
         }

@@ -14,7 +14,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Extensions
                 using (var stream = file.Open(FileMode.Open, FileAccess.Read, FileShare.None))
                     stream.Close();
             }
-            catch (IOException)
+            catch (IOException e) when (!(e is FileNotFoundException) && !(e is DirectoryNotFoundException))
             {
                 return true;
             }

@@ -15,9 +15,9 @@ namespace VALNEVIK.Huxley.UI.Framework.Extensions
             if (screens == null)
                 return string.Empty;
 
-            // WorkingArea excludes the taskbar and docked bars, so the sizes can be smaller than
-            // the screen resolution. Screen Size prints as "{Width=..., Height=...}".
-            var sizes = screens.Select((screen, index) => $"Screen {index}:{screen.WorkingArea.Size}");
+            // Bounds is the whole display, taskbar and docked bars included. Screen Size prints as
+            // "{Width=..., Height=...}".
+            var sizes = screens.Select((screen, index) => $"Screen {index}:{screen.Bounds.Size}");
             
             return string.Join(";", sizes);
         }

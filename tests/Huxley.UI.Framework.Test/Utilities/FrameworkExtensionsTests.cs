@@ -42,6 +42,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Utilities
 
             Assert.Contains("Huxley.UI.Framework", names);
             Assert.DoesNotContain("Huxley.Stubs", names);
+            Assert.Contains("Moq", typeof(Moq.Mock).Assembly.InThisApplication().Select(a => a.GetName().Name));
         }
 
         [Fact]
