@@ -141,6 +141,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Presenter
                                     message = "Could not get error details " + e.Message;
                                 }
 
+                                openForm.Dispose();
                                 throw new NullReferenceException(message);
                             }
 
@@ -208,9 +209,12 @@ namespace VALNEVIK.Huxley.UI.Framework.Presenter
                 }
                 return null;
             }
-            // A form that reports it was not initialised is returned as null, so the caller
-            // neither shows it nor tracks it.
-            return openForm.HasBeenInitialised ? openForm : null;
+            // A form that reports it was not initialised is disposed and returned as null, so the
+            // caller neither shows it nor tracks it.
+            if (openForm.HasBeenInitialised)
+                return openForm;
+            openForm.Dispose();
+            return null;
         }
 
         public bool IsFormOpenWithThisEntity(UIViewType viewType, EntityInfo eInfo)

@@ -105,6 +105,17 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Presenter
         }
 
         [Fact]
+        public void UIViewFactory_ShowsTheViewWhenAskedForAVisibleOne()
+        {
+            var factory = new UIViewFactory(_file);
+            factory.SetViewFormLoader(_loader);
+
+            factory.ShowUIView(_presenter, UIViewType.Generic, new EntityInfo(), false, null, true);
+
+            Assert.True(((Form)Assert.Single(factory.GetViewInfos()).Form).Visible);
+        }
+
+        [Fact]
         public void ShowUIViewDialog_ReturnsTheLoadersResultAndForgetsTheDialog()
         {
             var trackedWhileShown = false;
