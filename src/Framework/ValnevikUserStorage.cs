@@ -102,8 +102,8 @@ namespace VALNEVIK.Huxley.UI.Framework
 
         public void Save()
         {
-            // Writes only after the user name or password changed. The item order must match what
-            // Refresh reads.
+            // Writes only after the user name, password or remember-me flag changed. The item order
+            // must match what Refresh reads.
             if (!_hasChanged) return;
             
             Items.Clear();

@@ -55,7 +55,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Contracts
     public class HidingThingModel : ThingModel
     {
         [BusinessEntityPropertyMapping("Amount")]
-        public new string DisplayName { get; set; }
+        public new decimal DisplayName { get; set; }
     }
 
     public class DashboardThingModel : ThingModel

@@ -5,6 +5,8 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Utilities
 {
     public class ValnevikUserStorageTests
     {
+        private class Restarted : ValnevikUserStorage { }
+
         [Fact]
         public void SaveReloadDelete_KeepsCredentialsWithTheirPasswordProtected()
         {
@@ -21,8 +23,10 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Utilities
                 Assert.Equal(("jordan@example.com", "S3cret-pass", true, "jordan@example.com"),
                     (storage.UserName, storage.Password, storage.RememberMe, storage.OriginalUserName));
 
-                storage.RememberMe = false;
-                storage.Save();
+                // The next start of the program reads the saved file, and the user unticks remember-me.
+                var restarted = new Restarted();
+                restarted.RememberMe = false;
+                restarted.Save();
                 storage.Reload();
                 Assert.False(storage.RememberMe);
 
