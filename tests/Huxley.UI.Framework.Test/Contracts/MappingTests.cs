@@ -36,6 +36,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Contracts
     public class ThingModel : IUIObject
     {
         private IValidator _validator;
+        private readonly Type _businessType = typeof(IBusThing);
 
         [BusinessEntityPropertyMapping("Name")]
         public string DisplayName { get; set; }
@@ -47,14 +48,14 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Contracts
 
         public void SetContext(IUIContext context) { }
         public void SetValidator(IValidator validator) => _validator = validator;
-        public IEnumerable<IUIBusinessRuleDescriptor> GetObjectRules() => UIRuleConversion.ConvertBusRulesToUIRules(GetType(), _validator.GetValidationRules(typeof(IBusThing)));
+        public IEnumerable<IUIBusinessRuleDescriptor> GetObjectRules() => UIRuleConversion.ConvertBusRulesToUIRules(GetType(), _validator.GetValidationRules(_businessType));
         public int? GetIdentity() => null;
     }
 
     public class HidingThingModel : ThingModel
     {
         [BusinessEntityPropertyMapping("Amount")]
-        public new string DisplayName { get; set; }
+        public new decimal DisplayName { get; set; }
     }
 
     public class DashboardThingModel : ThingModel
@@ -84,7 +85,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Contracts
 
     public class ThingValidator : IValidator
     {
-        public IEnumerable<IBusinessRuleDescriptor> GetValidationRules(Type type) => new[] { new BusRule { RuleName = "ARLive.StringMaxLengthRule", RuleTag = "Max", PropertyName = "Name" } };
+        public IEnumerable<IBusinessRuleDescriptor> GetValidationRules(Type type) => new[] { new BusRule { RuleName = "ARLive.StringMaxLengthRule", RuleTag = "Max", PropertyName = "Name", ObjectType = type } };
     }
 
     public class MappingTests
@@ -200,6 +201,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.Contracts
             var context = new Context();
             UIModelValidationService.PreCacheBusinessRules((IUIContext)context.GetTransparentProxy(), CancellationToken.None);
 
+            // ThingModel's rules read a field its constructor sets.
             Assert.Equal("DisplayName", context.Rules[typeof(ThingModel)].Single().PropertyName);
             // An interface model cannot be instantiated, so its rules come from the business rules.
             Assert.Empty(context.Rules[typeof(IAbstractThingModel)]);
