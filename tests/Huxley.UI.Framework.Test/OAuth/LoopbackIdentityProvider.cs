@@ -4,6 +4,7 @@ using System.Collections.Specialized;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Security.Cryptography;
 using System.Text;
 using System.Threading.Tasks;
 using System.Web;
@@ -38,14 +39,26 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.OAuth
         /// <summary>Status code and JSON body for a token request.</summary>
         public Func<NameValueCollection, Tuple<int, string>> TokenEndpoint { get; set; }
 
-        public static string Jwt(string claimsJson)
+        /// <summary>The provider's signing key, published in its key set.</summary>
+        private static readonly RSA Key = new RSACryptoServiceProvider(2048);
+
+        /// <summary>
+        /// An id token for alice, valid for an hour, signed with <paramref name="key"/> (by default the
+        /// provider's own).
+        /// </summary>
+        public string IdToken(string nonce, string audience = "huxley", RSA key = null)
         {
-            return Base64Url("{\"alg\":\"none\",\"typ\":\"JWT\"}") + "." + Base64Url(claimsJson) + ".";
+            var claims = string.Format(
+                "{{\"iss\":\"{0}\",\"aud\":\"{1}\",\"exp\":{2},\"nonce\":\"{3}\",\"sub\":\"u-1\",\"username\":\"alice\",\"email\":\"alice@example.com\"}}",
+                Authority, audience, DateTimeOffset.UtcNow.AddHours(1).ToUnixTimeSeconds(), nonce);
+            var signed = Base64Url(Encoding.UTF8.GetBytes("{\"alg\":\"RS256\",\"kid\":\"k1\",\"typ\":\"JWT\"}")) + "." +
+                Base64Url(Encoding.UTF8.GetBytes(claims));
+            return signed + "." + Base64Url((key ?? Key).SignData(Encoding.ASCII.GetBytes(signed), HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1));
         }
 
-        private static string Base64Url(string text)
+        private static string Base64Url(byte[] bytes)
         {
-            return Convert.ToBase64String(Encoding.UTF8.GetBytes(text)).TrimEnd('=').Replace('+', '-').Replace('/', '_');
+            return Convert.ToBase64String(bytes).TrimEnd('=').Replace('+', '-').Replace('/', '_');
         }
 
         private async Task Serve()
@@ -64,7 +77,13 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.OAuth
 
                 var answer = Tuple.Create(200, "{\"keys\":[]}");
                 var path = context.Request.Url.AbsolutePath;
-                if (path == "/.well-known/openid-configuration")
+                if (path == "/jwks")
+                {
+                    var key = Key.ExportParameters(false);
+                    answer = Tuple.Create(200, "{\"keys\":[{\"kty\":\"RSA\",\"kid\":\"k1\",\"use\":\"sig\",\"alg\":\"RS256\",\"n\":\"" +
+                        Base64Url(key.Modulus) + "\",\"e\":\"" + Base64Url(key.Exponent) + "\"}]}");
+                }
+                else if (path == "/.well-known/openid-configuration")
                 {
                     answer = Tuple.Create(200, string.Format(
                         "{{\"issuer\":\"{0}\",\"authorization_endpoint\":\"{0}/authorize\",\"token_endpoint\":\"{0}/token\"," +

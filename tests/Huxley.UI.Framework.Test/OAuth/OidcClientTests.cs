@@ -10,9 +10,6 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.OAuth
 {
     public class OidcClientTests
     {
-        private static readonly string IdToken = LoopbackIdentityProvider.Jwt(
-            "{\"sub\":\"u-1\",\"username\":\"alice\",\"email\":\"alice@example.com\"}");
-
         private static OidcClient NewClient(LoopbackIdentityProvider idp, RecordingBrowser browser)
         {
             return new OidcClient(new OidcClientOptions
@@ -40,13 +37,14 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.OAuth
             using (new TempAppData())
             using (var idp = new LoopbackIdentityProvider())
             {
-                string challenge = null;
+                string challenge = null, nonce = null;
                 var callback = new TaskCompletionSource<string>();
                 var browser = new RecordingBrowser(null)
                 {
                     OnLaunch = url =>
                     {
                         challenge = HttpUtility.ParseQueryString(new Uri(url).Query)["code_challenge"];
+                        nonce = HttpUtility.ParseQueryString(new Uri(url).Query)["nonce"];
                         RedirectWithCode(url, null, callback);
                     }
                 };
@@ -55,7 +53,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.OAuth
                     var proof = Convert.ToBase64String(SHA256.Create().ComputeHash(Encoding.ASCII.GetBytes(form["code_verifier"])))
                         .TrimEnd('=').Replace('+', '-').Replace('/', '_');
                     return form["grant_type"] == "authorization_code" && form["code"] == "code-1" && proof == challenge
-                        ? Tuple.Create(200, "{\"access_token\":\"at-1\",\"refresh_token\":\"rt-1\",\"id_token\":\"" + IdToken + "\",\"expires_in\":3600}")
+                        ? Tuple.Create(200, "{\"access_token\":\"at-1\",\"refresh_token\":\"rt-1\",\"id_token\":\"" + idp.IdToken(nonce) + "\",\"expires_in\":3600}")
                         : Tuple.Create(400, "{\"error\":\"invalid_grant\"}");
                 };
 
@@ -66,6 +64,37 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.OAuth
                 Assert.Equal("rt-1", result.RefreshToken);
                 Assert.Equal("alice", result.User.FindFirst("username").Value);
                 Assert.InRange(result.AccessTokenExpiration, DateTimeOffset.Now.AddMinutes(59), DateTimeOffset.Now.AddMinutes(61));
+            }
+        }
+
+        [Theory]
+        [InlineData("signature")]
+        [InlineData("nonce")]
+        [InlineData("audience")]
+        public async Task LoginAsync_IdTokenWithAnotherSignatureNonceOrAudience_IsRefused(string wrong)
+        {
+            using (new TempAppData())
+            using (var idp = new LoopbackIdentityProvider())
+            {
+                string nonce = null;
+                var callback = new TaskCompletionSource<string>();
+                var browser = new RecordingBrowser(null)
+                {
+                    OnLaunch = url =>
+                    {
+                        nonce = HttpUtility.ParseQueryString(new Uri(url).Query)["nonce"];
+                        RedirectWithCode(url, null, callback);
+                    }
+                };
+                idp.TokenEndpoint = form => Tuple.Create(200, "{\"access_token\":\"at-1\",\"expires_in\":3600,\"id_token\":\"" + idp.IdToken(
+                    wrong == "nonce" ? "other" : nonce,
+                    wrong == "audience" ? "other" : "huxley",
+                    wrong == "signature" ? new RSACryptoServiceProvider(2048) : null) + "\"}");
+
+                var result = await NewClient(idp, browser).LoginAsync(callback);
+
+                Assert.True(result.IsError);
+                Assert.Null(result.User);
             }
         }
 

@@ -1,5 +1,6 @@
 using IdentityModel;
 using IdentityModel.Client;
+using Microsoft.IdentityModel.Tokens;
 using VALNEVIK.Huxley.UI.Framework.OAuth.OidcClient.Browser;
 using VALNEVIK.Huxley.VersionIndependent.Utilities.Logging;
 using System;
@@ -143,7 +144,7 @@ namespace VALNEVIK.Huxley.UI.Framework.OAuth.OidcClient
                     return new LoginResult(tokenResult.Error, tokenResult.ErrorDescription);
                 }
 
-                var user = ParseIdToken(tokenResult.IdentityToken);
+                var user = ParseIdToken(tokenResult.IdentityToken, disco, nonce);
 
                 return new LoginResult()
                 {
@@ -427,9 +428,10 @@ namespace VALNEVIK.Huxley.UI.Framework.OAuth.OidcClient
         }
 
         /// <summary>
-        /// Parses the id token. 
+        /// Validates the id token and reads its claims. A token that fails a check throws, and the
+        /// login then fails.
         /// </summary>
-        private ClaimsPrincipal ParseIdToken(string idToken)
+        private ClaimsPrincipal ParseIdToken(string idToken, DiscoveryDocumentResponse disco, string nonce)
         {
             if (string.IsNullOrEmpty(idToken))
             {
@@ -437,9 +439,25 @@ namespace VALNEVIK.Huxley.UI.Framework.OAuth.OidcClient
             }
 
             var handler = new System.IdentityModel.Tokens.Jwt.JwtSecurityTokenHandler();
-            // ReadJwtToken only decodes the token; it does not check the signature, issuer,
-            // audience, lifetime or nonce.
-            var token = handler.ReadJwtToken(idToken);
+            // The signature must verify against the provider's published keys, and the issuer,
+            // the audience (this client) and the lifetime must hold.
+            handler.ValidateToken(idToken, new TokenValidationParameters
+            {
+                ValidIssuer = disco.Issuer,
+                ValidAudience = Options.ClientId,
+                ClockSkew = Options.ClockSkew,
+                IssuerSigningKeys = disco.KeySet?.Keys.Select(key =>
+                    new JsonWebKey
+                    {
+                        Kty = key.Kty, Kid = key.Kid, Alg = key.Alg, N = key.N, E = key.E, Crv = key.Crv, X = key.X, Y = key.Y
+                    })
+            }, out var validatedToken);
+            var token = (System.IdentityModel.Tokens.Jwt.JwtSecurityToken)validatedToken;
+            // The nonce must be the one generated for this login.
+            if (token.Payload.Nonce != nonce)
+            {
+                throw new SecurityTokenValidationException("Invalid nonce");
+            }
             return new ClaimsPrincipal(new ClaimsIdentity(
                 claims: token.Claims.ToList(),
                 authenticationType: "jwt",
