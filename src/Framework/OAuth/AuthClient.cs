@@ -224,7 +224,7 @@ namespace VALNEVIK.Huxley.UI.Framework.OAuth
                     _logger.Information("Auth: Token refresh succeeded. ExpiresAtUtc={0:O}",
                         cachedToken.AccessTokenExpiration.UtcDateTime);
 
-                    accessToken = new IdamAccessToken(result.AccessToken, result.RefreshToken);
+                    accessToken = new IdamAccessToken(result.AccessToken, cachedToken.RefreshToken);
                     subject = cachedToken.User?.FindFirst("sub")?.Value ?? string.Empty;
                     hasRefreshedToken = true;
                 }
