@@ -608,9 +608,9 @@ namespace VALNEVIK.Huxley.UI.Framework.OAuth
         }
 
         /// <summary>
-        /// Once the user has chosen to close the file, token requests that were queued behind the
-        /// lock fail while that file is still open. The flag is cleared as soon as no file is open,
-        /// or by a successful login.
+        /// Once the user has chosen to close the file, or has signed in again as another account,
+        /// token requests that were queued behind the lock fail while that file is still open. The
+        /// flag is cleared as soon as no file is open, or by a successful login.
         /// </summary>
         private void AbortIfRecoveryCloseRequested()
         {
@@ -771,11 +771,11 @@ namespace VALNEVIK.Huxley.UI.Framework.OAuth
                 var loginCts = new CancellationTokenSource();
                 var loginTask = LoginAsync(true, null, loginCts.Token);
                 // Blocks until the login task finishes or the user cancels. The next line then
-                // waits for the task. On cancellation, the login yields a cancelled error result,
-                // which becomes a null username rather than an exception.
+                // waits for a finished task only: a cancelled login still has steps to run on this
+                // (UI) thread, so waiting for it here would hang.
                 var cancelledByUser = ShowRecoveryLoginProgressDialog(loginTask, loginCts);
 
-                var username = loginTask.GetAwaiter().GetResult();
+                var username = cancelledByUser ? null : loginTask.GetAwaiter().GetResult();
 
                 if (cancelledByUser)
                 {
@@ -804,6 +804,9 @@ namespace VALNEVIK.Huxley.UI.Framework.OAuth
 
                 if (!isSameAccount)
                 {
+                    // The login just lifted the abort; it is set again, because the file opened
+                    // as the previous account is closed.
+                    _recoveryCloseRequested = true;
                     TrackRecoveryOutcome("RefreshRecoveryLoggedOut", telemetryContext);
                     UpdateCloudLoggedInUsername(newAuthenticatedUsername);
                     TryForceCloseOpenCompanyFile();

@@ -1,16 +1,28 @@
 using System;
 using System.Reflection;
 using System.Runtime.Caching;
+using System.Runtime.Serialization;
 using System.Security.Claims;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Web;
+using System.Windows.Forms;
+using Moq;
 using VALNEVIK.Huxley.API;
+using VALNEVIK.Huxley.UI.API.Base;
 using VALNEVIK.Huxley.UI.Framework.OAuth;
 using VALNEVIK.Huxley.UI.Framework.OAuth.OidcClient;
+using VALNEVIK.Huxley.UI.Framework.Test.MessageBoxes;
+using VALNEVIK.Huxley.UI.Framework.Utilities.XMessageBox;
+using VALNEVIK.Huxley.UI.Resources;
 using VALNEVIK.Huxley.Utilities.OAuth;
 using VALNEVIK.Huxley.VersionIndependent.Utilities.Logging;
 using Xunit;
 
 namespace VALNEVIK.Huxley.UI.Framework.Test.OAuth
 {
+    using Exception = System.Exception;
+
     public class AuthClientTests
     {
         private sealed class Settings : IAuthConfiguration
@@ -46,6 +58,39 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.OAuth
         private static object Field(AuthClient client, string name)
         {
             return typeof(AuthClient).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(client);
+        }
+
+        /// <summary>
+        /// The UI thread's context as on Windows: what is posted runs on the thread that made it (Mono's
+        /// posts to one thread for the whole process).
+        /// </summary>
+        private sealed class UIThreadContext : SynchronizationContext
+        {
+            private readonly Control _thread = new Control();
+
+            public UIThreadContext()
+            {
+                _thread.CreateControl();
+            }
+
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                _thread.BeginInvoke(d, state);
+            }
+        }
+
+        /// <summary>The program's main window while a company file is open.</summary>
+        private sealed class OpenFileWindow : Form, IParentForm
+        {
+            public OpenFileWindow()
+            {
+                IsMdiContainer = true;
+            }
+
+            public IUIViewPresenter UIViewPresenter { get; } =
+                Mock.Of<IUIViewPresenter>(p => p.ActiveCompanyFile == Mock.Of<IUICompanyFile>());
+            public IUIApplication Application => null;
+            public void RestoreWindowState() { }
         }
 
         [Fact]
@@ -114,6 +159,85 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.OAuth
 
                 Assert.Throws<HuxleySessionTimeoutException>(() => client.GetTokenInfo());
                 Assert.Null(((MemoryCache)Field(client, "_cache")).Get("Token"));
+            }
+        }
+
+        /// <summary>
+        /// Recovery on the UI thread with a file open: the user chooses to sign in again, then either
+        /// cancels while the browser step runs or signs in as another account. Either way the session
+        /// ends, and a token request queued behind it is refused while the file is still open.
+        /// </summary>
+        [Theory]
+        [InlineData("Cancel Login", null)]
+        [InlineData(null, "bob")]
+        public void GetTokenInfo_RecoveryCancelledOrAsAnotherAccount_RefusesTheQueuedRequest(string click, string user)
+        {
+            using (new TempAppData())
+            using (var idp = new LoopbackIdentityProvider())
+            {
+                // Signed in as alice, then the token is lost: the next request recovers.
+                var client = SignedInClient(idp, TimeSpan.FromHours(1));
+                client.Login();
+                ((MemoryCache)Field(client, "_cache")).Remove("Token");
+                string nonce = null;
+                idp.TokenEndpoint = form => Tuple.Create(200,
+                    "{\"access_token\":\"at-2\",\"expires_in\":3600,\"id_token\":\"" + idp.IdToken(nonce, user: user) + "\"}");
+                // The callback window is Windows-only; a receiver without a window stands in for it.
+                var receiver = (OAuthCallbackReceiver)FormatterServices.GetUninitializedObject(typeof(OAuthCallbackReceiver));
+                GC.SuppressFinalize(receiver);
+                typeof(AuthClient).GetField("_callbackReceiver", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(client, receiver);
+                ((OidcClient)Field(client, "_client")).Options.Browser = new RecordingBrowser(null)
+                {
+                    // The browser step: the user signs in, and the provider redirects back with a code.
+                    OnLaunch = url =>
+                    {
+                        var request = HttpUtility.ParseQueryString(new Uri(url).Query);
+                        nonce = request["nonce"];
+                        if (user != null)
+                        {
+                            ((TaskCompletionSource<string>)typeof(OAuthCallbackReceiver).GetField("_callbackTcs", BindingFlags.NonPublic | BindingFlags.Instance)
+                                .GetValue(receiver)).SetResult(request["redirect_uri"] + "?code=code-1&state=" + Uri.EscapeDataString(request["state"]));
+                        }
+                    }
+                };
+                Exception recovery = null, queued = null;
+                var ui = new Thread(() =>
+                {
+                    SynchronizationContext.SetSynchronizationContext(new UIThreadContext());
+                    using (var window = new OpenFileWindow())
+                    {
+                        window.Show();
+                        DialogDriver.WhenShown<XMessageBox>(prompt =>
+                        {
+                            DialogDriver.Click(prompt, Languages.RefreshRecovery_SignInButton);
+                            if (click != null)
+                            {
+                                DialogDriver.Poll(() =>
+                                {
+                                    var progress = DialogDriver.Shown<XMessageBox>();
+                                    if (progress == null || progress == prompt)
+                                    {
+                                        return false;
+                                    }
+                                    DialogDriver.Click(progress, click);
+                                    return true;
+                                });
+                            }
+                        });
+                        recovery = Record.Exception(() => client.GetTokenInfo());
+                        queued = Record.Exception(() => client.GetTokenInfo());
+                    }
+                }) { IsBackground = true };
+                // Mono's controls would post to one thread for the whole process; this thread keeps
+                // its own context, as a UI thread on Windows does.
+                WindowsFormsSynchronizationContext.AutoInstall = false;
+                ui.Start();
+
+                var joined = ui.Join(TimeSpan.FromSeconds(30));
+                WindowsFormsSynchronizationContext.AutoInstall = true;
+                Assert.True(joined, "The UI thread hangs.");
+                Assert.IsType<HuxleySessionTimeoutException>(recovery);
+                Assert.IsType<HuxleySessionTimeoutException>(queued);
             }
         }
     }

@@ -43,14 +43,14 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.OAuth
         private static readonly RSA Key = new RSACryptoServiceProvider(2048);
 
         /// <summary>
-        /// An id token for alice, valid for an hour, signed with <paramref name="key"/> (by default the
-        /// provider's own).
+        /// An id token for <paramref name="user"/>, valid for an hour, signed with <paramref name="key"/>
+        /// (by default the provider's own).
         /// </summary>
-        public string IdToken(string nonce, string audience = "huxley", RSA key = null)
+        public string IdToken(string nonce, string audience = "huxley", RSA key = null, string user = "alice")
         {
             var claims = string.Format(
-                "{{\"iss\":\"{0}\",\"aud\":\"{1}\",\"exp\":{2},\"nonce\":\"{3}\",\"sub\":\"u-1\",\"username\":\"alice\",\"email\":\"alice@example.com\"}}",
-                Authority, audience, DateTimeOffset.UtcNow.AddHours(1).ToUnixTimeSeconds(), nonce);
+                "{{\"iss\":\"{0}\",\"aud\":\"{1}\",\"exp\":{2},\"nonce\":\"{3}\",\"sub\":\"{4}\",\"username\":\"{4}\",\"email\":\"{4}@example.com\"}}",
+                Authority, audience, DateTimeOffset.UtcNow.AddHours(1).ToUnixTimeSeconds(), nonce, user);
             var signed = Base64Url(Encoding.UTF8.GetBytes("{\"alg\":\"RS256\",\"kid\":\"k1\",\"typ\":\"JWT\"}")) + "." +
                 Base64Url(Encoding.UTF8.GetBytes(claims));
             return signed + "." + Base64Url((key ?? Key).SignData(Encoding.ASCII.GetBytes(signed), HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1));
