@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using VALNEVIK.Huxley.Utilities.Encryption;
 
 namespace VALNEVIK.Huxley.UI.Framework.Test.OAuth
 {
@@ -10,6 +11,16 @@ namespace VALNEVIK.Huxley.UI.Framework.Test.OAuth
     {
         private readonly string _folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
         private readonly string _old = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+
+        /// <summary>
+        /// Mono keeps the key store folder (under the application data folder) that it first uses for
+        /// the whole process; it is settled here, so that checking an id token's signature inside a
+        /// test does not leave it in the temp folder that the test deletes.
+        /// </summary>
+        static TempAppData()
+        {
+            UserBasedEncryption.Protect(string.Empty);
+        }
 
         public TempAppData()
         {
