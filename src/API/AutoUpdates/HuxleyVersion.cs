@@ -36,10 +36,9 @@ namespace VALNEVIK.Huxley.UI.API.AutoUpdates
             // The last two digits of the assembly minor become Patch and the rest becomes Minor.
             // For example, 1203 gives Minor 12 and Patch 3.
             var minorPatch = version.Minor % 100;
-            var minor = (version.Minor - minorPatch) / 100;
 
             Major = version.Major;
-            Minor = minor;
+            Minor = (version.Minor - minorPatch) / 100;
             Patch = minorPatch;
             Build = version.Build;
         }

@@ -67,7 +67,7 @@ namespace VALNEVIK.Huxley.UI.API.Base
 
             // Whatever follows the "CLOUD:" prefix has to be a valid Guid, or the Guid constructor
             // throws.
-            return new Guid(CompanyFileName.Substring("CLOUD:".Length));
+            return new Guid(CompanyFileName.Substring(CompanyFileConstants.CloudFilePrefix.Length));
         }
     }
 }

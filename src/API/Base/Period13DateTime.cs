@@ -462,7 +462,7 @@ namespace VALNEVIK.Huxley.UI.API.Base
         /// </summary>
         TypeCode IConvertible.GetTypeCode()
         {
-            return ((IConvertible)this.DateTimeValue).GetTypeCode();
+            return this.DateTimeValue.GetTypeCode();
         }
 
         bool IConvertible.ToBoolean(IFormatProvider provider)
