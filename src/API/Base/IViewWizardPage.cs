@@ -3,14 +3,11 @@ using System;
 namespace VALNEVIK.Huxley.UI.API.Base
 {
     /// <summary>
-    /// The View interface for Wizard Page Forms
+    /// The View interface for Wizard Page Forms: one page of a wizard or assistant, with its own
+    /// caption, enabled state and Next button state.
     /// </summary>
     public interface IViewWizardPage : IViewBusinessObject
     {
-        /// <summary>
-        /// One page of a wizard or assistant, with its own caption, enabled state and Next button
-        /// state.
-        /// </summary>
         string PageText { get; set; }
         bool PageEnabled { get; set; }
         bool PageSuspended { get; set; }

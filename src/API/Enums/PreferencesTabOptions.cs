@@ -1,13 +1,11 @@
 namespace VALNEVIK.Huxley.UI.API.Enums
 {
     /// <summary>
+    /// Tab indexes of the preferences screen, numbered from 0.
     /// Can be used in conjunction with SetTitle
     /// </summary>
     public enum PreferencesTabOptions
     {
-        /// <summary>
-        /// Tab indexes of the preferences screen, numbered from 0.
-        /// </summary>
         System = 0,
         Windows = 1,
         ReportAndForms = 2,
