@@ -92,7 +92,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Exception
                 new FilePathMasker()
             });
             // UserRecordId is set nowhere and is not passed to the exception.
-            var exception = new GeneralException(Message, Code, StackTrace, Email, ApplicationVersion,
+            return new GeneralException(Message, Code, StackTrace, Email, ApplicationVersion,
                 ApplicationFileVersion, dataProtector, ComplianceRegion)
             {
                 MachineId = MachineId,
@@ -113,7 +113,6 @@ namespace VALNEVIK.Huxley.UI.Framework.Exception
                 AntiVirusInfo = AntiVirusInfo,
                 MachineCultureInfo = MachineCultureInfo
             };
-            return exception;
         }
 
         public void WithEmailRecipient(string errorEmailAddress)

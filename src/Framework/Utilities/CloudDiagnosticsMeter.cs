@@ -96,7 +96,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities
             // average of 200 and a deviation of 100.
             var standardDeviationMs = System.Math.Sqrt(measurementsMs.Average(v => (v - averageTime) * (v - averageTime)));
 
-            var result_model = new SpeedTestResult
+            return new SpeedTestResult
             {
                 TestType = SpeedTestType.Download,
                 PayloadSizeBytes = payloadSizeBytes,
@@ -104,7 +104,6 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities
                 StandardDeviationMs = standardDeviationMs,
                 AverageSpeedKBps = averageTime > 0 ? (double)payloadSizeBytes / averageTime : 0
             };
-            return result_model;
         }
 
         /// <summary>

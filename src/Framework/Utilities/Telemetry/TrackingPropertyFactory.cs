@@ -10,8 +10,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities.Telemetry
     {               
         public static string MakeUniqueId()
         {
-            string uniqueUserId = GenerateUniqueUserIdForLocalFile();
-            return uniqueUserId;
+            return GenerateUniqueUserIdForLocalFile();
         }
 
         /// <summary>
@@ -36,8 +35,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities.Telemetry
         private static string GetRegistryMachineGUID(RegistryView cpu) {
             var wrapper = new RegistryKeyWrapper(RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, cpu));
             var registryKeyWrapper = wrapper.OpenSubKey(@"SOFTWARE\Microsoft\Cryptography");
-            var machineGuid = registryKeyWrapper?.GetValue("MachineGuid", string.Empty);
-            return machineGuid;
+            return registryKeyWrapper?.GetValue("MachineGuid", string.Empty);
         }
     }
 }
