@@ -14,14 +14,14 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities
         {
         }
 
-        public ErrorEmail(Exception.GeneralException _generalException)
+        public ErrorEmail(Exception.GeneralException generalException)
         {
-            this._generalException = _generalException;
-            Recipient = _generalException.EmailRecipient;
+            _generalException = generalException;
+            Recipient = generalException.EmailRecipient;
 
-            Code = _generalException.Code;
-            Body = _generalException.FormatErrorMessage();
-            ApplicationVersion = _generalException.ApplicationVersion;
+            Code = generalException.Code;
+            Body = generalException.FormatErrorMessage();
+            ApplicationVersion = generalException.ApplicationVersion;
         }
 
         public string Recipient { get; set; }

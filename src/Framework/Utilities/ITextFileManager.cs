@@ -7,8 +7,8 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities
         /// <summary>
         /// Creates and opens a text file for the exception information.
         /// </summary>
-        /// <param name="_generalException">General exception data.</param>
-        void CreateAndOpen(GeneralException _generalException);
+        /// <param name="generalException">General exception data.</param>
+        void CreateAndOpen(GeneralException generalException);
     }
 
 }
