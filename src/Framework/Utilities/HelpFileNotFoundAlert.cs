@@ -129,17 +129,17 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities
 
         private void ARUserGuideLinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            var pha = Path.GetDirectoryName(DirectoryUtils.GetPathFromUri(Assembly.GetExecutingAssembly().CodeBase));
+            var applicationFolder = Path.GetDirectoryName(DirectoryUtils.GetPathFromUri(Assembly.GetExecutingAssembly().CodeBase));
             // Example: the NZ region gives Help\AccountRight_UserGuide_NZ.pdf. A null context or
             // region None falls back to AU.
-            string onLinePath = string.Format("{0}\\Help\\AccountRight_UserGuide_{1}.pdf", pha,(Context!=null && Context.ComplianceRegion !=ComplianceRegion.None)?Context.ComplianceRegion:ComplianceRegion.AU);
+            string userGuidePath = string.Format("{0}\\Help\\AccountRight_UserGuide_{1}.pdf", applicationFolder,(Context!=null && Context.ComplianceRegion !=ComplianceRegion.None)?Context.ComplianceRegion:ComplianceRegion.AU);
 
             // A missing PDF is ignored without any message.
-            if (!_fileSystem.Exist(onLinePath)) return;
+            if (!_fileSystem.Exist(userGuidePath)) return;
 
             try
             {
-                _pdfLauncher(onLinePath)?.Dispose();
+                _pdfLauncher(userGuidePath)?.Dispose();
 
             }
             catch(Win32Exception)

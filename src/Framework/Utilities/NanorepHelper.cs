@@ -168,14 +168,14 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities
                     _baseUrl = string.Format(_baseUrl, version.Major);
                 }
 
-                var isBrowser = controller.Context.GetFeatureSetting(Features.NanoRepIntegration, "useBrowser");
-                if (isBrowser!=null)
+                var useBrowserSetting = controller.Context.GetFeatureSetting(Features.NanoRepIntegration, "useBrowser");
+                if (useBrowserSetting!=null)
                 {
-                    bool r;
+                    bool useBrowser;
                     // Text that cannot be parsed makes TryParse return false, so useBrowser is
                     // false.
-                    bool.TryParse(isBrowser.ToString(), out r);
-                    _useBrowser = r;
+                    bool.TryParse(useBrowserSetting.ToString(), out useBrowser);
+                    _useBrowser = useBrowser;
                 }
                 else
                 {

@@ -19,7 +19,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities.Telemetry
         /// </summary>
         private static string GenerateUniqueUserIdForLocalFile()
         {
-            var userToken = Environment.UserName;
+            var userName = Environment.UserName;
             // The 64-bit registry view is read first. The 32-bit view is tried only when the
             // 64-bit view gives no value.
             var machineGuid = GetRegistryMachineGUID(RegistryView.Registry64);
@@ -28,12 +28,12 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities.Telemetry
                 machineGuid = GetRegistryMachineGUID(RegistryView.Registry32);
             }
             // If neither view has a MachineGuid, the id depends only on the user name.
-            var combinedId = string.Format("{0}-{1}", machineGuid, userToken);
+            var combinedId = string.Format("{0}-{1}", machineGuid, userName);
             return CryptographyHelper.GenerateSHA256HashedTextAsHexadecimal(combinedId);
         }
 
-        private static string GetRegistryMachineGUID(RegistryView cpu) {
-            var wrapper = new RegistryKeyWrapper(RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, cpu));
+        private static string GetRegistryMachineGUID(RegistryView registryView) {
+            var wrapper = new RegistryKeyWrapper(RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, registryView));
             var registryKeyWrapper = wrapper.OpenSubKey(@"SOFTWARE\Microsoft\Cryptography");
             return registryKeyWrapper?.GetValue("MachineGuid", string.Empty);
         }
