@@ -47,14 +47,14 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities
             string message;
             // Link position and length inside the message; both are set to zero below for the
             // unauthorised case so no link is drawn.
-            var linkTextID = 153;
+            var linkTextIndex = 153;
             var linkTextLength = 9;
 
             if (exception.ExceptionCode == ExceptionCodes.STPUnAuthorised) //unauthorized
             {
                 title = Languages.SingleTouchPayrollServiceUnauthorised_Title;
                 message = Languages.SingleTouchPayrollServiceUnauthorised_Message;
-                linkTextID = 0;
+                linkTextIndex = 0;
                 linkTextLength = 0;
             }
             else
@@ -63,7 +63,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities
                 message = Languages.SingleTouchPayrollServiceError_Message;
             }
 
-            _messageBoxAlert.Show(MessageBoxAlertType.Warning, linkTextLength > 0 ? message.Insert(linkTextID + linkTextLength, "</LINK>").Insert(linkTextID, "<LINK>") : message, title, MessageBoxAlertButtons.OK, string.Empty, Languages.ButtonTextGotIt, string.Empty, null, new List<Action> { () => Process.Start(Constants.SingleTouchPayroll_SendPayEvent_ReportLater_LearnHow_Website) });
+            _messageBoxAlert.Show(MessageBoxAlertType.Warning, linkTextLength > 0 ? message.Insert(linkTextIndex + linkTextLength, "</LINK>").Insert(linkTextIndex, "<LINK>") : message, title, MessageBoxAlertButtons.OK, string.Empty, Languages.ButtonTextGotIt, string.Empty, null, new List<Action> { () => Process.Start(Constants.SingleTouchPayroll_SendPayEvent_ReportLater_LearnHow_Website) });
         }
 
         /// <summary>

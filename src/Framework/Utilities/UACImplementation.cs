@@ -156,24 +156,24 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities
 		                                                 Dictionary<TEntitlementKey, ICanForceHidden[]> entitlementMapping,
 		                                                 Predicate<TEntitlementKey> hasEntitlement, bool showControls)
 		{
-			var disable = new HashSet<ICanForceHidden>(allControls);
+			var hide = new HashSet<ICanForceHidden>(allControls);
 
-			var enable = new HashSet<ICanForceHidden>();
+			var show = new HashSet<ICanForceHidden>();
 
 			foreach (var controlsToDisplay in entitlementMapping.Where(entitlement => hasEntitlement(entitlement.Key)).Select(entitlement => entitlement.Value))
 			{
-				enable.UnionWith(controlsToDisplay);
+				show.UnionWith(controlsToDisplay);
 			}
 
 			// A control visible under any entitled key is never hidden, even when another of its
 			// keys is unentitled.
-			disable.ExceptWith(enable);
+			hide.ExceptWith(show);
 
-			HideControls(disable);
+			HideControls(hide);
 
 			if (showControls)
 			{
-				ShowControls(enable);
+				ShowControls(show);
 			}
 		}
 
