@@ -20,9 +20,9 @@ namespace VALNEVIK.Huxley.UI.Utilities
 		None = 0x0,
 		TopLeft = 0x1,
 		TopRight = 0x2,
-		TopLeftBottomRight = 0x9,
-		TopRightBottomLeft = 0x4 | 0x2,
-		TopLeftTopRight = 0x1 | 0x2,
-		BottomLeftBottomRight = 0x4 | 0x8
+		TopLeftBottomRight = TopLeft | BottomRight,
+		TopRightBottomLeft = BottomLeft | TopRight,
+		TopLeftTopRight = TopLeft | TopRight,
+		BottomLeftBottomRight = BottomLeft | BottomRight
 	}
 }
