@@ -15,14 +15,10 @@ namespace VALNEVIK.Huxley.UI.Utilities
         {
             try
             {
-                TXaml result;
-                result = default(TXaml);
-
                 string savedString = System.Windows.Markup.XamlWriter.Save(xamlStuff);
                 StringReader stringReader = new StringReader(savedString);
                 XmlReader xmlReader = XmlReader.Create(stringReader, new XmlReaderSettings());
-                result = (TXaml)System.Windows.Markup.XamlReader.Load(xmlReader);
-                return result;
+                return (TXaml)System.Windows.Markup.XamlReader.Load(xmlReader);
             }
             catch
             {
