@@ -160,7 +160,7 @@ namespace VALNEVIK.Huxley.UI.Utilities
             if (dependencyObject == null)
                 return null;
 
-            List<T> tempParent = new List<T>();
+            List<T> matches = new List<T>();
 
             // loop to chek if the parent contains the child that matches the type supplied
             for (int iter = 0; iter < VisualTreeHelper.GetChildrenCount(dependencyObject); iter++)
@@ -168,7 +168,7 @@ namespace VALNEVIK.Huxley.UI.Utilities
                 DependencyObject childDepObj = VisualTreeHelper.GetChild(dependencyObject, iter);
                 if (childDepObj is T)
                 {
-                    tempParent.Add((childDepObj as T));
+                    matches.Add(childDepObj as T);
                 }
 
                 if (drillThroughAllChilds)
@@ -179,13 +179,13 @@ namespace VALNEVIK.Huxley.UI.Utilities
                     // the Count check only skips empty lists.
                     List<T> childs = GetChildsByType<T>(childDepObj, drillThroughAllChilds);
                     if (childs != null && childs.Count > 0)
-                        tempParent.AddRange(childs);
+                        matches.AddRange(childs);
 
                     #endregion
                 }
             }
 
-            return tempParent;
+            return matches;
         }
 
         /// <summary>
@@ -199,7 +199,7 @@ namespace VALNEVIK.Huxley.UI.Utilities
             if (dependencyObject == null)
                 return null;
 
-            List<T> tempParent = new List<T>();
+            List<T> matches = new List<T>();
 
             // loop to chek if the parent contains the child that matches the type supplied
             for (int iter = 0; iter < VisualTreeHelper.GetChildrenCount(dependencyObject); iter++)
@@ -207,19 +207,19 @@ namespace VALNEVIK.Huxley.UI.Utilities
                 DependencyObject childDepObj = VisualTreeHelper.GetChild(dependencyObject, iter);
                 if (childDepObj is T)
                 {
-                    tempParent.Add((childDepObj as T));
+                    matches.Add(childDepObj as T);
                 }
 
                 #region
 
                 List<T> childs = GetChildsByType<T>(childDepObj);
                 if (childs != null && childs.Count > 0)
-                    tempParent.AddRange(childs);
+                    matches.AddRange(childs);
 
                 #endregion
             }
 
-            return tempParent;
+            return matches;
         }
 
         /// <summary>
@@ -234,12 +234,12 @@ namespace VALNEVIK.Huxley.UI.Utilities
             if (dependencyObject == null)
                 return null;
 
-            List<T> tempParent = new List<T>();
+            List<T> matches = new List<T>();
 
             // loop to chek if the self object is of the required type
             if (dependencyObject is T)
             {
-                tempParent.Add((dependencyObject as T));
+                matches.Add(dependencyObject as T);
             }
 
             // loop to chek if the parent contains the child that matches the type supplied
@@ -253,17 +253,17 @@ namespace VALNEVIK.Huxley.UI.Utilities
 
                     List<T> childs = GetSelfAndChildsByType<T>(childDepObj, drillThroughAllChilds);
                     if (childs != null && childs.Count > 0)
-                        tempParent.AddRange(childs);
+                        matches.AddRange(childs);
 
                     #endregion
                 }
                 else if (childDepObj is T)
                 {
-                    tempParent.Add((childDepObj as T));
+                    matches.Add(childDepObj as T);
                 }
             }
 
-            return tempParent;
+            return matches;
         }
 
         /// <summary>
@@ -476,7 +476,7 @@ namespace VALNEVIK.Huxley.UI.Utilities
                 {
                     // The recursive call already filters for T, so this check only passes its
                     // result through or turns a miss into null.
-                    parentDepObj = GetParentByType<T>(parentDepObj, --lookupLevel) as DependencyObject;
+                    parentDepObj = GetParentByType<T>(parentDepObj, --lookupLevel);
                     if (parentDepObj is T)
                         return (parentDepObj as T);
                 }
@@ -526,8 +526,7 @@ namespace VALNEVIK.Huxley.UI.Utilities
                 return dependencyObject as T;
 
             DependencyObject parentDepObj = VisualTreeHelper.GetParent(dependencyObject);
-            T parent = GetSelfAndParentByType<T>(parentDepObj);
-            return parent;
+            return GetSelfAndParentByType<T>(parentDepObj);
         }
 
         /// <summary>
