@@ -140,8 +140,8 @@ namespace VALNEVIK.Huxley.UI.Utilities
                     if (resourceValue.Contains("<<PRODUCTNAME>>") && productProfile != null)
                     {
                         // E.g. apply for a <<PRODUCTNAME>> partner discount
-                        string agrippa = productProfile.ProductCode.GetLocalisedText(productProfile);
-                        resourceValue = resourceValue.Replace("<<PRODUCTNAME>>", agrippa);
+                        string productName = productProfile.ProductCode.GetLocalisedText(productProfile);
+                        resourceValue = resourceValue.Replace("<<PRODUCTNAME>>", productName);
                     }
 
                     if (resourceValue.Contains("<<APPLICATIONPROVIDER>>"))
