@@ -305,16 +305,16 @@ namespace VALNEVIK.Huxley.UI.Utilities
         public static System.Collections.IList GetEnumLocalisedTextList(this Type type, IUIProductProfile profile)
         {
             var enumValues = Enum.GetValues(type);
-            var selectedDayOfWeeks = new List<KeyValuePair<Enum, string>>(enumValues.Length);
+            var localisedTexts = new List<KeyValuePair<Enum, string>>(enumValues.Length);
 
             foreach (Enum enumValue in enumValues)
             {
                 // Text may be null for values hidden for the profile, so bound controls can show
                 // blank entries.
-                selectedDayOfWeeks.Add(new KeyValuePair<Enum, string>(enumValue, enumValue.GetLocalisedText(profile)));
+                localisedTexts.Add(new KeyValuePair<Enum, string>(enumValue, enumValue.GetLocalisedText(profile)));
             }
 
-            return selectedDayOfWeeks;
+            return localisedTexts;
         }
 
         /// <summary>
