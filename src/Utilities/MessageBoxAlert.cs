@@ -288,7 +288,7 @@ namespace VALNEVIK.Huxley.UI.Utilities
             linkLabel.Links.Clear();
             // One action is consumed per marker pair. Surplus actions are ignored once no start
             // tag remains, and surplus tag pairs stay in the text as literal characters.
-            foreach (var a in linkActionList)
+            foreach (var linkAction in linkActionList)
             {
                 int length = 0;
                 int startIndex = message.IndexOf(LINKSTART, System.StringComparison.Ordinal);
@@ -305,7 +305,7 @@ namespace VALNEVIK.Huxley.UI.Utilities
                     message = message.Substring(0, endIndex) + message.Substring(endIndex + LINKEND.Length);
                     length = endIndex - startIndex;
                 }
-                linkLabel.Links.Add(startIndex, length, a);
+                linkLabel.Links.Add(startIndex, length, linkAction);
             }
 
             linkLabel.Text = message;
@@ -483,8 +483,8 @@ namespace VALNEVIK.Huxley.UI.Utilities
             {
                 HelpUtility.LaunchHelp(helpFilePage, this);
             }
-            var tempLinkAction = e.Link.LinkData as System.Action;
-            tempLinkAction?.Invoke();
+            var linkAction = e.Link.LinkData as System.Action;
+            linkAction?.Invoke();
         }
 
         /// <summary>
@@ -557,16 +557,16 @@ namespace VALNEVIK.Huxley.UI.Utilities
         /// Mirror of the accept-left layout. Enter chooses the right button and Escape the left, as
         /// LogOK needs with View Log on the left and OK on the right.
         /// </summary>
-        private void SetupTwoButtonsAcceptRight(string leftText, string rightText, DialogResult dialogResult, DialogResult result)
+        private void SetupTwoButtonsAcceptRight(string leftText, string rightText, DialogResult leftResult, DialogResult rightResult)
         {
             btnCentre.Visible = false;
 
             btnLeft.Text = leftText;
-            btnLeft.DialogResult = dialogResult;
+            btnLeft.DialogResult = leftResult;
             CancelButton = btnLeft; 
 
             btnRight.Text = rightText;
-            btnRight.DialogResult = result;
+            btnRight.DialogResult = rightResult;
             AcceptButton = btnRight;
         }
 
