@@ -37,9 +37,8 @@ namespace VALNEVIK.Huxley.UI.Framework.BusinessRules
         public UIValidationResult(MT.IUIValidatable uiObject, string uiPropertyName, MT.IUIValidationResult result)
         {
             // The incoming parameters already start with the property key added by
-            // ProduceUIValidationResult, so the first one is dropped before a new key is built;
-            // the cast throws if Parameters is not an object array.
-            object[] param = (result.Parameters.Any()) ? ((object[])(result.Parameters)).Skip(1).ToArray() : (object[])(result.Parameters);
+            // ProduceUIValidationResult, so the first one is dropped before a new key is built.
+            object[] param = (result.Parameters.Any()) ? result.Parameters.Skip(1).ToArray() : result.Parameters;
             this.ProduceUIValidationResult(uiObject, uiPropertyName, result.Severity, result.PrimaryCode, 0, param, result.ScreenInError);
             this.SecondaryCode = result.SecondaryCode;
             // Any secondary code other than Success forces the primary code to PropertyValueError,
