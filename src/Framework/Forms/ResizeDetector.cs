@@ -38,7 +38,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Forms
         /// </summary>
         /// <param name="cursor"></param>
         /// <returns>IntPtr.Zero (HotSpot.Nowhere) if the position doesn't match any positions.</returns>
-        public nint Calculate(Point cursor)
+        public IntPtr Calculate(Point cursor)
         {
             // Corners are tested before edges because each corner square also lies inside two edge
             // strips.
