@@ -50,8 +50,7 @@ namespace VALNEVIK.Huxley.UI.Framework.ModelProperties
 
         public static Dependants GetDependantsForDependees<TViewModel>()
         {
-            var type = typeof (TViewModel);
-            return GetDependantsForDependees(type);
+            return GetDependantsForDependees(typeof (TViewModel));
         }
 
         /// <summary>
@@ -69,29 +68,29 @@ namespace VALNEVIK.Huxley.UI.Framework.ModelProperties
             foreach (var p in properties)
             {
                 // Add the dependants onto the object itself
-                foreach (var depAttribute in p.GetAttributes<DependsOnAttribute>(true).SelectMany(att => att.NotifyChangeFor))
+                foreach (var dependee in p.GetAttributes<DependsOnAttribute>(true).SelectMany(att => att.NotifyChangeFor))
                 {
-                    if (!allProperties.Contains(depAttribute))
+                    if (!allProperties.Contains(dependee))
                     {
                         throw new ArgumentOutOfRangeException(
-                            $"The property {p.Name} defined in {type.FullName} depends on a Property ({depAttribute}) not defined in the type. Please verify the property is declared and marked as virtual");
+                            $"The property {p.Name} defined in {type.FullName} depends on a Property ({dependee}) not defined in the type. Please verify the property is declared and marked as virtual");
                     }
 
                     // I depend on the declared dependee
-                    dependants.AddDependants(depAttribute, p.Name);
+                    dependants.AddDependants(dependee, p.Name);
                 }
 
-                foreach (var depAttribute in
+                foreach (var dependant in
                     p.GetAttributes<NotifyChangeForAttribute>(true).SelectMany(att => att.NotifyChangeFor))
                 {
-                    if (!allProperties.Contains(depAttribute))
+                    if (!allProperties.Contains(dependant))
                     {
                         throw new ArgumentOutOfRangeException(
-                            $"The property {p.Name} defined in {type.FullName} declared a dependant ({depAttribute}) that is not defined in the type. Please verify the property is declared and marked as virtual");
+                            $"The property {p.Name} defined in {type.FullName} declared a dependant ({dependant}) that is not defined in the type. Please verify the property is declared and marked as virtual");
                     }
 
                     // the declared dependant depends on me
-                    dependants.AddDependants(p.Name, depAttribute);
+                    dependants.AddDependants(p.Name, dependant);
                 }
             }
 
@@ -101,7 +100,7 @@ namespace VALNEVIK.Huxley.UI.Framework.ModelProperties
         public static IDictionary<Type, Lazy<Dependants>> GetDependantsLookup(Type forSubclassesOf, List<Assembly> assembliesToSearch)
         {
             var types = assembliesToSearch
-                .SelectMany(a => a.GetTypes().Where(type => type == forSubclassesOf || type.IsSubclassOf(forSubclassesOf)).Select(b => b));
+                .SelectMany(a => a.GetTypes().Where(type => type == forSubclassesOf || type.IsSubclassOf(forSubclassesOf)));
             var dict = new Dictionary<Type, Lazy<Dependants>>();
             foreach (var type in types)
             {
