@@ -112,7 +112,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Mapping
                             // The object type is the business object type mapped to the UI model for which we're building the mapping.
                             var objectType = UIModel.GetBusinessObjectTypeForUIModelType(uiObjectType);
 
-                            var summary = new UIPropertyMappingSummary(secondaryValidationAttribute.PropertyName, objectType, (int?)null, false);
+                            var summary = new UIPropertyMappingSummary(secondaryValidationAttribute.PropertyName, objectType, null, false);
                             summaries.Add(summary);
                         }
 
@@ -212,20 +212,20 @@ namespace VALNEVIK.Huxley.UI.Framework.Mapping
                     {
                         // Every mapping on the property is checked; any one that matches marks the
                         // property.
-                        foreach (var qw in kvp.Value)
+                        foreach (var summary in kvp.Value)
                         {
-                            if (qw.PropertyName.Equals(businessObjectPropertyName))
+                            if (summary.PropertyName.Equals(businessObjectPropertyName))
                             {
                                 // Need to check the object type that supports this property if we have one defined - if we do not
                                 // then we can assume that the primary type of the UI model supports the referenced property
-                                if (qw.MappedType == null || (qw.MappedType == busObjType || qw.MappedType.IsAssignableFrom(busObjType)))
+                                if (summary.MappedType == null || (summary.MappedType == busObjType || summary.MappedType.IsAssignableFrom(busObjType)))
                                 {
                                     // Now check to see if this matches the row we are after
                                     if (key.HasValue)
                                     {
                                         // key is compared by value against MappedKey, so a keyed
                                         // request never matches a mapping with a null key.
-                                        if (key.Equals(qw.MappedKey))
+                                        if (key.Equals(summary.MappedKey))
                                         {
                                             propertyName = kvp.Key;
                                         }
