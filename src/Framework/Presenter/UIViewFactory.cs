@@ -76,11 +76,11 @@ namespace VALNEVIK.Huxley.UI.Framework.Presenter
                     var openForm = GetForm(viewType, eInfo, presenter, true, refreshMethod);
                     if (openForm != null)
                     {
-                        var dialogIndex = new OpenedUIViewInfo(openForm, eInfo);
+                        var dialogInfo = new OpenedUIViewInfo(openForm, eInfo);
                         // The dialog is tracked only while it is showing, so lookups during the
                         // modal loop can find it. The finally block removes and disposes it even
                         // when showing fails.
-                        _openedUIViewInfo.Add(dialogIndex);
+                        _openedUIViewInfo.Add(dialogInfo);
                         try
                         {
                             returnValue = _formLoader.ShowViewAsDialog(openForm, parentForm);
@@ -90,7 +90,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Presenter
                         }
                         finally
                         {
-                            _openedUIViewInfo.Remove(dialogIndex);
+                            _openedUIViewInfo.Remove(dialogInfo);
                             openForm.Dispose();
                         }
                     }
