@@ -456,10 +456,10 @@ namespace VALNEVIK.Huxley.UI.Framework.Presenter
         {
             if (HasFormsOpen(uiViewType))
             {
-                var factory = GetUIViewFactory(ActiveCompanyFile).GetViewInfosOfType(uiViewType);
+                var viewInfos = GetUIViewFactory(ActiveCompanyFile).GetViewInfosOfType(uiViewType);
                 // With an entity id, only a view showing that entity is reactivated. Without one,
                 // the first view of the type is used.
-                var formInfo = entityId != null ? factory.FirstOrDefault(a => entityId.Equals(a.EntityInfo.Id)) : factory.ElementAtOrDefault(0);
+                var formInfo = entityId != null ? viewInfos.FirstOrDefault(a => entityId.Equals(a.EntityInfo.Id)) : viewInfos.ElementAtOrDefault(0);
                 if (formInfo == null)
                 {
                     return false;
@@ -616,8 +616,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Presenter
 
         public bool CloseAllFormsExceptType(UIViewType uiViewType)
         {
-            var uiViewTypes = new UIViewType[] { uiViewType };
-            return CloseAllFormsExceptTypes(uiViewTypes);
+            return CloseAllFormsExceptTypes(new UIViewType[] { uiViewType });
         }
 
         /// <summary>
