@@ -148,10 +148,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Skin
 
             // This path skips both the behaviour lookup and the attached-components check, and
             // records nothing in that table.
-            Type behaviorType = typeof(TBehavior);
-            Type componentType = typeof(TComponent);
-
-            return CreateBehavior(behaviorType, componentType, component);
+            return CreateBehavior(typeof(TBehavior), typeof(TComponent), component);
         }
 
 
@@ -210,9 +207,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Skin
 
         private ObjectFactory CreateConnectorFactory(Type connectorType, Type behaviourType, Type componentType)
         {
-            var connectorFactory = ActivatorUtilities.CreateFactory(instanceType: connectorType, argumentTypes: new[] {behaviourType, componentType});
-            
-            return connectorFactory;
+            return ActivatorUtilities.CreateFactory(instanceType: connectorType, argumentTypes: new[] {behaviourType, componentType});
         }
 
         /// <summary>
@@ -225,14 +220,12 @@ namespace VALNEVIK.Huxley.UI.Framework.Skin
         {
             var registeredType = typeof(IComponentBehavior<>).MakeGenericType(componentType);
 
-            var behaviorType = _registeredTypes
+            return _registeredTypes
                 .Select(x => x.IsGenericTypeDefinition ? CloseBehaviour(x, componentType) : x)
                 .Where(x => x != null && registeredType.IsAssignableFrom(x))
                 .OrderBy(x => x.IsGenericType)
                 .ThenBy(x => !x.IsDirectImplementation(registeredType)) // Prefer direct implementation of registered type
                 .FirstOrDefault();
-
-            return behaviorType;
         }
 
         /// <summary>
