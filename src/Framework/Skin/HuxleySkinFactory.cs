@@ -21,7 +21,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Skin
         /// <summary>
         /// Resolved against the application base directory, not the current working directory.
         /// </summary>
-        private static readonly string SkinAssembly = Path.Combine(AppDomain.CurrentDomain.BaseDirectory , "Huxley.UI.Component.Skin.dll");
+        private static readonly string SkinAssembly = Path.Combine(AppDomain.CurrentDomain.BaseDirectory , AssemblyName);
         
         private readonly Assembly _skinAssembly;
         private readonly ISkinManager _skinManager;
