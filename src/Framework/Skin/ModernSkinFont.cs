@@ -28,40 +28,40 @@ namespace VALNEVIK.Huxley.UI.Framework.Skin
         /// <summary>
         ///     Highlight message. Only to be used once per page or dialog.
         /// </summary>
-        public Font H1 => GetOrCreate(ref _h1, () => new Font("Segoe UI Semibold", 24, GraphicsUnit.Pixel));
+        public Font H1 => GetOrCreate(ref _h1, () => new Font(FontName.SegoeSemibold, 24, GraphicsUnit.Pixel));
 
         /// <summary>
         ///     Page title. Only to be used once per page or dialog.
         /// </summary>
-        public Font H2 => GetOrCreate(ref _h2, () => new Font("Segoe UI Semibold", 20, GraphicsUnit.Pixel));
+        public Font H2 => GetOrCreate(ref _h2, () => new Font(FontName.SegoeSemibold, 20, GraphicsUnit.Pixel));
 
         /// <summary>
         ///     For room dividers, or to introduce component in a dialog or page.
         /// </summary>
-        public Font H3 => GetOrCreate(ref _h3, () => new Font("Segoe UI Semibold", 16, GraphicsUnit.Pixel));
+        public Font H3 => GetOrCreate(ref _h3, () => new Font(FontName.SegoeSemibold, 16, GraphicsUnit.Pixel));
 
         /// <summary>
         ///     For subtitles throughout the app.
         /// </summary>
-        public Font H4 => GetOrCreate(ref _h4, () => new Font("Segoe UI Semibold", 12,GraphicsUnit.Pixel));
+        public Font H4 => GetOrCreate(ref _h4, () => new Font(FontName.SegoeSemibold, 12,GraphicsUnit.Pixel));
 
         /// <summary>
         ///     The base font to use for paragraphs, forms, dialogs, etc.
         /// </summary>
         public Font Paragraph =>
-            GetOrCreate(ref _paragraph, () => new Font("Segoe UI", 14, GraphicsUnit.Pixel));
+            GetOrCreate(ref _paragraph, () => new Font(FontName.Segoe, 14, GraphicsUnit.Pixel));
 
         /// <summary>
         ///     The base font to use for labels.
         /// </summary>
-        public Font Labels => GetOrCreate(ref _labels, () => new Font("Segoe UI", 12, GraphicsUnit.Pixel));
+        public Font Labels => GetOrCreate(ref _labels, () => new Font(FontName.Segoe, 12, GraphicsUnit.Pixel));
 
         /// <summary>
         ///     System Icons
         /// </summary>
-        public Font Icons => GetOrCreate(ref _icons, () => new Font(FontManager.Instance.GetFont("FluentSystemIcons-Regular"), 20, GraphicsUnit.Pixel));
+        public Font Icons => GetOrCreate(ref _icons, () => new Font(FontManager.Instance.GetFont(FontName.FluentSystemIcons), 20, GraphicsUnit.Pixel));
 
-        public Font CommandCentre => GetOrCreate(ref _commandCentre, () => new Font("Segoe UI Semibold", 14, GraphicsUnit.Pixel));
+        public Font CommandCentre => GetOrCreate(ref _commandCentre, () => new Font(FontName.SegoeSemibold, 14, GraphicsUnit.Pixel));
 
         /// <summary>
         /// After Dispose every accessor throws, including for fonts that were already created.
