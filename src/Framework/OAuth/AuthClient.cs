@@ -501,9 +501,7 @@ namespace VALNEVIK.Huxley.UI.Framework.OAuth
 
                 _callbackReceiver.SetCallbackTarget(callbackTcs);
 
-                var result = await _client.LoginAsync(callbackTcs, linkedCts.Token);
-
-                return result;
+                return await _client.LoginAsync(callbackTcs, linkedCts.Token);
             }
             catch (OperationCanceledException)
             {
@@ -860,7 +858,7 @@ namespace VALNEVIK.Huxley.UI.Framework.OAuth
                 return false;
             }
 
-            var cancelled = RunOnMdiThread(() =>
+            return RunOnMdiThread(() =>
             {
                 var body = new List<BodyItem>
                 {
@@ -954,8 +952,6 @@ namespace VALNEVIK.Huxley.UI.Framework.OAuth
 
                 return explicitUserCancel;
             }, false);
-
-            return cancelled;
         }
 
         /// <summary>
