@@ -226,7 +226,7 @@ namespace VALNEVIK.Huxley.UI.Framework.OAuth.OidcClient
         /// navigates to it so that the IdP session is cleared.
         /// </summary>
         public virtual Task<LogoutResult> LogoutAsync(CancellationToken cancellationToken = default)
-            => LogoutAsync((string)null, cancellationToken);
+            => LogoutAsync(null, cancellationToken);
 
         /// <summary>
         /// Logs the user out at the IdP. When <paramref name="idTokenHint"/> is supplied it is
@@ -372,9 +372,7 @@ namespace VALNEVIK.Huxley.UI.Framework.OAuth.OidcClient
                 return _discoveryDocument;
             }
 
-            var doc = await _httpClient.GetDiscoveryDocumentAsync(Options.Authority);
-
-            _discoveryDocument = doc;
+            _discoveryDocument = await _httpClient.GetDiscoveryDocumentAsync(Options.Authority);
 
             return _discoveryDocument;
         }
@@ -422,9 +420,7 @@ namespace VALNEVIK.Huxley.UI.Framework.OAuth.OidcClient
                 CodeVerifier = codeVerifier
             };
 
-            var tokenResult = await _httpClient.RequestAuthorizationCodeTokenAsync(authorizeCodeTokenRequest);
-
-            return tokenResult;
+            return await _httpClient.RequestAuthorizationCodeTokenAsync(authorizeCodeTokenRequest);
         }
 
         /// <summary>
