@@ -168,7 +168,7 @@ namespace VALNEVIK.Huxley.UI.Framework.OAuth
                 };
 
                 _logger.Information($"[UserSwitch] Sending WM_COPYDATA to window {targetWindowHandle}: message='{message}', cbData={buffer.Length}");
-                var result = User32.SendMessage(targetWindowHandle, 0x4A, _currentWindowHandle, ref cds);
+                var result = User32.SendMessage(targetWindowHandle, User32.WM_COPYDATA, _currentWindowHandle, ref cds);
                 _logger.Information($"[UserSwitch] WM_COPYDATA response from window {targetWindowHandle}: result={result.ToInt32()}");
                 return result.ToInt32();
             }
@@ -194,7 +194,7 @@ namespace VALNEVIK.Huxley.UI.Framework.OAuth
                     lpData = rmtMessageBytePtr
                 };
 
-                User32.SendMessage(targetWindowHandle, 0x4A, _currentWindowHandle, ref cds);
+                User32.SendMessage(targetWindowHandle, User32.WM_COPYDATA, _currentWindowHandle, ref cds);
             }
             finally
             {
