@@ -60,9 +60,9 @@ namespace VALNEVIK.Huxley.UI.Framework.Mapping
         /// <returns>The view mapping, or <b>null</b> if the view type has not been mapped.</returns>
         public static UIViewMapping GetViewType(UIViewType viewType)
         {
-            UIViewMapping type;
-            _uiViewMappings.TryGetValue(viewType, out type);
-            return type;
+            UIViewMapping mapping;
+            _uiViewMappings.TryGetValue(viewType, out mapping);
+            return mapping;
         }
 
     }
